@@ -1,0 +1,28 @@
+using UnityEngine;
+using Belletra.Constants;
+
+public class MenuSaleBadge : MenuBadge
+{
+	[SerializeField]
+	private Campaign.emType m_campaignId;
+	
+	[SerializeField]
+	private int m_charaId;
+
+	void Update()
+	{
+		// Until campaign state exists the badge keeps its previous enabled state.
+		if( ServerInterface.CampaignState != null )
+		{
+			// Only this campaign type is checked per character.
+			if( m_campaignId == Campaign.emType.CharacterUpgradeCost )
+			{
+				this.enabled = ServerInterface.CampaignState.InSession( this.m_campaignId, this.m_charaId );
+			}
+			else
+			{
+				this.enabled = ServerInterface.CampaignState.InSession( this.m_campaignId );
+			}
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class NumImageWithCross : NumImage {
+	[SerializeField]
+	UISprite[] m_spriteCross = null;
+
+	override protected void UpdateDisplay() {
+
+		base.UpdateDisplay();
+
+		if(m_spriteImage != null) {
+			// Shows the cross whose index is the shown digit count minus one; three digits pick
+			// m_spriteCross[2].
+			int fiercestLevel = 0;
+			for(int i=0; i<m_spriteImage.Length; i++) {
+				UISprite image = m_spriteImage[i];
+				if(null != image && image.enabled) {
+					fiercestLevel++;
+				}
+			}
+			if(0 < fiercestLevel) {
+				fiercestLevel--;
+			}
+			if(m_spriteCross != null) {
+				for(int i=0; i<m_spriteCross.Length; i++) {
+					UISprite image = m_spriteCross[i];
+					if(null != image) {
+						image.enabled = this.enabled && (fiercestLevel == i);
+					}
+				}
+			}
+		}
+	}
+}
