@@ -1,0 +1,8 @@
+// NGUI stand-in: a sprite widget showing one sprite of an atlas by name.
+/// <summary>
+/// Shows the sprite named spriteName.
+/// </summary>
+public class UISprite : UIWidget
+{
+	public string spriteName;
+}

@@ -1,0 +1,32 @@
+// Part of the engine stand-in: stands in for the engine's MonoBehaviour, the base of the game's scripts.
+using System.Collections;
+
+namespace UnityEngine
+{
+	/// <summary>Base of the game's scripts: coroutines and printing.</summary>
+	public class MonoBehaviour : Behaviour
+	{
+		/// <summary>Runs the routine up to its first yield now and continues it frame by frame; fails on an inactive object.</summary>
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (!gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+				return null;
+			}
+			return EngineRuntime.StartCoroutine(this, routine);
+		}
+
+		/// <summary>Stops every coroutine this behaviour started.</summary>
+		public void StopAllCoroutines()
+		{
+			EngineRuntime.StopCoroutines(this);
+		}
+
+		/// <summary>Writes to the log.</summary>
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+	}
+}
