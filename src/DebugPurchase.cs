@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MinoVo;
+using XeLib;
 using Belletra;
 
 public class DebugPurchase : DebugBase

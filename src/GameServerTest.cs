@@ -94,11 +94,10 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 		if (UnityEngine.GUI.Button(position, "Get Leaderboard Entries"))
 		{
 			UnityEngine.MonoBehaviour.print("Getting Leaderboard Entries...");
-			object[] parameters2 = new object[4];
-			parameters2[0] = 0;
-			parameters2[1] = 100;
-			parameters2[2] = 0;
-			parameters2[3] = 100;
+			object[] parameters2 = new object[3];
+			parameters2[0] = true;
+			parameters2[1] = false;
+			parameters2[2] = string.Empty;
 			EventDispatch.GenerateEvent("ServerGetLeaderboardEntries", parameters2);
 		}
 		position.y += 40f;
@@ -138,7 +137,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Debug.Log(string.Format("RetrievePlayerState failed with status {0}", statusCode));
 	}
-	private void Event_ServerGetLeaderboardEntries_Succeeded(System.Collections.Generic.List<ServerEventEntry> leaderboardList)
+	private void Event_ServerGetLeaderboardEntries_Succeeded(string myselfUserId, System.Collections.Generic.List<ServerEventEntry> leaderboardList)
 	{
 	}
 	private void Event_ServerGetLeaderboardEntries_Failed(ServerInterface.StatusCode statusCode)
@@ -154,7 +153,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Debug.Log(string.Format("Unlock Character failed with status {0}", statusCode));
 	}
-	private void Event_ServerGetMessageList_Succeeded(System.Collections.Generic.List<ServerMessageEntry> messageList)
+	private void Event_ServerGetMessageList_Succeeded(System.Collections.Generic.List<ServerMessageEntry> messageList, System.Collections.Generic.List<ServerOperatorMessageEntry> operatorMessageList)
 	{
 		UnityEngine.Debug.Log(string.Format("Get Message List succeeded - {0} messages", messageList.Count));
 	}

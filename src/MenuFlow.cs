@@ -72,6 +72,7 @@ public class MenuFlow {
 			return true;
 		}
 
+		s_checkFlow = IsAllCheckedNoticeInfo;
 		return false;
 	}
 
@@ -101,7 +102,7 @@ public class MenuFlow {
 			s_checkFlow = IsDefaultMenu;
 		}
 
-		return false;
+		return !MenuFirstStart.IsComplete();
 	}
 
 	static bool IsDefaultMenu(out Mode retMode)

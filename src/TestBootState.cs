@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using Belletra;
-using XeUI;
-using XeState;
 
 /// <summary>
 /// TestBootState

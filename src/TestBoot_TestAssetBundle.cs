@@ -252,7 +252,7 @@ public partial class TestBoot_TestAssetBundle : TestBoot_TestBase
                     // load the key is empty.
                     if(String.Empty != mKey)
                     {
-                        string path = Env.MakeFileURL(mKey);
+                        string path = Env.MakeFileURL(mKey, true);
                         CustomGUI.Label(TextRect(0, 3), "Path:" + path);
                     }
                 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using DEBUG;
-using XeUI;
 
 /// <summary>
 /// TestBoot_TestBase

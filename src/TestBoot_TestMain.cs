@@ -90,6 +90,10 @@ public class TestBoot_TestMain : TestBoot_TestBase
         {
             EventDispatch.GenerateEvent(TestBootState.TransitionFlowEventName, new object[] { TestBootState.emFlow.Main, TestBootState.emFlow.GoGame });
         }
+        if(CustomGUI.Button(ButtonRect(1, cursor), "Test Server"))
+        {
+            EventDispatch.GenerateEvent(TestBootState.TransitionFlowEventName, new object[] { TestBootState.emFlow.Main, TestBootState.emFlow.Server });
+        }
         // Texture.
         if(CustomGUI.Button(ButtonRect(2, cursor), "Test Texture"))
         {
@@ -131,6 +135,10 @@ public class TestBoot_TestMain : TestBoot_TestBase
         if (CustomGUI.Button(ButtonRect(0, cursor), "Test Keyboard"))
         {
             EventDispatch.GenerateEvent(TestBootState.TransitionFlowEventName, new object[] { TestBootState.emFlow.Main, TestBootState.emFlow.Keyboard });
+        }
+        if (CustomGUI.Button(ButtonRect(1, cursor), "Test Rsa"))
+        {
+            EventDispatch.GenerateEvent(TestBootState.TransitionFlowEventName, new object[] { TestBootState.emFlow.Main, TestBootState.emFlow.Rsa });
         }
         // FPSの切り替え.
         if(CustomGUI.Button(ButtonRect(2, cursor), Application.targetFrameRate.ToString()))

@@ -15,6 +15,11 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	private System.Action mOnGUI = null;
 
 	/// <summary>
+	/// The reply to the request last sent from a leaf screen.
+	/// </summary>
+	private string mReply = string.Empty;
+
+	/// <summary>
 	/// 初期化処理
 	/// </summary>
 	private void OnEnable()
@@ -23,6 +28,11 @@ public class TestBoot_TestServer : TestBoot_TestBase
 		// hidden.
 		IsExecuting = false;
 		mOnGUI = OnGUI_Main;
+		foreach( string request in new string[]{ "ServerLogin", "ServerGetNoticeInfo", "ServerRetrievePlayerState", "ServerEventStart", "ServerEventPostResult", "ServerGetLeaderboardEntries", "ServerGetMessageList" } )
+		{
+			EventDispatch.RegisterInterest( request + "_Succeeded", this );
+			EventDispatch.RegisterInterest( request + "_Failed", this );
+		}
 	}
 
 	/// <summary>
@@ -144,6 +154,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Login_LineLogin()
 	{
+		OnGUI_Back( OnGUI_Login );
 	}
 
 	/// <summary>
@@ -151,6 +162,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Login_GameServerLogin()
 	{
+		OnGUI_Request( OnGUI_Login, "ServerLogin", SocialPlatform.AltId, SocialPlatform.Id );
 	}
 
 	/// <summary>
@@ -158,6 +170,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Login_GetInfomation()
 	{
+		OnGUI_Request( OnGUI_Login, "ServerGetNoticeInfo" );
 	}
 
 	/// <summary>
@@ -181,6 +194,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Player_GetPlayerState()
 	{
+		OnGUI_Request( OnGUI_Player, "ServerRetrievePlayerState" );
 	}
 
 	/// <summary>
@@ -209,6 +223,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Spin_GetWheelOptions()
 	{
+		OnGUI_Back( OnGUI_Spin );
 	}
 
 	/// <summary>
@@ -216,6 +231,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Spin_CommitWheelSpin()
 	{
+		OnGUI_Back( OnGUI_Spin );
 	}
 
 	/// <summary>
@@ -244,6 +260,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Game_ActStart()
 	{
+		OnGUI_Request( OnGUI_Game, "ServerEventStart", Constants.MakeId( Constants.ID_TYPE_CHARACTER, 0 ) );
 	}
 
 	/// <summary>
@@ -251,6 +268,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Game_PostGameResults()
 	{
+		OnGUI_Request( OnGUI_Game, "ServerEventPostResult", 1000L, 500L, 60L, 100L, 10L, 5L, false );
 	}
 
 	/// <summary>
@@ -274,6 +292,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Character_UpgradeCharacter()
 	{
+		OnGUI_Back( OnGUI_Character );
 	}
 
 	/// <summary>
@@ -302,6 +321,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_LeaderBoard_GetLeaderboardEntries()
 	{
+		OnGUI_Request( OnGUI_LeaderBoard, "ServerGetLeaderboardEntries", true, false, string.Empty );
 	}
 
 	/// <summary>
@@ -309,6 +329,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_LeaderBoard_GetWeeklyLeaderboardEntries()
 	{
+		OnGUI_Back( OnGUI_LeaderBoard );
 	}
 
 	/// <summary>
@@ -337,6 +358,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Friend_GetFriendList()
 	{
+		OnGUI_Back( OnGUI_Friend );
 	}
 
 	/// <summary>
@@ -344,6 +366,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Friend_SendInvite()
 	{
+		OnGUI_Back( OnGUI_Friend );
 	}
 
 	/// <summary>
@@ -377,6 +400,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Message_SendEnergy()
 	{
+		OnGUI_Back( OnGUI_Message );
 	}
 
 	/// <summary>
@@ -384,6 +408,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Message_GetMessageList()
 	{
+		OnGUI_Request( OnGUI_Message, "ServerGetMessageList" );
 	}
 
 	/// <summary>
@@ -391,6 +416,7 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Message_UpdateMessage()
 	{
+		OnGUI_Back( OnGUI_Message );
 	}
 
 	/// <summary>
@@ -414,5 +440,104 @@ public class TestBoot_TestServer : TestBoot_TestBase
 	/// </summary>
 	private void OnGUI_Store_Purchase()
 	{
+		OnGUI_Back( OnGUI_Store );
+	}
+
+	/// <summary>
+	/// Back, at the same spot as on every screen, returns to the leaf's category.
+	/// </summary>
+	private void OnGUI_Back( Action back )
+	{
+		if( CustomGUI.Button( ButtonRect( 0, 1 ), "Back" ) )
+		{
+			mOnGUI = back;
+			mReply = string.Empty;
+		}
+	}
+
+	/// <summary>
+	/// A leaf with a request: Back, a button named after the request event that raises it, and
+	/// the reply below.
+	/// </summary>
+	private void OnGUI_Request( Action back, string request, params object[] args )
+	{
+		OnGUI_Back( back );
+		if( CustomGUI.Button( ButtonRect( 0, 2 ), request ) )
+		{
+			mReply = "Waiting for the server...";
+			EventDispatch.GenerateEvent( request, args );
+		}
+		CustomGUI.Label( TextRect( 0, 3 ), mReply );
+	}
+
+	private void Event_ServerLogin_Succeeded()
+	{
+		mReply = "Logged in: login id " + ServerInterface.LoginState.m_loginId + ", user " + ServerInterface.LoginState.m_userId;
+	}
+
+	private void Event_ServerGetNoticeInfo_Succeeded()
+	{
+		mReply = "Notices in their period: " + ServerInterface.NoticeInfo.GetInfoCount();
+	}
+
+	private void Event_ServerRetrievePlayerState_Succeeded( ServerPlayerState playerState )
+	{
+		mReply = "Map " + playerState.m_missionMapId + ", character " + playerState.m_selectCharacterId + ", title " + playerState.m_titleId + ", unread messages " + playerState.m_numUnreadMessages;
+	}
+
+	private void Event_ServerEventStart_Succeeded( ServerPlayerState playerState )
+	{
+		mReply = "Event run started, points " + ServerInterface.EventState.eventData.point;
+	}
+
+	private void Event_ServerEventPostResult_Succeeded( ServerPlayerState playerState, List<int> titleIdList )
+	{
+		mReply = "Event points " + ServerInterface.EventState.eventData.point + ", titles earned " + titleIdList.Count;
+	}
+
+	private void Event_ServerGetLeaderboardEntries_Succeeded( string myselfUserId, List<ServerEventEntry> entryList )
+	{
+		ServerEventEntry myself = entryList.Find( ( ServerEventEntry entry ) => entry.userId == myselfUserId );
+		mReply = entryList.Count + " entries, my rank " + ( ( myself != null ) ? myself.order : 0 );
+	}
+
+	private void Event_ServerGetMessageList_Succeeded( List<ServerMessageEntry> messageList, List<ServerOperatorMessageEntry> operatorMessageList )
+	{
+		mReply = messageList.Count + " messages, " + operatorMessageList.Count + " from the operator";
+	}
+
+	private void Event_ServerLogin_Failed( ServerInterface.StatusCode statusCode )
+	{
+		mReply = "Failed: " + statusCode;
+	}
+
+	private void Event_ServerGetNoticeInfo_Failed( ServerInterface.StatusCode statusCode )
+	{
+		mReply = "Failed: " + statusCode;
+	}
+
+	private void Event_ServerRetrievePlayerState_Failed( ServerInterface.StatusCode statusCode )
+	{
+		mReply = "Failed: " + statusCode;
+	}
+
+	private void Event_ServerEventStart_Failed( ServerInterface.StatusCode statusCode )
+	{
+		mReply = "Failed: " + statusCode;
+	}
+
+	private void Event_ServerEventPostResult_Failed( ServerInterface.StatusCode statusCode )
+	{
+		mReply = "Failed: " + statusCode;
+	}
+
+	private void Event_ServerGetLeaderboardEntries_Failed( ServerInterface.StatusCode statusCode )
+	{
+		mReply = "Failed: " + statusCode;
+	}
+
+	private void Event_ServerGetMessageList_Failed( ServerInterface.StatusCode statusCode )
+	{
+		mReply = "Failed: " + statusCode;
 	}
 }

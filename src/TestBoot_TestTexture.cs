@@ -3,7 +3,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 
 using Belletra;
-using XeUI;
 
 /// <summary>
 /// TestBoot_TestTexture

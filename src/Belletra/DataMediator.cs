@@ -24,6 +24,14 @@ namespace Belletra {
 		}
 
 		/// <summary>
+		/// The id types of the character assets the menus load (Constants.MakeId's type).
+		/// </summary>
+		public enum BundleType {
+			Portrait = 33,
+			CharaSelectButton = 34,
+		}
+
+		/// <summary>
 		/// アビリティレベルを算出するメソッドでプレイヤのデータ構造が入っているデータ
 		/// </summary>
 		static private PlayerModifiedData s_playerModifiedData = null;

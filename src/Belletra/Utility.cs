@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Belletra
 {
@@ -31,6 +32,52 @@ namespace Belletra
 		public static DateTime GetCurrentTime()
 		{
 			return DateTime.Now;
+		}
+
+		/// <summary>
+		/// The device's current UNIX time in seconds.
+		/// </summary>
+		public static long GetCurrentUnixTime()
+		{
+			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		/// <summary>
+		/// The local time of a UNIX time (seconds).
+		/// </summary>
+		public static DateTime GetLocalDateTime(long unixTime)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime;
+		}
+
+		/// <summary>
+		/// Whether the server's time now (the device's corrected by the difference the server
+		/// reported) lies from start up to end, both UNIX times.
+		/// </summary>
+		public static bool IsServerTimeWithinPeriod(long start, long end)
+		{
+			long now = GetCurrentUnixTime();
+			if (BelletraComponents.Instance != null)
+			{
+				now += BelletraComponents.Instance.TimeDifference;
+			}
+			return start <= now && now <= end;
+		}
+
+		/// <summary>
+		/// The local date of a UNIX time (seconds), as "yyyy/MM/dd".
+		/// </summary>
+		public static string GetDayStringFromUNIXTime(long unixTime)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// The local time of day of a UNIX time (seconds), as "HH:mm:ss".
+		/// </summary>
+		public static string GetTimeStringFromUNIXTime(long unixTime)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
 		}
 	}
 }

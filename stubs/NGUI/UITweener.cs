@@ -3,8 +3,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays from 0 to 1 over duration while enabled, shaping the factor by method and
-/// animationCurve, then disables itself.
+/// Plays from 0 to 1 (or back, when played in reverse) over duration while enabled, shaping the
+/// factor by method and animationCurve, then disables itself and sends callWhenFinished, with
+/// itself as the argument, to eventReceiver.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
@@ -19,12 +20,16 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public float duration = 1f;
+	public int tweenGroup = 0;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
 
 	private float m_factor = 0f;
+	private float m_direction = 1f;
 
 	protected void Update()
 	{
-		m_factor = (duration > 0f) ? Mathf.Clamp01(m_factor + Time.deltaTime / duration) : 1f;
+		m_factor = (duration > 0f) ? Mathf.Clamp01(m_factor + m_direction * Time.deltaTime / duration) : (m_direction > 0f ? 1f : 0f);
 		float value = m_factor;
 		switch (method)
 		{
@@ -39,18 +44,31 @@ public abstract class UITweener : MonoBehaviour
 			break;
 		}
 		OnUpdate(animationCurve.Evaluate(value));
-		if (m_factor >= 1f)
+		if (m_direction > 0f ? m_factor >= 1f : m_factor <= 0f)
 		{
 			enabled = false;
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+			{
+				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 
 	/// <summary>
-	/// Starts again from the beginning.
+	/// Plays on from where it is, towards the end (forward) or the start.
+	/// </summary>
+	public void Play(bool forward)
+	{
+		m_direction = forward ? 1f : -1f;
+		enabled = true;
+	}
+
+	/// <summary>
+	/// Goes back to where its direction starts.
 	/// </summary>
 	public void Reset()
 	{
-		m_factor = 0f;
+		m_factor = (m_direction > 0f) ? 0f : 1f;
 	}
 
 	/// <summary>

@@ -54,6 +54,7 @@ namespace UnityEngine
 				if (!(component is Transform))
 				{
 					Component componentCopy = (Component)Activator.CreateInstance(component.GetType(), true);
+					componentCopy.CopyFrom(component);
 					copy.AddRaw(componentCopy);
 					map[component] = componentCopy;
 				}

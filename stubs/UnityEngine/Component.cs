@@ -55,5 +55,10 @@ namespace UnityEngine
 		{
 			m_gameObject.SendMessage(methodName, null, options);
 		}
+
+		/// <summary>Instantiate: copies the engine's own state of this kind of component from source (most kinds have none).</summary>
+		internal virtual void CopyFrom(Component source)
+		{
+		}
 	}
 }

@@ -190,18 +190,25 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Sends OnApplicationQuit to every active, enabled behaviour.</summary>
+		/// <summary>Sends OnApplicationQuit to every active, enabled behaviour, then writes PlayerPrefs as the engine does on quit.</summary>
 		public static void ApplicationQuit()
 		{
 			foreach (Behaviour behaviour in LiveBehaviours())
 			{
 				Messages.Send(behaviour, "OnApplicationQuit", null);
 			}
+			PlayerPrefs.Save();
 		}
 
 		internal static void Register(GameObject go)
 		{
 			s_objects.Add(go);
+		}
+
+		/// <summary>Takes an object out of the scene: it becomes an asset (an asset bundle's prefab) that Instantiate copies.</summary>
+		internal static void Unregister(GameObject go)
+		{
+			s_objects.Remove(go);
 		}
 
 		internal static void QueueDestroy(Object obj, float delay)

@@ -27,6 +27,9 @@ namespace UnityEngine
 		/// <summary>The object's Transform.</summary>
 		public Transform transform { get { return m_transform; } }
 
+		/// <summary>The object's Animation component, or null (the engine's shortcut property).</summary>
+		public Animation animation { get { return GetComponent<Animation>(); } }
+
 		/// <summary>The object's own active flag.</summary>
 		public bool activeSelf { get { return m_activeSelf; } }
 

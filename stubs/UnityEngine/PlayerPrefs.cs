@@ -42,6 +42,12 @@ namespace UnityEngine
 			Values.Remove(key);
 		}
 
+		/// <summary>Forgets every key.</summary>
+		public static void DeleteAll()
+		{
+			Values.Clear();
+		}
+
 		/// <summary>Writes the values to the file.</summary>
 		public static void Save()
 		{

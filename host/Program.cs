@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start: sets the run up, builds the boot scene, runs frames and takes commands on stdin
+/// (click &lt;button text&gt;, type &lt;field index&gt; &lt;text&gt;, frames &lt;n&gt;, quit), printing the
+/// screen after each. With --server-test the GameServerTest screen is added.
+/// </summary>
+public static class Program
+{
+	private const int FRAMES_PER_COMMAND = 3;
+
+	public static void Main(string[] args)
+	{
+		string root = BootScene.FindRoot();
+		string saveDir = Path.Combine(root, "host", "Save");
+		Directory.CreateDirectory(saveDir);
+		BootScene.Configure(root, saveDir);
+		StartGameServer();
+		BootScene.Build();
+		if (args.Contains("--server-test"))
+		{
+			new GameObject("GameServerTest").AddComponent<GameServerTest>();
+		}
+
+		RunFrames(FRAMES_PER_COMMAND);
+		Console.Write(Screen());
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0)
+			{
+				continue;
+			}
+			string[] words = line.Split(' ', 2);
+			string rest = words.Length > 1 ? words[1] : string.Empty;
+			int frames = FRAMES_PER_COMMAND;
+			switch (words[0])
+			{
+			case "click":
+				Click(rest);
+				break;
+			case "type":
+				string[] field = rest.Split(' ', 2);
+				Type(int.Parse(field[0]), field.Length > 1 ? field[1] : string.Empty);
+				break;
+			case "frames":
+				frames = int.Parse(rest);
+				break;
+			case "quit":
+				EngineRuntime.ApplicationQuit();
+				return;
+			default:
+				Console.WriteLine("commands: click <button text>, type <field index> <text>, frames <n>, quit");
+				continue;
+			}
+			Console.WriteLine("> " + line);
+			RunFrames(frames);
+			Console.Write(Screen());
+		}
+		EngineRuntime.ApplicationQuit();
+	}
+
+	/// <summary>
+	/// Runs frames at the engine's pace, one step of real time each, so that replies from the
+	/// servers arrive between them.
+	/// </summary>
+	private static void RunFrames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			EngineRuntime.Frame();
+			Thread.Sleep(TimeSpan.FromSeconds(EngineRuntime.FixedStep));
+		}
+	}
+
+	/// <summary>
+	/// Starts the game-server stand-in in this process unless something answers on localhost
+	/// already.
+	/// </summary>
+	private static void StartGameServer()
+	{
+		try
+		{
+			new GameServer.Server(new GameServer.World()).Start();
+		}
+		catch (System.Net.HttpListenerException)
+		{
+			Console.WriteLine("A game server answers on localhost already: using it.");
+		}
+	}
+
+	/// <summary>
+	/// Presses the NGUI button showing text, the NGUI way; else clicks the GUI button with that
+	/// text in the next frame.
+	/// </summary>
+	private static void Click(string text)
+	{
+		foreach (GameObject go in EngineRuntime.AllObjects.Where(o => o.activeInHierarchy))
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (go.GetComponent<UIButtonMessage>() != null && label != null && label.text == text)
+			{
+				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				return;
+			}
+		}
+		EngineRuntime.QueueClick(text);
+	}
+
+	/// <summary>
+	/// Types into the n-th text field of the screen: the GUI fields first, then the NGUI inputs.
+	/// </summary>
+	private static void Type(int index, string text)
+	{
+		int fields = EngineRuntime.LastFrameControls.Count(c => c.Kind == "TextField" || c.Kind == "TextArea");
+		if (index < fields)
+		{
+			EngineRuntime.QueueTyping(index, text);
+			return;
+		}
+		UIInput input = ActiveInputs().ElementAtOrDefault(index - fields);
+		if (input != null)
+		{
+			input.text = text;
+		}
+	}
+
+	private static UIInput[] ActiveInputs()
+	{
+		return EngineRuntime.AllObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<UIInput>()).ToArray();
+	}
+
+	/// <summary>
+	/// The GUI controls of the last frame, the text of the active NGUI labels and the NGUI inputs.
+	/// </summary>
+	private static string Screen()
+	{
+		StringBuilder text = new StringBuilder();
+		int field = 0;
+		foreach (GUIControl control in EngineRuntime.LastFrameControls)
+		{
+			string kind = control.Kind;
+			if (kind == "TextField" || kind == "TextArea")
+			{
+				kind += " " + field++;
+			}
+			text.AppendLine("[" + kind + "] " + control.Text.Replace("\n", " / "));
+		}
+		foreach (GameObject go in EngineRuntime.AllObjects.Where(o => o.activeInHierarchy))
+		{
+			foreach (UILabel label in go.GetComponents<UILabel>())
+			{
+				if (label.enabled && !string.IsNullOrEmpty(label.text))
+				{
+					text.AppendLine("[UILabel " + go.name + "] " + label.text.Replace("\n", " / "));
+				}
+			}
+		}
+		foreach (UIInput input in ActiveInputs())
+		{
+			text.AppendLine("[UIInput " + field++ + "] " + input.text);
+		}
+		text.AppendLine("----");
+		return text.ToString();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Values of ServerMissionData.status.
+/// </summary>
+public static class MissionStatus
+{
+	public const int CLEAR = 1;
+}

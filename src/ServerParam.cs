@@ -1,0 +1,8 @@
+/// <summary>
+/// Values the game server sends for the client's data: the version of the update list, set
+/// from the login reply.
+/// </summary>
+public static class ServerParam
+{
+	public static int updateListVersion = 0;
+}

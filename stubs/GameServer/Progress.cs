@@ -1,0 +1,13 @@
+// Game-server stand-in: a player's progress in one mission.
+namespace GameServer
+{
+	/// <summary>
+	/// A mission as one player has it: status (0 locked, 1 cleared, 2 new), best grade and score.
+	/// </summary>
+	public class Progress
+	{
+		public int Status;
+		public int ClearGrade;
+		public long BestScore;
+	}
+}

@@ -1,0 +1,162 @@
+// Game-server stand-in: answers the game's requests over HTTP (HttpListener), from the request
+// and the World it holds.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using LitJson;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Listens on a prefix (by default http://localhost:80/sdl/, the client's
+	/// Env.ActionServerType.PC) and answers each POST to prefix + action. The request is JSON
+	/// {sessionId, seqNum, version, param}; the reply is JSON {statusCode, serverTime, param}.
+	/// Every action but the logins and the debug one needs the session of the last login, with a
+	/// sequence number above the last one seen; a login from a client newer than World.Version
+	/// gets VersionForApplication.
+	/// </summary>
+	public class Server : IDisposable
+	{
+		public const string DefaultPrefix = "http://localhost:80/sdl/";
+
+		private static readonly Dictionary<string, Func<World, User, JsonData, object>> s_actions = new Dictionary<string, Func<World, User, JsonData, object>>
+		{
+			{ "Login/login", LoginActions.Login },
+			{ "Login/reLogin", LoginActions.ReLogin },
+			{ "Login/chkAgreementNotice", LoginActions.ChkAgreementNotice },
+			{ "Transfer/setPassword", LoginActions.SetTransferPassword },
+			{ "Transfer/getData", LoginActions.GetTransferData },
+			{ "Transfer/transfer", LoginActions.Transfer },
+			{ "Player/getPlayerState", PlayerActions.GetPlayerState },
+			{ "Player/setNickname", PlayerActions.SetNickname },
+			{ "Player/setBirthday", PlayerActions.SetBirthday },
+			{ "Player/setTitle", PlayerActions.SetTitle },
+			{ "Player/getTitleList", PlayerActions.GetTitleList },
+			{ "Player/getGameItemList", PlayerActions.GetGameItemList },
+			{ "Player/unlockCharacter", PlayerActions.UnlockCharacter },
+			{ "Player/setTutorialComplete", PlayerActions.SetTutorialComplete },
+			{ "Store/purchase", PlayerActions.Purchase },
+			{ "Notice/getInfo", MessageActions.GetNoticeInfo },
+			{ "Message/getList", MessageActions.GetMessageList },
+			{ "Debug/addPMessage", MessageActions.AddPMessage },
+			{ "Mission/getMapData", MissionActions.GetMapData },
+			{ "Mission/start", MissionActions.Start },
+			{ "Mission/postResult", MissionActions.PostResult },
+			{ "Event/start", EventActions.Start },
+			{ "Event/postResult", EventActions.PostResult },
+			{ "Event/getLeaderboardEntries", EventActions.GetLeaderboardEntries },
+			{ "Event/getLastWeekRanking", EventActions.GetLastWeekRanking },
+			{ "Multi/chkHirobaEnd", MultiActions.ChkHirobaEnd },
+			{ "Multi/getHirobaData", MultiActions.GetHirobaData },
+			{ "Multi/start", MultiActions.Start },
+			{ "Multi/postResult", MultiActions.PostResult },
+		};
+
+		private HttpListener m_listener = new HttpListener();
+		private string m_path;
+
+		public Server(World world)
+		{
+			World = world;
+		}
+
+		/// <summary>
+		/// The state the actions answer from; replacing it starts afresh.
+		/// </summary>
+		public World World { get; set; }
+
+		public void Start(string prefix = DefaultPrefix)
+		{
+			m_path = new Uri(prefix).AbsolutePath;
+			m_listener.Prefixes.Add(prefix);
+			m_listener.Start();
+			Task.Run(Listen);
+		}
+
+		public void Dispose()
+		{
+			m_listener.Close();
+		}
+
+		private async Task Listen()
+		{
+			while (m_listener.IsListening)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = await m_listener.GetContextAsync();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				string body;
+				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+				{
+					body = reader.ReadToEnd();
+				}
+				byte[] reply = Encoding.UTF8.GetBytes(Answer(context.Request.Url.AbsolutePath.Substring(m_path.Length), body));
+				context.Response.ContentType = "application/json";
+				context.Response.ContentLength64 = reply.Length;
+				context.Response.OutputStream.Write(reply, 0, reply.Length);
+				context.Response.Close();
+			}
+		}
+
+		/// <summary>
+		/// The reply to one request, as JSON text; a request the action cannot read gets
+		/// OtherError.
+		/// </summary>
+		private string Answer(string action, string body)
+		{
+			Status status = Status.Ok;
+			object param = new { };
+			lock (m_listener)
+			{
+				try
+				{
+					JsonData request = JsonMapper.ToObject(body);
+					Func<World, User, JsonData, object> handler;
+					if (!s_actions.TryGetValue(action, out handler))
+					{
+						throw new Refused(Status.OtherError, "no action " + action);
+					}
+					User user = null;
+					if (action == "Login/login" || action == "Login/reLogin")
+					{
+						if (new Version((string)request["version"]) > new Version(World.Version))
+						{
+							throw new Refused(Status.VersionForApplication, "client " + (string)request["version"] + " is newer than " + World.Version);
+						}
+					}
+					else if (action != "Debug/addPMessage")
+					{
+						user = World.FindBySession((string)request["sessionId"]);
+						long seqNum = (long)request["seqNum"];
+						if (user == null || seqNum <= user.LastSeqNum)
+						{
+							throw new Refused(Status.OtherError, "no session, or a sequence number already seen");
+						}
+						user.LastSeqNum = seqNum;
+					}
+					param = handler(World, user, request["param"]);
+				}
+				catch (Refused refused)
+				{
+					status = refused.Status;
+					Console.Error.WriteLine("GameServer: " + action + " refused: " + refused.Message);
+				}
+				catch (Exception e)
+				{
+					status = Status.OtherError;
+					Console.Error.WriteLine("GameServer: " + action + " failed: " + e.Message);
+				}
+			}
+			return JsonMapper.ToJson(new Dictionary<string, object> { { "statusCode", (int)status }, { "serverTime", World.Now() }, { "param", param } });
+		}
+	}
+}
