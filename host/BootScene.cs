@@ -64,6 +64,9 @@ public static class BootScene
 		login.AddComponent<GuiTrigger>();
 		login.AddComponent<MenuServerLogin>();
 		new GameObject("MenuServerLoginAfter").AddComponent<MenuServerLoginAfter>();
+		GameObject loader = new GameObject("MenuLoadRequiredData");
+		loader.AddComponent<GuiTrigger>();
+		loader.AddComponent<MenuLoadRequiredData>();
 		MenuBootLoadText caption = new GameObject("MenuBootLoadText").AddComponent<MenuBootLoadText>();
 		UILabel captionLabel = NGUITools.AddChild<UILabel>(caption.gameObject);
 		captionLabel.gameObject.SetActive(false);
@@ -95,6 +98,10 @@ public static class BootScene
 		SetField(state, "mTestNoah", Screen<TestBoot_TestNoah>(root, false));
 		SetField(state, "mTestPnote", Screen<TestBoot_TestPnote>(root, false));
 		SetField(state, "mTestKeyboard", Screen<TestBoot_TestKeyboard>(root, false));
+		// The AssetBundle screen frames its models with the camera named "Main Camera".
+		new GameObject("Main Camera").AddComponent<Camera>();
+		SetField(state, "mTestTexture", TextureScreen<TestBoot_TestTexture>(root));
+		SetField(state, "mTestAssetBundle", TextureScreen<TestBoot_TestAssetBundle>(root));
 		return state;
 	}
 
@@ -104,6 +111,16 @@ public static class BootScene
 		screen.SetActive(active);
 		screen.transform.parent = root.transform;
 		return screen.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// An inactive screen with the texture widget it shows its pictures on.
+	/// </summary>
+	private static T TextureScreen<T>(GameObject root) where T : Component
+	{
+		T screen = Screen<T>(root, false);
+		SetField(screen, "mUITexture", NGUITools.AddChild<UITexture>(screen.gameObject));
+		return screen;
 	}
 
 	/// <summary>

@@ -162,6 +162,13 @@ public static class Program
 				}
 			}
 		}
+		foreach (UITexture texture in EngineRuntime.AllObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<UITexture>()))
+		{
+			if (texture.mainTexture != null)
+			{
+				text.AppendLine("[UITexture] " + texture.mainTexture.name + " " + texture.mainTexture.width + "x" + texture.mainTexture.height);
+			}
+		}
 		foreach (UIInput input in ActiveInputs())
 		{
 			text.AppendLine("[UIInput " + field++ + "] " + input.text);

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -9,5 +10,17 @@ public static class IndependantTimeDelta
 	public static float Delta
 	{
 		get { return Time.unscaledDeltaTime; }
+	}
+
+	/// <summary>
+	/// Waits that many seconds of unscaled time (a coroutine to yield on).
+	/// </summary>
+	public static IEnumerator WaitForSeconds(float seconds)
+	{
+		float end = Time.realtimeSinceStartup + seconds;
+		while (Time.realtimeSinceStartup < end)
+		{
+			yield return null;
+		}
 	}
 }

@@ -210,8 +210,8 @@ public class MenuMileageWindow : MenuBase<MenuMileageWindow>
 		else
 		{
 			int mapId = ServerInterface.PlayerState.m_missionMapId;
-			// Uses the cached map list, and throws if the current map id is not in it.
-			ServerMissionMapData mapData = ServerInterface.MissionState.mapList[mapId];
+			// Uses the cached map of the current map id.
+			ServerMissionMapData mapData = ServerInterface.MissionState.GetMapData(mapId);
 			Event_ServerGetMapData_Succeeded(mapData);
 		}
 

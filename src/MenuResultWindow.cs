@@ -338,9 +338,8 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				PopupReward popup = PopupBase.Create<PopupReward>( DialogStack.Type.RewardPopup );
 				popup.VisibleBackButton = false;
 				m_stringWork.Length = 0;
-				// Grades 1 to 3 are mission star rewards. The success handler pushes every
-				// incentive except the grade-0 mission item to 999, so those land in this item
-				// branch after sorting.
+				// Grades 1 to 3 are mission star rewards. The success handler pushes the grade-0
+				// mission item to 999, so it lands in this item branch after sorting.
 				if (t_.m_grade <= 3) {
 					MenuMissionStatus.GetMissionTermsText( ref stringWork, MissionManager.Instance.Number, t_.m_grade );
 					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION"), stringWork.ToString(), t_.m_num );
@@ -498,13 +497,13 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		m_missionReleaseCharacterId = releaseCharacterId;
 		m_missionIncentiveList = incentiveList;
 		
-		// Every incentive other than the grade-0 mission item is set to grade 999. Sorting by
-		// grade then puts star rewards first, in order, and item rewards last.
+		// The grade-0 mission item is set to grade 999. Sorting by grade then puts star rewards
+		// first, in order, and the mission item last.
 		if (m_missionIncentiveList.Count > 0) {
 			int magnetId = Constants.MakeId( (int)Constants.ItemType.MissionItem, 0 );
 			for (int i = 0; i < m_missionIncentiveList.Count; ++i) {
 				ServerMissionIncentiveData itemList = m_missionIncentiveList[i];
-				if (itemList.m_itemId != magnetId) {
+				if (itemList.m_itemId == magnetId) {
 					itemList.m_grade = 999;
 				}
 			}

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Belletra.Constants;
+using static Belletra.Constants;
 
 public class MenuSaleBadge : MenuBadge
 {

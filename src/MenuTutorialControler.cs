@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Belletra.Constants;
+using static Belletra.Constants;
 
 /// <summary>
 /// チュートリアル制御

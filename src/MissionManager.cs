@@ -369,7 +369,7 @@ public class MissionManager : MonoBehaviour
 		DbMission dbMission = dbCtrMission.GetDbMission(m_missionNo);
 
 		int star = 1;
-		if(CharacterManager.CurrentCharacter == (CharacterManager.Character)dbMission.Star2) {
+		if(CharacterManager.CurrentCharacter == (CharacterManager.Type)dbMission.Star2) {
 		   star |= 0x02;
 		}
 		if(m_isGetStar3) {

@@ -18,6 +18,10 @@ public class ServerInterface : MonoBehaviour
 		FailedTakeoverAccount = 3,
 		GetHirobaDataFailed = 4,
 		AlreadyHirobaEnd = 5,
+		Maintenance = 6,
+		NeededVersionUpdate = 7,
+		MultipleLogin = 8,
+		NeededLogin = 9,
 	}
 
 	private static readonly string[] s_requestEvents =

@@ -1,6 +1,6 @@
 /// <summary>
 /// Values the game server sends for the client's data: the version of the update list, set
-/// from the login reply.
+/// from each reply.
 /// </summary>
 public static class ServerParam
 {

@@ -18,6 +18,15 @@ public class ServerTutorialState
 	}
 
 	/// <summary>
+	/// True when the tutorial is done, or is not in the list (nothing to show).
+	/// </summary>
+	public bool IsComplete(int tutorialId)
+	{
+		ServerTutorialData data = m_tutorials.Find(t => t.id == tutorialId);
+		return data == null || data.isComplete;
+	}
+
+	/// <summary>
 	/// Marks a tutorial of the list done.
 	/// </summary>
 	public void Complete(int tutorialId)

@@ -15,6 +15,14 @@ public static class Utils
 	}
 
 	/// <summary>
+	/// True when any bit of mask is set in value.
+	/// </summary>
+	public static bool IsBitOn(int value, int mask)
+	{
+		return (value & mask) != 0;
+	}
+
+	/// <summary>
 	/// The first T on the object or below it, inactive children included.
 	/// </summary>
 	public static T GetComponentInChildren<T>(GameObject go) where T : Component

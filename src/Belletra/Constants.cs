@@ -95,6 +95,15 @@ namespace Belletra
 			return result;
 		}
 
+		/// <summary>
+		/// The id types of the items a result gives (Constants.MakeId(type, index)).
+		/// </summary>
+		public enum ItemType
+		{
+			MissionItem = ID_TYPE_PICKUP_ITEM,
+			PlayableCharacter = ID_TYPE_CHARACTER,
+		}
+
 		public class Ranking
 		{
 			public const int GOLD = 1;
@@ -280,6 +289,8 @@ namespace Belletra
 				_5,
 				_6,
 				_7,
+				MissionItem,
+				MissionResult,
 
 				NUM,
 

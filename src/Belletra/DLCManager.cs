@@ -9,7 +9,8 @@ namespace Belletra
 	/// until it is unloaded. The file of a bundle is [type folder]/[name].unity3d; an id YYXXXX
 	/// (category YY, index XXXX) names a picture by its six digits, e.g. Texture/310001.unity3d.
 	/// Holders of a bundle still loading are called back when it arrives (from a later frame); a
-	/// holder of a bundle already loaded is called back at once.
+	/// holder of a bundle already loaded is called back at once. CommunicationErrorWatcher watches
+	/// each download and offers to load a failed one again.
 	/// </summary>
 	public class DLCManager
 	{
@@ -103,7 +104,11 @@ namespace Belletra
 			if (!entry.m_loading)
 			{
 				entry.m_loading = true;
-				AssetBundleManager.Instance.Request(Env.MakeFileURL(key, true), string.Empty, 0, type, (AssetBundleResult result) => OnSuccess(entry, result), (AssetBundleResult result) => OnFailure(entry, result), false, false, false);
+				AssetBundleRequest request = AssetBundleManager.Instance.Request(Env.MakeFileURL(key, true), string.Empty, 0, type, (AssetBundleResult result) => OnSuccess(entry, result), (AssetBundleResult result) => OnFailure(entry, result), false, false, false);
+				if (CommunicationErrorWatcher.Instance != null)
+				{
+					CommunicationErrorWatcher.Instance.AddWatchList(request);
+				}
 			}
 			return key;
 		}

@@ -47,7 +47,7 @@ namespace Belletra
         {
             // Story mode gets OnClick and other modes get OnPress(true). With DontRequireReceiver,
             // a missing receiver is silently ignored.
-            if(GameState.GetGameMode() == GameState.Mode.STORY) {
+            if(GameState.GetGameMode() == GameState.GameMode.Mission) {
                 SendMessage("OnClick"   , SendMessageOptions.DontRequireReceiver);
             } else {
                 SendMessage("OnPress"   , true,SendMessageOptions.DontRequireReceiver);
@@ -63,7 +63,7 @@ namespace Belletra
         {
             // Failure sends one of three messages: story mode, non time-attack multiplay, or time
             // attack.
-            if(GameState.GetGameMode() == GameState.Mode.STORY){
+            if(GameState.GetGameMode() == GameState.GameMode.Mission){
                 SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
             }else if(!MultiplayManager.Instance.IsTimeAttack){
                 SendMessage("OnPress", true,SendMessageOptions.DontRequireReceiver);

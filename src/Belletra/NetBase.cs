@@ -37,12 +37,9 @@ namespace Belletra
 		public ServerInterface.StatusCode resultStCd { get; private set; }
 
 		/// <summary>
-		/// The protocol carries no maintenance notice, so this stays empty.
+		/// The message of a Maintenance reply; empty until one comes.
 		/// </summary>
-		public string maintenanceMessage
-		{
-			get { return string.Empty; }
-		}
+		public string maintenanceMessage { get; private set; } = string.Empty;
 
 		/// <summary>
 		/// Sends the request; the Is... queries tell how it went.
@@ -100,12 +97,12 @@ namespace Belletra
 		}
 
 		/// <summary>
-		/// Failed in a way no caller handles by its status: no reply, no reply in time, or
-		/// OtherError.
+		/// Failed in a way no caller handles by its status: no reply, no reply in time,
+		/// OtherError, or a session or client version the server no longer accepts.
 		/// </summary>
 		public bool IsUnavailableFailed()
 		{
-			return IsFailed() && resultStCd == ServerInterface.StatusCode.OtherError;
+			return IsFailed() && (resultStCd == ServerInterface.StatusCode.OtherError || IsMultipleLoginFailed() || IsNeededLoginFailed());
 		}
 
 		/// <summary>
@@ -121,32 +118,39 @@ namespace Belletra
 			return IsFailed() && m_isTimeOut;
 		}
 
-		// No status of ServerInterface.StatusCode means maintenance, a reset, a second login, a
-		// login or version update to be made, or the end of the service: these never hold.
-
 		public bool IsMaintenance()
 		{
-			return false;
+			return IsFailed() && resultStCd == ServerInterface.StatusCode.Maintenance;
 		}
+
+		// No status of ServerInterface.StatusCode means a reset or the end of the service: these
+		// never hold.
 
 		public bool IsWaitingReset()
 		{
 			return false;
 		}
 
+		/// <summary>
+		/// The session was ended by a newer login elsewhere.
+		/// </summary>
 		public bool IsMultipleLoginFailed()
 		{
-			return false;
+			return IsFailed() && resultStCd == ServerInterface.StatusCode.MultipleLogin;
 		}
 
+		/// <summary>
+		/// The server does not know the session, or no longer accepts the client's version (which
+		/// calls for a login once updated).
+		/// </summary>
 		public bool IsNeededLoginFailed()
 		{
-			return false;
+			return IsFailed() && (resultStCd == ServerInterface.StatusCode.NeededLogin || IsNeededVersionUpdate());
 		}
 
 		public bool IsNeededVersionUpdate()
 		{
-			return false;
+			return IsFailed() && resultStCd == ServerInterface.StatusCode.NeededVersionUpdate;
 		}
 
 		public bool IsRequestReset()
@@ -316,11 +320,17 @@ namespace Belletra
 				BelletraComponents.Instance.LastNetServerTime = serverTime;
 				BelletraComponents.Instance.TimeDifference = serverTime - Utility.GetCurrentUnixTime();
 			}
+			ServerParam.updateListVersion = (int)reply["updateListVersion"];
 			resultStCd = (ServerInterface.StatusCode)(int)reply["statusCode"];
 			if (resultStCd == ServerInterface.StatusCode.Ok)
 			{
 				DoDidSuccess(reply["param"]);
 				m_state = State.Succeeded;
+			}
+			else if (resultStCd == ServerInterface.StatusCode.Maintenance)
+			{
+				maintenanceMessage = (string)reply["param"]["message"];
+				m_state = State.Failed;
 			}
 			else
 			{

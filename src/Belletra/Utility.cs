@@ -65,6 +65,14 @@ namespace Belletra
 		}
 
 		/// <summary>
+		/// Whether now lies from start up to end, all UNIX times.
+		/// </summary>
+		public static bool IsWithinPeriod(long now, long start, long end)
+		{
+			return start <= now && now <= end;
+		}
+
+		/// <summary>
 		/// The local date of a UNIX time (seconds), as "yyyy/MM/dd".
 		/// </summary>
 		public static string GetDayStringFromUNIXTime(long unixTime)

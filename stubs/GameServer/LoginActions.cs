@@ -90,6 +90,10 @@ namespace GameServer
 				throw new Refused(Status.OtherError, "unknown login id " + loginId);
 			}
 			user.NoahId = World.Text(param, "noahId");
+			if (user.SessionId != null)
+			{
+				user.EndedSessions.Add(user.SessionId);
+			}
 			user.SessionId = Guid.NewGuid().ToString("N");
 			user.LastSeqNum = 0;
 			return user;

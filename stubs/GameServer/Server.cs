@@ -13,10 +13,13 @@ namespace GameServer
 	/// <summary>
 	/// Listens on a prefix (by default http://localhost:80/sdl/, the client's
 	/// Env.ActionServerType.PC) and answers each POST to prefix + action. The request is JSON
-	/// {sessionId, seqNum, version, param}; the reply is JSON {statusCode, serverTime, param}.
-	/// Every action but the logins and the debug one needs the session of the last login, with a
-	/// sequence number above the last one seen; a login from a client newer than World.Version
-	/// gets VersionForApplication.
+	/// {sessionId, seqNum, version, param}; the reply is JSON {statusCode, serverTime, updateListVersion, param}.
+	/// Under maintenance (World.MaintenanceMessage set) every action gets Maintenance, with the
+	/// message in its param. A client older than World.LowestVersion gets NeededVersionUpdate, a
+	/// login from a client newer than World.Version VersionForApplication. Every action but the
+	/// logins and the debug one needs the session of the last login (a session a newer login
+	/// ended gets MultipleLogin, any other NeededLogin), with a sequence number above the last one
+	/// seen.
 	/// </summary>
 	public class Server : IDisposable
 	{
@@ -120,26 +123,45 @@ namespace GameServer
 				try
 				{
 					JsonData request = JsonMapper.ToObject(body);
+					if (World.MaintenanceMessage != null)
+					{
+						param = new { message = World.MaintenanceMessage };
+						throw new Refused(Status.Maintenance, "under maintenance");
+					}
 					Func<World, User, JsonData, object> handler;
 					if (!s_actions.TryGetValue(action, out handler))
 					{
 						throw new Refused(Status.OtherError, "no action " + action);
 					}
 					User user = null;
+					Version version = new Version((string)request["version"]);
+					if (version < new Version(World.LowestVersion))
+					{
+						throw new Refused(Status.NeededVersionUpdate, "client " + version + " is older than " + World.LowestVersion);
+					}
 					if (action == "Login/login" || action == "Login/reLogin")
 					{
-						if (new Version((string)request["version"]) > new Version(World.Version))
+						if (version > new Version(World.Version))
 						{
 							throw new Refused(Status.VersionForApplication, "client " + (string)request["version"] + " is newer than " + World.Version);
 						}
 					}
 					else if (action != "Debug/addPMessage")
 					{
-						user = World.FindBySession((string)request["sessionId"]);
-						long seqNum = (long)request["seqNum"];
-						if (user == null || seqNum <= user.LastSeqNum)
+						string sessionId = (string)request["sessionId"];
+						user = World.FindBySession(sessionId);
+						if (user == null)
 						{
-							throw new Refused(Status.OtherError, "no session, or a sequence number already seen");
+							if (World.FindByEndedSession(sessionId) != null)
+							{
+								throw new Refused(Status.MultipleLogin, "session ended by a newer login");
+							}
+							throw new Refused(Status.NeededLogin, "no session " + sessionId);
+						}
+						long seqNum = (long)request["seqNum"];
+						if (seqNum <= user.LastSeqNum)
+						{
+							throw new Refused(Status.OtherError, "a sequence number already seen");
 						}
 						user.LastSeqNum = seqNum;
 					}
@@ -156,7 +178,7 @@ namespace GameServer
 					Console.Error.WriteLine("GameServer: " + action + " failed: " + e.Message);
 				}
 			}
-			return JsonMapper.ToJson(new Dictionary<string, object> { { "statusCode", (int)status }, { "serverTime", World.Now() }, { "param", param } });
+			return JsonMapper.ToJson(new Dictionary<string, object> { { "statusCode", (int)status }, { "serverTime", World.Now() }, { "updateListVersion", World.UpdateListVersion }, { "param", param } });
 		}
 	}
 }

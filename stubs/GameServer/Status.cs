@@ -12,5 +12,9 @@ namespace GameServer
 		FailedTakeoverAccount = 3,
 		GetHirobaDataFailed = 4,
 		AlreadyHirobaEnd = 5,
+		Maintenance = 6,
+		NeededVersionUpdate = 7,
+		MultipleLogin = 8,
+		NeededLogin = 9,
 	}
 }

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 namespace GameServer
 {
 	/// <summary>
-	/// A player: the account (ids, session, transfer code and password), the profile, the items,
-	/// characters, titles, tutorials, presents and messages, and the progress in missions, events
-	/// and last rankings.
+	/// A player: the account (ids, session and the sessions newer logins ended, transfer code and
+	/// password), the profile, the items, characters, titles, tutorials, presents and messages, and
+	/// the progress in missions, events and last rankings.
 	/// </summary>
 	public class User
 	{
@@ -14,6 +14,7 @@ namespace GameServer
 		public string UserId;
 		public string NoahId;
 		public string SessionId;
+		public List<string> EndedSessions = new List<string>();
 		public long LastSeqNum;
 		public string TransferCode;
 		public string TransferPassword;

@@ -23,6 +23,19 @@ namespace GameServer
 		/// server.
 		/// </summary>
 		public string Version = "1.0.5";
+		/// <summary>
+		/// The oldest client version this server accepts; an older client must update.
+		/// </summary>
+		public string LowestVersion = "1.0.0";
+		/// <summary>
+		/// The version of the client data's update list on the file server, sent with every reply.
+		/// </summary>
+		public int UpdateListVersion = 1;
+
+		/// <summary>
+		/// While set, the server is under maintenance and every action answers with this message.
+		/// </summary>
+		public string MaintenanceMessage;
 		public int RefundStatus;
 		public int ServiceStatus;
 		public long EnergyRefreshTime = 600;
@@ -137,6 +150,14 @@ namespace GameServer
 		public User FindBySession(string sessionId)
 		{
 			return string.IsNullOrEmpty(sessionId) ? null : Users.Find(u => u.SessionId == sessionId);
+		}
+
+		/// <summary>
+		/// The user whose session a newer login ended, or null.
+		/// </summary>
+		public User FindByEndedSession(string sessionId)
+		{
+			return Users.Find(u => u.EndedSessions.Contains(sessionId));
 		}
 
 		public User FindByUserId(string userId)

@@ -21,6 +21,10 @@ public abstract class UITweener : MonoBehaviour
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public float duration = 1f;
 	public int tweenGroup = 0;
+	/// <summary>
+	/// Plays on unscaled time (as NGUI's default), so a paused game does not stop it.
+	/// </summary>
+	public bool ignoreTimeScale = true;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 
@@ -29,7 +33,7 @@ public abstract class UITweener : MonoBehaviour
 
 	protected void Update()
 	{
-		m_factor = (duration > 0f) ? Mathf.Clamp01(m_factor + m_direction * Time.deltaTime / duration) : (m_direction > 0f ? 1f : 0f);
+		m_factor = (duration > 0f) ? Mathf.Clamp01(m_factor + m_direction * (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime) / duration) : (m_direction > 0f ? 1f : 0f);
 		float value = m_factor;
 		switch (method)
 		{

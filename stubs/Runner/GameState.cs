@@ -11,7 +11,65 @@ public class GameState
 		LegendaryMission,
 	}
 
+	/// <summary>
+	/// What a run is played for: a single-player mission, an event, or a multiplay room.
+	/// </summary>
+	public enum GameMode
+	{
+		Mission,
+		Event,
+		Multiplay,
+	}
+
 	private static Mode s_mode = Mode.Menu;
+	private static GameMode s_gameMode = GameMode.Mission;
+	private static int s_retrySetting = -1;
+
+	/// <summary>
+	/// Times the player was brought back in this run (0 in a fresh run).
+	/// </summary>
+	public static int ResurrectCount { get; set; }
+
+	/// <summary>
+	/// The next reset plays the mission again (or the one RetrySetting named).
+	/// </summary>
+	public static bool IsRetry { get; set; }
+
+	public static GameMode GetGameMode()
+	{
+		return s_gameMode;
+	}
+
+	public static void SetGameMode(GameMode gameMode)
+	{
+		s_gameMode = gameMode;
+	}
+
+	/// <summary>
+	/// The mission number a retry plays; -1 for the one just played.
+	/// </summary>
+	public static int GetRetrySetting()
+	{
+		return s_retrySetting;
+	}
+
+	/// <summary>
+	/// Makes the next reset a retry that plays that mission.
+	/// </summary>
+	public static void RetrySetting(int missionNo)
+	{
+		s_retrySetting = missionNo;
+		IsRetry = true;
+	}
+
+	/// <summary>
+	/// Ends the run; listeners of "OnGameFinished" hear it. What the flag chooses lies in the
+	/// game-state machine, which is not here.
+	/// </summary>
+	public static void RequestGameOver(bool flag)
+	{
+		EventDispatch.GenerateEvent("OnGameFinished");
+	}
 
 	public static Mode GetMode()
 	{

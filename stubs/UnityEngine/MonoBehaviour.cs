@@ -17,6 +17,22 @@ namespace UnityEngine
 			return EngineRuntime.StartCoroutine(this, routine);
 		}
 
+		/// <summary>Starts the coroutine method of that name (any access level), passing value when it takes one.</summary>
+		public Coroutine StartCoroutine(string methodName, object value = null)
+		{
+			for (System.Type type = GetType(); type != null; type = type.BaseType)
+			{
+				System.Reflection.MethodInfo method = type.GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (method != null)
+				{
+					object[] args = method.GetParameters().Length == 0 ? null : new object[] { value };
+					return StartCoroutine((IEnumerator)method.Invoke(this, args));
+				}
+			}
+			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+			return null;
+		}
+
 		/// <summary>Stops every coroutine this behaviour started.</summary>
 		public void StopAllCoroutines()
 		{

@@ -6,6 +6,9 @@ namespace UnityEngine
 	{
 		internal Bounds m_localBounds;
 
+		/// <summary>The materials the model is drawn with, shared with every renderer using them.</summary>
+		public Material[] sharedMaterials { get; set; } = new Material[0];
+
 		/// <summary>The box around the model in world space: its model-space box moved, turned and scaled by the Transform.</summary>
 		public Bounds bounds
 		{
@@ -31,6 +34,7 @@ namespace UnityEngine
 		internal override void CopyFrom(Component source)
 		{
 			m_localBounds = ((Renderer)source).m_localBounds;
+			sharedMaterials = ((Renderer)source).sharedMaterials;
 		}
 	}
 }

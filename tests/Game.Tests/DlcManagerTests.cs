@@ -166,35 +166,35 @@ public class DlcManagerTests : SceneTest
 	}
 
 	[Fact]
-	public void AFailedDownloadIsTriedAgainAndARequestWithItsMembersBringsItLater()
+	public void AFailedDownloadIsTriedAgainThenTheWatcherReloadsItForItsHolder()
 	{
+		MenuTests.ResetStatics();
+		MenuTests.BootMenus();
+		ErrorDialogProperties dialog = Add<ErrorDialogProperties>();
+		Set(Add<CommunicationErrorWatcher>(), "m_dialogProperties", dialog);
 		// The file server moves to a folder of this test.
 		Application.dataPath = Path.Combine(m_dataDir, "a", "b");
 		string folder = Path.Combine(m_dataDir, "ServerData", "Common", "_" + global::Language.GetExtension().ToLower(), "Texture");
 		Directory.CreateDirectory(folder);
 		File.WriteAllText(Path.Combine(folder, "310001.unity3d"), "not a bundle");
 		string failures = string.Empty;
-		DLCManager.Instance.Load(310001, null, result => failures += "bad " + (result.Texture == null));
-		Frames(1);
-		Assert.Equal("bad True", failures);
-
 		Texture shown = null;
-		DLCManager.Instance.Load(310002, result => shown = result.Texture, result => failures = "missing");
-		AssetBundleRequest request = (AssetBundleRequest)Requests()[0];
+		DLCManager.Instance.Load(310001, null, result => failures += "bad:" + (result.Texture == null) + " ");
+		DLCManager.Instance.Load(310002, result => shown = result.Texture, result => failures += "missing");
+		AssetBundleRequest missing = (AssetBundleRequest)Requests()[1];
 		Frames(1);
-		Assert.True(request.IsRetry());
+		Assert.True(missing.IsRetry());
 		Frames(2);
-		Assert.True(request.IsFailed());
-		Assert.Equal("missing", failures);
+		Assert.Equal("bad:True missing", failures);
+		Frames(MenuTests.SETTLE);
+		Assert.Equal(MenuTests.Text("ERROR_RELOAD"), dialog.messageLabel.text);
 
-		File.Copy(Path.Combine(Root, "ServerData", "Common", "_en", "Texture", "330002.unity3d"), Path.Combine(folder, "310002.unity3d"));
-		AssetBundleRequest again = AssetBundleManager.Instance.Request(request.path, request.savePath, request.version, request.type, request.didSuccess, request.didFailure, request.useCache, request.enableStoreStorage, request.enableOverWrite);
-		Assert.True(again.IsInvalid());
-		Frames(1);
-		Assert.True(again.IsSucceeded());
+		string placeholder = Path.Combine(Root, "ServerData", "Common", "_en", "Texture", "330002.unity3d");
+		File.Copy(placeholder, Path.Combine(folder, "310001.unity3d"), true);
+		File.Copy(placeholder, Path.Combine(folder, "310002.unity3d"));
+		MenuTests.Press("Reload");
+		Frames(MenuTests.SETTLE);
 		Assert.Equal("330002", shown.name);
-		Texture held = null;
-		DLCManager.Instance.Load(310002, result => held = result.Texture, null);
-		Assert.Same(shown, held);
+		Assert.True(dialog.guiTrigger.Idling);
 	}
 }

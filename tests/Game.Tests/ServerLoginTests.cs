@@ -44,7 +44,7 @@ public class ServerLoginTests : ServerTests
 		Assert.Equal(user.SessionId, ServerInterface.LoginState.sessionId);
 		Succeeds("ServerRetrievePlayerState");
 		ServerInterface.LoginState.sessionId = oldSession;
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerRetrievePlayerState"));
+		Assert.Equal(ServerInterface.StatusCode.MultipleLogin, Fails("ServerRetrievePlayerState"));
 	}
 
 	[Fact]
@@ -67,7 +67,7 @@ public class ServerLoginTests : ServerTests
 	[Fact]
 	public void ARequestWithoutSessionOrWithAnOldSequenceNumberIsRefused()
 	{
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerRetrievePlayerState"));
+		Assert.Equal(ServerInterface.StatusCode.NeededLogin, Fails("ServerRetrievePlayerState"));
 		Login();
 		Succeeds("ServerRetrievePlayerState");
 		ServerInterface.LoginState.seqNum = 0;

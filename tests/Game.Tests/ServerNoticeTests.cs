@@ -51,7 +51,7 @@ public class ServerNoticeTests : ServerTests
 		Assert.True(info.IsAllChecked());
 		Assert.Equal("1", PlayerPrefs.GetString("Notice_Show_00000012"));
 		ServerInterface.LoginState.sessionId = null;
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerGetNoticeInfo"));
+		Assert.Equal(ServerInterface.StatusCode.NeededLogin, Fails("ServerGetNoticeInfo"));
 		Assert.Equal(0, info.GetInfoCount());
 		Assert.False(info.IsAllChecked());
 	}
