@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace GameServer
 {
 	/// <summary>
-	/// A mileage map: its id, its 3 x 3 layout and ground, and its missions in order.
+	/// A mileage map: its id, its 3 x 3 road chips and ground, and its missions in order.
 	/// </summary>
 	public class MissionMap
 	{

@@ -49,7 +49,7 @@ namespace GameServer
 		public List<Item> NewUserItems = new List<Item> { new Item(Rings, 5000), new Item(RedStarRings, 50) };
 		public List<Item> WelcomePresents = new List<Item> { new Item(Rings, 1000) };
 		public List<int> TitleIds = new List<int> { 1, 2, 3, 4, 5 };
-		public List<int> TutorialIds = new List<int> { 1, 2, 3, 4, 5, 6, 7 };
+		public List<int> TutorialIds = new List<int> { 1, 2, 3, 4, 5, 6, 7, 8, 9 };
 
 		public List<User> Users = new List<User>();
 		public List<MissionMap> Maps = new List<MissionMap>();
@@ -60,6 +60,11 @@ namespace GameServer
 		public List<Campaign> Campaigns = new List<Campaign>();
 
 		private Random m_random = new Random();
+
+		/// <summary>
+		/// The road chips of a map, 3 x 3 row by row: road pattern ids (type 51) laying one route.
+		/// </summary>
+		private static readonly int[] RoadLayout = { 510000, 510003, 510005, 510005, 510005, 510005, 510005, 510001, 510000 };
 
 		public World()
 		{
@@ -77,8 +82,8 @@ namespace GameServer
 					mission.Incentives.Add(2, new Item(Rings, 200));
 					mission.Incentives.Add(3, new Item(RedStarRings, 1));
 					map.Missions.Add(mission);
-					map.Layout[i * 3] = mission.Id;
 				}
+				map.Layout = (int[])RoadLayout.Clone();
 				map.Missions[2].ReleaseCharacter = mapId;
 				for (int i = 0; i < 9; i++)
 				{

@@ -113,16 +113,29 @@ public class DlcManagerTests : SceneTest
 	}
 
 	[Fact]
-	public void MenuPicturesLoadByIdAndReleaseWhenDisabled()
+	public void MenuPicturesLoadByIdFollowTheSelectionAndReleaseWhenDisabled()
 	{
 		MenuTexture menu = Inactive<MenuTexture>();
 		UITexture texture = menu.gameObject.AddComponent<UITexture>();
 		Set(menu, "m_defaultId", 330001);
 		Set(menu, "m_cacheClear", true);
+		MenuCharacterPortrait portrait = Inactive<MenuCharacterPortrait>();
+		UITexture portraitTexture = AddChild<UITexture>(portrait);
+		Set(portrait, "m_texture", portraitTexture);
+		Set(portrait, "m_cacheClear", true);
 		menu.gameObject.SetActive(true);
+		portrait.gameObject.SetActive(true);
 		Frames(1);
 		Assert.Equal("330001", texture.mainTexture.name);
 
+		MenuCharacterList.CurrentCharacterSelection = (CharacterManager.Type)2;
+		EventDispatch.GenerateEvent("OnCharacterSelect");
+		Assert.False(portraitTexture.enabled);
+		Frames(1);
+		Assert.Equal("330002", portraitTexture.mainTexture.name);
+		Assert.True(portraitTexture.enabled);
+
+		portrait.gameObject.SetActive(false);
 		menu.gameObject.SetActive(false);
 		Assert.Empty(Loaded());
 	}

@@ -12,8 +12,6 @@ public class MapTests : ServerTests
 	/// <summary>
 	/// A 3 x 3 road: in from the left along row 1, down the middle, out to the right along row 7.
 	/// </summary>
-	static readonly int[] s_layout = { 510000, 510003, 510005, 510005, 510005, 510005, 510005, 510001, 510000 };
-
 	MenuMileageMap[] m_maps;
 	GameObject m_tutorial;
 
@@ -30,7 +28,6 @@ public class MapTests : ServerTests
 		DLCManager.Create();
 		DbManager.Create();
 		DbManager.Instance.DefaultDownload();
-		m_world.Maps.ForEach(map => map.Layout = s_layout);
 	}
 
 	/// <summary>
@@ -173,6 +170,7 @@ public class MapTests : ServerTests
 		Assert.Equal("510201", road.atlas.spriteMaterial.mainTexture.name);
 		Assert.Equal(new[] { 0, 0, 0, 1, 1, 0, 0, 1, 0 }, chips[1].mapPointData);
 		Assert.Equal(new[] { 1, 2, 3 }, Missions().Select(m => m.missionId));
+		Assert.True(Missions().All(m => Get<GameObject>(m, "m_clearMarker").activeInHierarchy));
 		Assert.Equal(new[] { new Vector2(10, -10), new Vector2(40, -40), new Vector2(70, -70) }, Missions().Select(At));
 		Assert.Equal(new Vector2(40, -40), At(MenuMileageMap.Player));
 		Assert.Equal("num_1", Get<UISprite[]>(Get<NumImage[]>(window, "m_mapNumImage")[0], "m_spriteImage")[0].spriteName);

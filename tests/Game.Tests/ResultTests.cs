@@ -34,7 +34,6 @@ public class ResultTests : ServerTests
 		Add<SonicSplineTracker>().Handling.SpeedLevel = 3;
 		m_mission = Add<MissionManager>();
 		Set(Add<CommunicationErrorWatcher>(), "m_dialogProperties", Add<ErrorDialogProperties>());
-		m_world.TutorialIds.AddRange(new[] { 8, 9 });
 	}
 
 	static UILabel Label(Component parent)

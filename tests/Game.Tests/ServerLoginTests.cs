@@ -23,7 +23,7 @@ public class ServerLoginTests : ServerTests
 		Assert.Equal(5, ServerInterface.SettingState.m_invitBaseIncentive.m_num);
 		Assert.Equal(1.5f, ServerInterface.CampaignState.GetCampaignInSession(Constants.Campaign.emType.BankedRingBonus).fContent);
 		Assert.False(ServerInterface.CampaignState.InSession(Constants.Campaign.emType.Continue));
-		Assert.Equal(7, Get<System.Collections.Generic.List<ServerTutorialData>>(ServerInterface.TutorialState, "m_tutorials").FindAll(t => !t.isComplete).Count);
+		Assert.Equal(9, Get<System.Collections.Generic.List<ServerTutorialData>>(ServerInterface.TutorialState, "m_tutorials").FindAll(t => !t.isComplete).Count);
 		Assert.Equal(1000, Assert.Single(ServerInterface.PresentList).m_num);
 		Assert.Equal(user.LoginId, SocialPlatform.AltId);
 		Assert.Equal(user.LoginId, PlayerPrefs.GetString("Prefs_Login_ID"));

@@ -32,7 +32,7 @@ public class ServerPlayerTests : ServerTests
 		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerSetTitle", 2));
 		List<ServerTitleData> titles = (List<ServerTitleData>)Succeeds("ServerGetTitleList")[0];
 		Succeeds("ServerSetTutorialComplete", 3);
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerSetTutorialComplete", 9));
+		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerSetTutorialComplete", 99));
 		Succeeds("ServerChkAgreementNotice");
 
 		Assert.Equal("Runner", ServerInterface.LoginState.m_nickName);
