@@ -13,6 +13,15 @@ public static class IndependantTimeDelta
 	}
 
 	/// <summary>
+	/// Frame time that goes on while the run is paused in game (a tutorial popup), for what
+	/// counts down during that pause.
+	/// </summary>
+	public static float DeltaPauseInGame
+	{
+		get { return Time.unscaledDeltaTime; }
+	}
+
+	/// <summary>
 	/// Waits that many seconds of unscaled time (a coroutine to yield on).
 	/// </summary>
 	public static IEnumerator WaitForSeconds(float seconds)
