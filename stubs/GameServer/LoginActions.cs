@@ -95,7 +95,7 @@ namespace GameServer
 				user.EndedSessions.Add(user.SessionId);
 			}
 			user.SessionId = Guid.NewGuid().ToString("N");
-			user.LastSeqNum = 0;
+			user.SeqNums.Clear();
 			return user;
 		}
 

@@ -18,8 +18,8 @@ namespace GameServer
 	/// message in its param. A client older than World.LowestVersion gets NeededVersionUpdate, a
 	/// login from a client newer than World.Version VersionForApplication. Every action but the
 	/// logins and the debug one needs the session of the last login (a session a newer login
-	/// ended gets MultipleLogin, any other NeededLogin), with a sequence number above the last one
-	/// seen.
+	/// ended gets MultipleLogin, any other NeededLogin), with a sequence number not seen before in
+	/// that session (requests sent together may arrive in any order).
 	/// </summary>
 	public class Server : IDisposable
 	{
@@ -159,11 +159,10 @@ namespace GameServer
 							throw new Refused(Status.NeededLogin, "no session " + sessionId);
 						}
 						long seqNum = (long)request["seqNum"];
-						if (seqNum <= user.LastSeqNum)
+						if (!user.SeqNums.Add(seqNum))
 						{
 							throw new Refused(Status.OtherError, "a sequence number already seen");
 						}
-						user.LastSeqNum = seqNum;
 					}
 					param = handler(World, user, request["param"]);
 				}

@@ -15,7 +15,7 @@ namespace GameServer
 		public string NoahId;
 		public string SessionId;
 		public List<string> EndedSessions = new List<string>();
-		public long LastSeqNum;
+		public HashSet<long> SeqNums = new HashSet<long>();
 		public string TransferCode;
 		public string TransferPassword;
 

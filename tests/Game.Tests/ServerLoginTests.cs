@@ -65,12 +65,12 @@ public class ServerLoginTests : ServerTests
 	}
 
 	[Fact]
-	public void ARequestWithoutSessionOrWithAnOldSequenceNumberIsRefused()
+	public void ARequestWithoutSessionOrWithARepeatedSequenceNumberIsRefused()
 	{
 		Assert.Equal(ServerInterface.StatusCode.NeededLogin, Fails("ServerRetrievePlayerState"));
 		Login();
 		Succeeds("ServerRetrievePlayerState");
-		ServerInterface.LoginState.seqNum = 0;
+		ServerInterface.LoginState.seqNum--;
 
 		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerRetrievePlayerState"));
 	}

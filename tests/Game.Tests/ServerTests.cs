@@ -73,7 +73,9 @@ public abstract class ServerTests : SceneTest
 	}
 
 	/// <summary>
-	/// Runs frames (with real time for the replies to come) until the condition holds.
+	/// Runs frames (with real time for the replies to come) until the condition holds. Each
+	/// frame waits 10 ms, so a request's 30 s of frame time outlasts a slow reply on a busy
+	/// machine.
 	/// </summary>
 	protected static void Until(Func<bool> done)
 	{
@@ -82,7 +84,7 @@ public abstract class ServerTests : SceneTest
 		{
 			Assert.True(watch.ElapsedMilliseconds < 20000, "no answer in time");
 			Frames(1);
-			Thread.Sleep(1);
+			Thread.Sleep(10);
 		}
 	}
 
