@@ -16,6 +16,7 @@ namespace UnityEngine
 
 		private readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
 		private volatile bool m_done;
+		private int m_visibleFrame = -1;
 		private byte[] m_bytes = new byte[0];
 		private string m_error;
 
@@ -37,6 +38,7 @@ namespace UnityEngine
 					m_error = "Couldn't open file " + path;
 				}
 				m_done = true;
+				m_visibleFrame = 0;
 			}
 			else
 			{
@@ -44,11 +46,29 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return m_done; } }
+		/// <summary>
+		/// A file is done at once; a download finished in the background shows as done from the
+		/// next frame on, as the engine updates its downloads between frames.
+		/// </summary>
+		public bool isDone
+		{
+			get
+			{
+				if (!m_done)
+				{
+					return false;
+				}
+				if (m_visibleFrame < 0)
+				{
+					m_visibleFrame = EngineRuntime.s_frame + 1;
+				}
+				return EngineRuntime.s_frame >= m_visibleFrame;
+			}
+		}
 
 		/// <summary>Null on success; else what went wrong (e.g. "404 Not Found").</summary>
-		public string error { get { return m_done ? m_error : null; } }
-		public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
+		public string error { get { return isDone ? m_error : null; } }
+		public byte[] bytes { get { return isDone ? m_bytes : new byte[0]; } }
 		public string text { get { return TextAsset.Decode(bytes); } }
 
 		/// <summary>Abandons a download under way.</summary>
@@ -62,6 +82,9 @@ namespace UnityEngine
 			try
 			{
 				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+				// One connection a request, so no request goes out on a connection its server has
+				// since closed.
+				request.Headers.ConnectionClose = true;
 				if (postData != null)
 				{
 					request.Content = new ByteArrayContent(postData);

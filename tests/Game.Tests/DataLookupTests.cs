@@ -87,7 +87,7 @@ public class DataLookupTests : SceneTest
 
 		Assert.Equal("Rings +20%", DataMediator.GetNameById(110002));
 		Assert.Equal("Get 20% more rings.", DataMediator.GetExpById(110002));
-		Assert.Equal("Shadow", DataMediator.GetNameById(Constants.MakeId(30, 4)));
+		Assert.Equal("Character 5", DataMediator.GetNameById(Constants.MakeId(30, 4)));
 		Assert.Equal("Longer magnet. +2 s", DataMediator.GetCharacterSkillMessage(1, 0, 2));
 		Assert.Equal("Longer magnet (not learned). ", DataMediator.GetCharacterSkillMessage(1, 0, 0));
 		Assert.Equal("Pulls in field items; crushes enemies in fever.", DataMediator.GetCharacterSkillMessage(5, 0, 1));

@@ -34,16 +34,16 @@ public class EventDispatchTests : SceneTest
 		EventDispatch.RegisterInterest("OnScore", listener);
 		EventDispatch.RegisterInterest("OnScore", listener);
 
-		EventDispatch.GenerateEvent("OnScore", "sonic", 1200);
+		EventDispatch.GenerateEvent("OnScore", "alpha", 1200);
 		Assert.Equal(1, listener.m_calls);
-		Assert.Equal("sonic", listener.m_name);
+		Assert.Equal("alpha", listener.m_name);
 		Assert.Equal(1200L, listener.m_score);
 
-		EventDispatch.GenerateEvent("OnScore", new object[] { "tails", 5L });
+		EventDispatch.GenerateEvent("OnScore", new object[] { "beta", 5L });
 		Assert.Equal(5L, listener.m_score);
 
 		EventDispatch.UnregisterInterest(new[] { "OnScore" }, listener);
-		EventDispatch.GenerateEvent("OnScore", "knuckles", 7);
+		EventDispatch.GenerateEvent("OnScore", "gamma", 7);
 		Assert.Equal(2, listener.m_calls);
 	}
 
