@@ -27,14 +27,6 @@ namespace Belletra
 		public static string NoahId { get; private set; }
 
 		/// <summary>
-		/// True while a player is registered.
-		/// </summary>
-		public static bool IsRegistered
-		{
-			get { return GameUserId != null; }
-		}
-
-		/// <summary>
 		/// Sets up notifications for the production or the development service.
 		/// </summary>
 		public static void Initialize(bool isProduction)

@@ -12,12 +12,6 @@ namespace UnityEngine
 		/// <summary>The object's name.</summary>
 		public virtual string name { get; set; }
 
-		/// <summary>A number unique to this object in the run.</summary>
-		public int GetInstanceID()
-		{
-			return m_id;
-		}
-
 		/// <summary>Destroys a game object or component at the end of the frame, or t seconds of game time later.</summary>
 		public static void Destroy(Object obj, float t = 0f)
 		{

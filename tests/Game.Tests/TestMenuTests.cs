@@ -183,7 +183,7 @@ public class TestMenuTests : MenuTests
 		Assert.Equal("user-1", Pnote.GameUserId);
 		Assert.Equal("noah-2", Pnote.NoahId);
 		Click("Unregister");
-		Assert.False(Pnote.IsRegistered);
+		Assert.Null(Pnote.GameUserId);
 		Env.actionServerType = Env.ActionServerType.RELEASE;
 		Click("Init");
 		Env.actionServerType = Env.ActionServerType.PC;
