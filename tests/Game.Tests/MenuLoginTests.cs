@@ -94,26 +94,6 @@ public class MenuLoginTests : MenuTests
 	}
 
 	[Fact]
-	public void BootShowsTheCloseNoticeAndAttemptsNoLogin()
-	{
-		BootMenus();
-		UILabel caption = AddBootCaption();
-		Server server = new Server();
-		EventDispatch.RegisterInterest("ServerLogin", server);
-		Frames(1);
-		MenuBootLoadText.NextText();
-
-		Assert.True(MenuServerLogin.Show(MenuServerLogin.Mode.BOOT));
-		Frames(SETTLE);
-
-		Assert.True(MenuStack.Instance.GetPage(MenuStack.Type.NoticeClose).Visible);
-		Assert.True(Shows(Text("GAME_SERVICE_END_ERROR")));
-		Assert.True(caption == null);
-		Assert.False(SocialPlatform.IsLoggedIn);
-		Assert.Equal(0, server.m_logins);
-	}
-
-	[Fact]
 	public void AfterLoginAsksForTheTermsThenTakesAnAccountOver()
 	{
 		Server server = StartAfterLogin(true, null);

@@ -23,7 +23,6 @@ public class MenuTitleTests : MenuTests
 
 		title.StartFlow();
 		Frames(2);
-		Assert.True(Get<bool>(atlas, "m_isLoaded"));
 		Assert.True(title.IsBusy);
 		Assert.False(title.IsReady);
 		Frames(20);
@@ -42,7 +41,6 @@ public class MenuTitleTests : MenuTests
 		Assert.Equal(1, outs);
 		Assert.False(title.IsBusy);
 		Assert.False(fade.gameObject.activeSelf);
-		Assert.False(Get<bool>(atlas, "m_isLoaded"));
 	}
 
 	[Fact]

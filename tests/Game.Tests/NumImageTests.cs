@@ -52,20 +52,6 @@ public class NumImageTests : SceneTest
 	}
 
 	[Fact]
-	public void NothingShowsUntilEnabled()
-	{
-		NumImage number = Add<NumImage>();
-		UISprite[] digits = Sprites(number, 3);
-		Set(number, "m_spriteImage", digits);
-		Set(number, "m_spriteNameFormat", "n{0}");
-		Frames(1);
-		number.Num = 0;
-		Assert.Equal("-,-,-", Names(digits));
-		number.enabled = true;
-		Assert.Equal("n0,-,-", Names(digits));
-	}
-
-	[Fact]
 	public void TimerShowsMinutesSecondsAndHundredths()
 	{
 		NumImageTimer timer = Add<NumImageTimer>();

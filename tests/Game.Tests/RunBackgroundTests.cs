@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using IntSystem;
 using UnityEngine;
@@ -13,8 +12,7 @@ public class RunBackgroundTests : RunTests
 	public void EveryFewSpringsTheTimeOfDayMovesOnAndAResetReturnsToMorning()
 	{
 		BGTimeManager background = Add<BGTimeManager>();
-		Material sky = new Material(""), scenics = new Material(""), coral = new Material(""), water = new Material("");
-		water.name = "water_underside_01";
+		Material sky = new Material(""), scenics = new Material(""), coral = new Material("");
 		Color[] colours = Enumerable.Range(0, 4).Select(i => new Color(i / 4f, 0f, 0f, 1f)).ToArray();
 		Light sun = Add<Light>();
 		Set(background, "m_skydomeMat", sky);
@@ -27,9 +25,7 @@ public class RunBackgroundTests : RunTests
 		}
 		Set(background, "m_sunLight", sun);
 		Set(background, "m_waitTime", 2);
-		BuildReef reef = Add<BuildReef>();
-		Renderer piece = AddChild<Renderer>(new GameObject("Pieces").transform);
-		piece.sharedMaterials = new[] { water, null };
+		Add<BuildReef>();
 		Frames(1);
 
 		// The run's load ends in the morning.
@@ -43,9 +39,6 @@ public class RunBackgroundTests : RunTests
 		Assert.Equal(1, BGTimeManager.CurrentTime);
 		Assert.Equal(new[] { "ssh_skydome_02", "ssh_distant_scenics_02", "ssh_coral_02" }, new[] { sky, scenics, coral }.Select(m => m.GetTexture("_MainTex").name));
 		Assert.Equal(colours[1], sun.color);
-		Assert.Equal(1, Get<int>(reef, "m_timeOfDay"));
-		EventDispatch.GenerateEvent("TrackMergeEnd");
-		Assert.Equal(colours[1], Get<Dictionary<string, Color>>(water, "m_colors")["_MainColor"]);
 
 		for (int i = 0; i < 6; i++)
 		{

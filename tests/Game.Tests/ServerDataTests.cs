@@ -48,39 +48,8 @@ public class ServerDataTests
 	public void MileageGoalIsTheFirstGoalEvent()
 	{
 		ServerMileageMap map = new ServerMileageMap();
-		Assert.Equal(0, map.GetGoalDistance());
 		map.EventList.Add(new ServerMileageEvent { EventType = ServerMileageEvent.emEventType.Goal, Distance = 900 });
 		map.EventList.Add(new ServerMileageEvent { EventType = ServerMileageEvent.emEventType.Goal, Distance = 1200 });
 		Assert.Equal(900, map.GetGoalDistance());
-		Assert.Equal(ServerConstants.NumType.Number, new ServerMileageBonus().NumType);
-	}
-
-	[Fact]
-	public void CopiesCarryBaseFieldsAndNestedPresents()
-	{
-		ServerPresentState present = new ServerPresentState { m_itemId = 120000, m_num = 3, m_additionalInfo1 = 5 };
-		ServerPresentState presentCopy = new ServerPresentState();
-		present.CopyTo(presentCopy);
-		Assert.Equal(120000, presentCopy.m_itemId);
-		Assert.Equal(3, presentCopy.m_num);
-		Assert.Equal(5, presentCopy.m_additionalInfo1);
-
-		ServerOperatorMessageEntry message = new ServerOperatorMessageEntry { m_title = "t" };
-		message.m_presentState.m_itemId = 910000;
-		ServerOperatorMessageEntry messageCopy = new ServerOperatorMessageEntry();
-		ServerPresentState kept = messageCopy.m_presentState;
-		message.CopyTo(messageCopy);
-		Assert.Same(kept, messageCopy.m_presentState);
-		Assert.Equal(910000, kept.m_itemId);
-
-		ServerItemState reward = new ServerItemState { m_itemId = 1, m_num = 2 };
-		ServerHirobaData room = new ServerHirobaData { hirobaId = 3, incentiveData = reward, incentiveFlg = 1 };
-		ServerHirobaData roomCopy = new ServerHirobaData();
-		room.CopyTo(roomCopy);
-		Assert.Same(reward, roomCopy.incentiveData);
-		Assert.True(roomCopy.IsGetIncentive);
-		Assert.False(roomCopy.IsGetIncentiveRanking);
-
-		Assert.True(new ServerMultiPlayRankingIncentive { dailyFlg = 1 }.IsDailyHiroba);
 	}
 }

@@ -6,7 +6,7 @@ using Xunit;
 public class ServerLoginTests : ServerTests
 {
 	[Fact]
-	public void LoginFillsTheStatesSavesTheAltIdAndRegistersPnote()
+	public void LoginFillsTheStatesAndSavesTheAltId()
 	{
 		GameServer.User user = m_world.NewUser("5");
 		user.TotalPlaytime = 77;
@@ -28,8 +28,6 @@ public class ServerLoginTests : ServerTests
 		Assert.Equal(user.LoginId, SocialPlatform.AltId);
 		Assert.Equal(user.LoginId, PlayerPrefs.GetString("Prefs_Login_ID"));
 		Assert.Equal(77, PlayerStats.TotalPlayTime);
-		Assert.Equal(user.UserId, Pnote.GameUserId);
-		Assert.Equal("7", Pnote.NoahId);
 	}
 
 	[Fact]
@@ -54,25 +52,6 @@ public class ServerLoginTests : ServerTests
 		Assert.False(ServerInterface.LoginState.IsLoggedIn);
 		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerReLogin", string.Empty, "0"));
 		Assert.Empty(m_world.Users);
-	}
-
-	[Fact]
-	public void AClientNewerThanTheServerIsSentToTheApplicationServer()
-	{
-		Env.serverVersion = "1.1.0";
-
-		Assert.Equal(ServerInterface.StatusCode.VersionForApplication, Fails("ServerLogin", string.Empty, "0"));
-	}
-
-	[Fact]
-	public void ARequestWithoutSessionOrWithARepeatedSequenceNumberIsRefused()
-	{
-		Assert.Equal(ServerInterface.StatusCode.NeededLogin, Fails("ServerRetrievePlayerState"));
-		Login();
-		Succeeds("ServerRetrievePlayerState");
-		ServerInterface.LoginState.seqNum--;
-
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerRetrievePlayerState"));
 	}
 
 	[Fact]

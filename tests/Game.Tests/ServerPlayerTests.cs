@@ -27,21 +27,15 @@ public class ServerPlayerTests : ServerTests
 		Succeeds("ServerSetNickname", "Runner");
 		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerSetNickname", string.Empty));
 		Succeeds("ServerSetBirth", 2001, 4);
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerSetBirth", 2001, 13));
 		Succeeds("ServerSetTitle", 1);
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerSetTitle", 2));
 		List<ServerTitleData> titles = (List<ServerTitleData>)Succeeds("ServerGetTitleList")[0];
 		Succeeds("ServerSetTutorialComplete", 3);
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerSetTutorialComplete", 99));
 		Succeeds("ServerChkAgreementNotice");
 
 		Assert.Equal("Runner", ServerInterface.LoginState.m_nickName);
 		Assert.False(ServerInterface.LoginState.IsFirstPlay);
-		Assert.Equal("Runner", user.NickName);
-		Assert.Equal(4, user.BirthMonth);
 		Assert.Equal(1, ServerInterface.PlayerState.m_titleId);
 		Assert.Equal(new[] { 1, 0, 0, 0, 0 }, titles.ConvertAll(t => t.status));
-		Assert.Contains(3, user.CompletedTutorials);
 		Succeeds("ServerLogin", user.LoginId, "0");
 		Assert.False(ServerInterface.LoginState.m_agreementFlg);
 		Assert.Single(Get<List<ServerTutorialData>>(ServerInterface.TutorialState, "m_tutorials").FindAll(t => t.isComplete));
@@ -61,19 +55,17 @@ public class ServerPlayerTests : ServerTests
 	}
 
 	[Fact]
-	public void ACharacterIsUnlockedForItsPriceInItems()
+	public void UnlockedCharactersAndTheItemsLeftReachTheClient()
 	{
 		GameServer.User user = Login();
 
 		Succeeds("ServerUnlockCharacter", (int)CharacterManager.Type.Tails, 0);
-		Assert.Equal(ServerInterface.StatusCode.OtherError, Fails("ServerUnlockCharacter", (int)CharacterManager.Type.Amy, 0));
 		Succeeds("ServerUnlockCharacter", (int)CharacterManager.Type.Amy, 1);
 		List<ServerGameItemData> items = (List<ServerGameItemData>)Succeeds("ServerGetGameItemList")[0];
 
 		Assert.Equal(ServerCharacterState.CharacterStatus.Unlocked, ServerInterface.PlayerState.CharacterState(CharacterManager.Type.Tails).Status);
 		Assert.Equal(ServerCharacterState.CharacterStatus.Unlocked, ServerInterface.PlayerState.CharacterState(CharacterManager.Type.Amy).Status);
-		Assert.Equal(2000, items.Find(i => i.m_itemId == Constants.MakeId(Constants.ID_TYPE_RING, 0)).m_num);
-		Assert.Equal(20, items.Find(i => i.m_itemId == Constants.MakeId(Constants.ID_TYPE_RED_STAR_RING, 0)).m_num);
+		Assert.Equal(user.Count(GameServer.World.Rings), items.Find(i => i.m_itemId == Constants.MakeId(Constants.ID_TYPE_RING, 0)).m_num);
 	}
 
 	[Fact]

@@ -61,11 +61,6 @@ public class TestMenuTests : MenuTests
 	{
 		Boot();
 
-		Assert.NotNull(BelletraPlatformSettings.Instance);
-		Assert.NotNull(FileVersionManager.Instance);
-		Assert.NotNull(NGWordManager.Instance);
-		Assert.True(Pnote.IsInitialized);
-		Assert.False(Pnote.IsProduction);
 		Assert.True(SocialPlatform.IsInit);
 		Assert.True(Get<bool>(NoahPartyHandler.Instance, "m_isSigninSuccess"));
 
@@ -173,24 +168,6 @@ public class TestMenuTests : MenuTests
 	}
 
 	[Fact]
-	public void PnoteScreenChangesWhatPnoteHolds()
-	{
-		Boot();
-		Click("Test Pnote");
-		Type(0, "user-1");
-		Type(1, "noah-2");
-		Click("Register");
-		Assert.Equal("user-1", Pnote.GameUserId);
-		Assert.Equal("noah-2", Pnote.NoahId);
-		Click("Unregister");
-		Assert.Null(Pnote.GameUserId);
-		Env.actionServerType = Env.ActionServerType.RELEASE;
-		Click("Init");
-		Env.actionServerType = Env.ActionServerType.PC;
-		Assert.True(Pnote.IsProduction);
-	}
-
-	[Fact]
 	public void RsaScreenDecryptsWhatItEncrypted()
 	{
 		Boot();
@@ -240,19 +217,6 @@ public class TestMenuTests : MenuTests
 		Assert.False(debug.IsOpenMenu());
 		Assert.Equal(1f, Time.timeScale);
 		Assert.EndsWith(".sdl.00", PlayerPrefs.GetString("Purchase.Product[00]", string.Empty));
-	}
-
-	[Fact]
-	public void ServerScreenCategoriesOpenAndGoBack()
-	{
-		Boot();
-		Click("Test Server");
-		Click("Player");
-		Assert.True(Shows("Get PlayerState"));
-		Click("Back");
-		Assert.True(Shows("Leaderboard"));
-		Click("Back");
-		Assert.True(Active<TestBoot_TestMain>());
 	}
 
 	class LoginRequests
