@@ -1,8 +1,9 @@
+// Push-notification stand-in: the push service, which is not part of this code. It keeps only what
+// it was given (the production flag, the registered ids); nothing is sent.
 namespace Belletra
 {
 	/// <summary>
-	/// Push notifications: the production flag and the ids registered for this player. The push
-	/// service itself is outside this code and is not rebuilt here; only what it was given is kept.
+	/// Push notifications: the production flag and the ids registered for this player.
 	/// </summary>
 	public static class Pnote
 	{
