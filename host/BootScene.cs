@@ -132,12 +132,13 @@ public static class BootScene
 	}
 
 	/// <summary>
-	/// When the test menu closes, the game's login starts.
+	/// When the test menu closes, the game's login starts under the first boot caption.
 	/// </summary>
 	private class GameStart
 	{
 		private void Event_OnDestroiedTestBoot()
 		{
+			MenuBootLoadText.NextText();
 			MenuServerLogin.Show(MenuServerLogin.Mode.BOOT);
 		}
 	}
