@@ -13,6 +13,7 @@ using UnityEngine;
 public static class Program
 {
 	private const int FRAMES_PER_COMMAND = 3;
+	private const string USAGE = "commands: click <button text>, type <field index> <text>, frames <n>, quit";
 
 	public static void Main(string[] args)
 	{
@@ -43,20 +44,34 @@ public static class Program
 			switch (words[0])
 			{
 			case "click":
-				Click(rest);
+				if (!Click(rest))
+				{
+					Console.WriteLine("No button \"" + rest + "\" on the screen.");
+					continue;
+				}
 				break;
 			case "type":
 				string[] field = rest.Split(' ', 2);
-				Type(int.Parse(field[0]), field.Length > 1 ? field[1] : string.Empty);
+				int index;
+				if (!int.TryParse(field[0], out index))
+				{
+					Console.WriteLine(USAGE);
+					continue;
+				}
+				Type(index, field.Length > 1 ? field[1] : string.Empty);
 				break;
 			case "frames":
-				frames = int.Parse(rest);
+				if (!int.TryParse(rest, out frames))
+				{
+					Console.WriteLine(USAGE);
+					continue;
+				}
 				break;
 			case "quit":
 				EngineRuntime.ApplicationQuit();
 				return;
 			default:
-				Console.WriteLine("commands: click <button text>, type <field index> <text>, frames <n>, quit");
+				Console.WriteLine(USAGE);
 				continue;
 			}
 			Console.WriteLine("> " + line);
@@ -97,9 +112,9 @@ public static class Program
 
 	/// <summary>
 	/// Presses the NGUI button showing text, the NGUI way; else clicks the GUI button with that
-	/// text in the next frame.
+	/// text in the next frame. False when the last frame drew no such button.
 	/// </summary>
-	private static void Click(string text)
+	private static bool Click(string text)
 	{
 		foreach (GameObject go in EngineRuntime.AllObjects.Where(o => o.activeInHierarchy))
 		{
@@ -107,17 +122,28 @@ public static class Program
 			if (go.GetComponent<UIButtonMessage>() != null && label != null && label.text == text)
 			{
 				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-				return;
+				return true;
 			}
 		}
+		if (!EngineRuntime.LastFrameControls.Any(c => c.Kind == "Button" && c.Text == text))
+		{
+			return false;
+		}
 		EngineRuntime.QueueClick(text);
+		return true;
 	}
 
 	/// <summary>
-	/// Types into the n-th text field of the screen: the GUI fields first, then the NGUI inputs.
+	/// Types into the open on-screen keyboard; else into the n-th text field of the screen: the GUI
+	/// fields first, then the NGUI inputs.
 	/// </summary>
 	private static void Type(int index, string text)
 	{
+		if (TouchScreenKeyboard.visible)
+		{
+			EngineRuntime.QueueKeyboardText(text);
+			return;
+		}
 		int fields = EngineRuntime.LastFrameControls.Count(c => c.Kind == "TextField" || c.Kind == "TextArea");
 		if (index < fields)
 		{

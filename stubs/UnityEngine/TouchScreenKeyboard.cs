@@ -32,6 +32,9 @@ namespace UnityEngine
 			return s_open;
 		}
 
+		/// <summary>True while the open keyboard is shown.</summary>
+		public static bool visible { get { return s_open != null && s_open.active; } }
+
 		public string text { get; set; }
 
 		/// <summary>Shown; false once done.</summary>
