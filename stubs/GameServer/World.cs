@@ -42,7 +42,11 @@ namespace GameServer
 		public Item InviteBaseIncentive = new Item(RedStarRings, 5);
 
 		public int CharacterCount = 8;
-		public int[] SkillIds = { 0, 1, 2, 3 };
+		/// <summary>
+		/// The skills every character has: the shared ones of the game's skill table, whose ids
+		/// count from 1.
+		/// </summary>
+		public int[] SkillIds = { 1, 2, 3, 4 };
 		public int CharacterRingPrice = 3000;
 		public int CharacterRedStarRingPrice = 30;
 		public int RedStarRingsPerPurchase = 10;

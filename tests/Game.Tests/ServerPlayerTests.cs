@@ -20,6 +20,19 @@ public class ServerPlayerTests : ServerTests
 	}
 
 	[Fact]
+	public void TheServersSkillsAreReadFromTheGamesSkillTable()
+	{
+		ClearStatics(typeof(DbManager));
+		DbManager.Create();
+		DbManager.Instance.DefaultDownload();
+		Login();
+		Succeeds("ServerRetrievePlayerState");
+
+		PlayerModifiedData data = DataMediator.MakePlayerModifiedData(true);
+		Assert.Equal(5f, data.GetAbilityDataById(800013).GetValue());
+	}
+
+	[Fact]
 	public void ProfileRequestsKeepWhatTheServerAccepted()
 	{
 		GameServer.User user = Login();
