@@ -7,7 +7,7 @@ namespace GameServer
 {
 	/// <summary>
 	/// Maps up to the furthest one reached; a mission run starts on an open mission and its
-	/// result clears it, gives the rewards of the grades first reached and opens the next one.
+	/// result clears it, gives the rewards of the stars first got and opens the next one.
 	/// </summary>
 	public static class MissionActions
 	{
@@ -72,7 +72,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Ends the started run: the rings count in any case; a run with a grade that was not
-		/// closed clears the mission.
+		/// closed clears the mission. The grade is the client's star flags (1 clear, 2 the
+		/// mission's Star2 character, 4 the speed level); reward k is paid when bit k - 1 is new.
 		/// </summary>
 		public static object PostResult(World world, User user, JsonData param)
 		{
@@ -97,7 +98,7 @@ namespace GameServer
 			int nextMissionId = 0;
 			if (cleared)
 			{
-				foreach (KeyValuePair<int, Item> incentive in mission.Incentives.Where(i => i.Key > progress.ClearGrade && i.Key <= grade))
+				foreach (KeyValuePair<int, Item> incentive in mission.Incentives.Where(i => i.Key > 0 && (grade & ~progress.ClearGrade & (1 << (i.Key - 1))) != 0))
 				{
 					user.Add(incentive.Value.ItemId, incentive.Value.Num);
 					incentives.Add(new { itemId = incentive.Value.ItemId, num = incentive.Value.Num, grade = incentive.Key });
@@ -108,7 +109,7 @@ namespace GameServer
 					releaseCharacterId = World.CharacterIdType * 10000 + mission.ReleaseCharacter;
 				}
 				progress.Status = 1;
-				progress.ClearGrade = System.Math.Max(progress.ClearGrade, grade);
+				progress.ClearGrade |= grade;
 				progress.BestScore = System.Math.Max(progress.BestScore, score);
 
 				MissionMap nextMap = (index + 1 < map.Missions.Count) ? map : world.Maps.ElementAtOrDefault(world.Maps.IndexOf(map) + 1);

@@ -2,7 +2,8 @@
 namespace GameServer
 {
 	/// <summary>
-	/// A mission as one player has it: status (0 locked, 1 cleared, 2 new), best grade and score.
+	/// A mission as one player has it: status (0 locked, 1 cleared, 2 new), the stars got (bit
+	/// flags, as the client posts them) and best score.
 	/// </summary>
 	public class Progress
 	{

@@ -226,7 +226,6 @@ public class ResultTests : ServerTests
 		Assert.Equal(new[] { true, false, true }, Get<UISprite[]>(Get<MenuMissionStatus>(page.Panel.GetComponent<MenuResultWindow>(), "m_missionStatus"), "m_starSprite").Select(s => s.enabled));
 		Assert.Equal(1234L, user.MissionProgress(1).BestScore);
 		Ok(DialogStack.Type.RewardPopup, Reward(1, 100));
-		Ok(DialogStack.Type.RewardPopup, Reward(2, 200));
 		Ok(DialogStack.Type.RewardPopup, Reward(3, 1));
 		Ok(DialogStack.Type.MessagePopup, MenuTests.Text("TUTORIAL_MISSION_RESULT"));
 		Until(() => MenuTests.Button("Next") != null);

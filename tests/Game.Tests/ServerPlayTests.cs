@@ -22,7 +22,7 @@ public class ServerPlayTests : ServerTests
 	}
 
 	[Fact]
-	public void AMissionRunClearsTheMissionGivesItsRewardsAndOpensTheNext()
+	public void AMissionRunClearsTheMissionGivesTheRewardsOfItsNewStarsAndOpensTheNext()
 	{
 		GameServer.User user = Login();
 		user.Add(GameServer.World.Rings, -user.Count(GameServer.World.Rings));
@@ -30,14 +30,18 @@ public class ServerPlayTests : ServerTests
 
 		Succeeds("ServerMissionStart", new List<int>(), 1, Sonic);
 		Assert.Equal(1, ServerInterface.PlayerState.m_prevMissionId);
-		object[] result = Succeeds("ServerMissionPostResult", 1234L, 500L, 50L, 0L, false, 2);
+		object[] result = Succeeds("ServerMissionPostResult", 1234L, 500L, 50L, 0L, false, 5);
 
 		Assert.Same(result[0], Assert.IsType<ServerPlayerState>(result[0]));
 		Assert.Equal(new object[] { 0, 1234 }, result[1..3]);
-		Assert.Equal(new[] { 1, 2 }, ((List<ServerMissionIncentiveData>)result[3]).ConvertAll(i => i.m_grade));
+		Assert.Equal(new[] { 1, 3 }, ((List<ServerMissionIncentiveData>)result[3]).ConvertAll(i => i.m_grade));
 		Assert.Equal(2, result[4]);
-		Assert.Equal(50 + 100 + 200, user.Count(GameServer.World.Rings));
-		Assert.Equal(new[] { 1, 2, 0 }, ((ServerMissionMapData)Succeeds("ServerGetMapData", 1)[0]).missionList.ConvertAll(m => m.status));
+		Assert.Equal(50 + 100, user.Count(GameServer.World.Rings));
+		Succeeds("ServerMissionStart", null, 1, Sonic);
+		Assert.Equal(new[] { 2 }, ((List<ServerMissionIncentiveData>)Succeeds("ServerMissionPostResult", 10L, 1L, 0L, 0L, false, 3)[3]).ConvertAll(i => i.m_grade));
+		ServerMissionMapData map = (ServerMissionMapData)Succeeds("ServerGetMapData", 1)[0];
+		Assert.Equal(new[] { 1, 2, 0 }, map.missionList.ConvertAll(m => m.status));
+		Assert.Equal(7, map.missionList[0].clearGrade);
 	}
 
 	[Fact]
