@@ -98,16 +98,18 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A receipt of the store: its red star rings are added and counted as bought.
+		/// A receipt of the store: the red star rings of its product are added and counted as
+		/// bought.
 		/// </summary>
 		public static object Purchase(World world, User user, JsonData param)
 		{
-			if (World.Text(param, "productId").Length == 0)
+			int num;
+			if (!world.ProductRedStarRings.TryGetValue(World.Text(param, "productId"), out num))
 			{
-				throw new Refused(Status.OtherError, "receipt without a product");
+				throw new Refused(Status.OtherError, "receipt without a product of the store");
 			}
-			user.Add(World.RedStarRings, world.RedStarRingsPerPurchase);
-			user.NumBuyRedRings += world.RedStarRingsPerPurchase;
+			user.Add(World.RedStarRings, num);
+			user.NumBuyRedRings += num;
 			return new { };
 		}
 	}

@@ -49,7 +49,19 @@ namespace GameServer
 		public int[] SkillIds = { 1, 2, 3, 4 };
 		public int CharacterRingPrice = 3000;
 		public int CharacterRedStarRingPrice = 30;
-		public int RedStarRingsPerPurchase = 10;
+		/// <summary>
+		/// The red star rings of each store product, by the product ids of the game's purchase
+		/// menu (DebugPurchase).
+		/// </summary>
+		public Dictionary<string, int> ProductRedStarRings = new Dictionary<string, int>
+		{
+			{ "jp.co.belletra.test.sdl.00", 5 },
+			{ "jp.co.belletra.test.sdl.01", 10 },
+			{ "jp.co.belletra.test.sdl.02", 25 },
+			{ "jp.co.belletra.test.sdl.03", 50 },
+			{ "jp.co.belletra.test.sdl.04", 100 },
+			{ "jp.co.belletra.test.sdl.05", 200 },
+		};
 		public List<Item> NewUserItems = new List<Item> { new Item(Rings, 5000), new Item(RedStarRings, 50) };
 		public List<Item> WelcomePresents = new List<Item> { new Item(Rings, 1000) };
 		public List<int> TitleIds = new List<int> { 1, 2, 3, 4, 5 };
