@@ -22,6 +22,9 @@ public class ServerInterface : MonoBehaviour
 		NeededVersionUpdate = 7,
 		MultipleLogin = 8,
 		NeededLogin = 9,
+		WaitingReset = 10,
+		RequestReset = 11,
+		ServiceStop = 12,
 	}
 
 	private static readonly string[] s_requestEvents =

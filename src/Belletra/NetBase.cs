@@ -98,11 +98,12 @@ namespace Belletra
 
 		/// <summary>
 		/// Failed in a way no caller handles by its status: no reply, no reply in time,
-		/// OtherError, or a session or client version the server no longer accepts.
+		/// OtherError, a session or client version the server no longer accepts, a reset the
+		/// server asks for, or the end of the service.
 		/// </summary>
 		public bool IsUnavailableFailed()
 		{
-			return IsFailed() && (resultStCd == ServerInterface.StatusCode.OtherError || IsMultipleLoginFailed() || IsNeededLoginFailed());
+			return IsFailed() && (resultStCd == ServerInterface.StatusCode.OtherError || IsMultipleLoginFailed() || IsNeededLoginFailed() || IsRequestReset() || IsServiceStop());
 		}
 
 		/// <summary>
@@ -123,12 +124,12 @@ namespace Belletra
 			return IsFailed() && resultStCd == ServerInterface.StatusCode.Maintenance;
 		}
 
-		// No status of ServerInterface.StatusCode means a reset or the end of the service: these
-		// never hold.
-
+		/// <summary>
+		/// The server waits for the game to reset (WaitingReset).
+		/// </summary>
 		public bool IsWaitingReset()
 		{
-			return false;
+			return IsFailed() && resultStCd == ServerInterface.StatusCode.WaitingReset;
 		}
 
 		/// <summary>
@@ -153,14 +154,20 @@ namespace Belletra
 			return IsFailed() && resultStCd == ServerInterface.StatusCode.NeededVersionUpdate;
 		}
 
+		/// <summary>
+		/// The server asks the game to reset (RequestReset).
+		/// </summary>
 		public bool IsRequestReset()
 		{
-			return false;
+			return IsFailed() && resultStCd == ServerInterface.StatusCode.RequestReset;
 		}
 
+		/// <summary>
+		/// The service has ended (ServiceStop).
+		/// </summary>
 		public bool IsServiceStop()
 		{
-			return false;
+			return IsFailed() && resultStCd == ServerInterface.StatusCode.ServiceStop;
 		}
 
 		/// <summary>

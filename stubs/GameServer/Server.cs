@@ -15,11 +15,12 @@ namespace GameServer
 	/// Env.ActionServerType.PC) and answers each POST to prefix + action. The request is JSON
 	/// {sessionId, seqNum, version, param}; the reply is JSON {statusCode, serverTime, updateListVersion, param}.
 	/// Under maintenance (World.MaintenanceMessage set) every action gets Maintenance, with the
-	/// message in its param. A client older than World.LowestVersion gets NeededVersionUpdate, a
-	/// login from a client newer than World.Version VersionForApplication. Every action but the
-	/// logins and the debug one needs the session of the last login (a session a newer login
-	/// ended gets MultipleLogin, any other NeededLogin), with a sequence number not seen before in
-	/// that session (requests sent together may arrive in any order).
+	/// message in its param; while World.ResetStatus is set, every action gets that status. A
+	/// client older than World.LowestVersion gets NeededVersionUpdate, a login from a client newer
+	/// than World.Version VersionForApplication. Every action but the logins and the debug one
+	/// needs the session of the last login (a session a newer login ended gets MultipleLogin, any
+	/// other NeededLogin), with a sequence number not seen before in that session (requests sent
+	/// together may arrive in any order).
 	/// </summary>
 	public class Server : IDisposable
 	{
@@ -127,6 +128,10 @@ namespace GameServer
 					{
 						param = new { message = World.MaintenanceMessage };
 						throw new Refused(Status.Maintenance, "under maintenance");
+					}
+					if (World.ResetStatus != null)
+					{
+						throw new Refused(World.ResetStatus.Value, "the world's reset status");
 					}
 					Func<World, User, JsonData, object> handler;
 					if (!s_actions.TryGetValue(action, out handler))

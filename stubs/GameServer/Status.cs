@@ -16,5 +16,8 @@ namespace GameServer
 		NeededVersionUpdate = 7,
 		MultipleLogin = 8,
 		NeededLogin = 9,
+		WaitingReset = 10,
+		RequestReset = 11,
+		ServiceStop = 12,
 	}
 }

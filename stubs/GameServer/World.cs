@@ -36,6 +36,11 @@ namespace GameServer
 		/// While set, the server is under maintenance and every action answers with this message.
 		/// </summary>
 		public string MaintenanceMessage;
+		/// <summary>
+		/// While set (WaitingReset, RequestReset or ServiceStop), every action answers with this
+		/// status.
+		/// </summary>
+		public Status? ResetStatus;
 		public int RefundStatus;
 		public int ServiceStatus;
 		public long EnergyRefreshTime = 600;

@@ -90,6 +90,24 @@ public class MenuRequestErrorTests : ServerTests
 	}
 
 	[Fact]
+	public void TheServiceEndOrAResetTheServerAsksForShowsOkWhichResetsTheGameAndAWaitingResetIsKept()
+	{
+		Boot();
+		m_world.ResetStatus = GameServer.Status.ServiceStop;
+		ShowsError(MenuTests.Text("GAME_SERVICE_END_ERROR"), true, false, false);
+		MenuTests.Press("OK");
+		m_world.ResetStatus = GameServer.Status.RequestReset;
+		ShowsError(MenuTests.Text("ERROR_TIMEOVER"), true, false, false);
+		MenuTests.Press("OK");
+		Assert.Equal(2, m_resets.m_games);
+
+		m_world.ResetStatus = GameServer.Status.WaitingReset;
+		Assert.Equal(ServerInterface.StatusCode.WaitingReset, Fails("ServerRetrievePlayerState"));
+		Frames(MenuTests.SETTLE);
+		Assert.True(CommunicationErrorWatcher.Instance.IsWaitReset && m_dialog.guiTrigger.Idling);
+	}
+
+	[Fact]
 	public void ATimeoutShowsOkWhichSendsTheRequestAgain()
 	{
 		Boot();
