@@ -20,7 +20,7 @@ public static class Program
 		string saveDir = Path.Combine(root, "host", "Save");
 		Directory.CreateDirectory(saveDir);
 		BootScene.Configure(root, saveDir);
-		StartGameServer();
+		StartGameServer(saveDir);
 		BootScene.Build();
 		if (args.Contains("--server-test"))
 		{
@@ -80,19 +80,22 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Starts the game-server stand-in in this process unless something answers on localhost
-	/// already.
+	/// Starts the game-server stand-in in this process, keeping its players in the save folder
+	/// between starts, unless something answers on localhost already; returns it, or null.
 	/// </summary>
-	private static void StartGameServer()
+	public static GameServer.Server StartGameServer(string saveDir)
 	{
+		GameServer.Server server = new GameServer.Server(new GameServer.World()) { UsersFile = Path.Combine(saveDir, "GameServerUsers.json") };
 		try
 		{
-			new GameServer.Server(new GameServer.World()).Start();
+			server.Start();
+			return server;
 		}
 		catch (System.Net.HttpListenerException)
 		{
 			Console.WriteLine("A game server answers on localhost already: using it.");
 		}
+		return null;
 	}
 
 	/// <summary>

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Threading.Tasks;
 using LitJson;
 
@@ -59,6 +60,8 @@ namespace GameServer
 			{ "Multi/postResult", MultiActions.PostResult },
 		};
 
+		private static readonly JsonSerializerOptions s_usersJson = new JsonSerializerOptions { IncludeFields = true };
+
 		private HttpListener m_listener = new HttpListener();
 		private string m_path;
 
@@ -72,8 +75,18 @@ namespace GameServer
 		/// </summary>
 		public World World { get; set; }
 
+		/// <summary>
+		/// The file the World's users are kept in between starts: read on Start when it exists,
+		/// written after each request. Null keeps them in memory only.
+		/// </summary>
+		public string UsersFile { get; set; }
+
 		public void Start(string prefix = DefaultPrefix)
 		{
+			if (File.Exists(UsersFile))
+			{
+				World.Users = JsonSerializer.Deserialize<List<User>>(File.ReadAllText(UsersFile), s_usersJson);
+			}
 			m_path = new Uri(prefix).AbsolutePath;
 			m_listener.Prefixes.Add(prefix);
 			m_listener.Start();
@@ -180,6 +193,10 @@ namespace GameServer
 				{
 					status = Status.OtherError;
 					Console.Error.WriteLine("GameServer: " + action + " failed: " + e.Message);
+				}
+				if (UsersFile != null)
+				{
+					File.WriteAllText(UsersFile, JsonSerializer.Serialize(World.Users, s_usersJson));
 				}
 			}
 			return JsonMapper.ToJson(new Dictionary<string, object> { { "statusCode", (int)status }, { "serverTime", World.Now() }, { "updateListVersion", World.UpdateListVersion }, { "param", param } });

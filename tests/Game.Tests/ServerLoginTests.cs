@@ -113,4 +113,38 @@ public class ServerLoginTests : ServerTests
 
 		Assert.Equal("Again", ServerInterface.LoginState.m_nickName);
 	}
+
+	[Fact]
+	public void AHostStartLogsInWithTheIdThatAnEarlierStartSaved()
+	{
+		StopServer();
+		try
+		{
+			string[] ids = new string[2];
+			for (int start = 0; start < 2; start++)
+			{
+				EngineRuntime.Reset();
+				BootScene.Configure(Root, m_dataDir);
+				using (GameServer.Server server = Program.StartGameServer(m_dataDir))
+				{
+					BootScene.Build();
+					foreach (string button in new[] { "Test Server", "Login", "Server Login" })
+					{
+						EngineRuntime.QueueClick(button);
+						Frames(2);
+					}
+					m_replies.Clear();
+					EngineRuntime.QueueClick("ServerLogin");
+					Until(() => m_replies.Has("ServerLogin_Succeeded") || m_replies.Has("ServerLogin_Failed"));
+					Assert.True(m_replies.Has("ServerLogin_Succeeded"));
+					ids[start] = ServerInterface.LoginState.m_loginId;
+				}
+			}
+			Assert.Equal(ids[0], ids[1]);
+		}
+		finally
+		{
+			StartServer();
+		}
+	}
 }
