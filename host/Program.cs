@@ -91,9 +91,13 @@ public static class Program
 			server.Start();
 			return server;
 		}
-		catch (System.Net.HttpListenerException)
+		catch (System.Net.HttpListenerException e) when (e.ErrorCode == new System.Net.Sockets.SocketException((int)System.Net.Sockets.SocketError.AddressAlreadyInUse).ErrorCode)
 		{
 			Console.WriteLine("A game server answers on localhost already: using it.");
+		}
+		catch (System.Net.HttpListenerException e)
+		{
+			Console.WriteLine("The game server stand-in could not start: " + e.Message);
 		}
 		return null;
 	}
