@@ -21,7 +21,7 @@ public static class Program
 		string saveDir = Path.Combine(root, "host", "Save");
 		Directory.CreateDirectory(saveDir);
 		BootScene.Configure(root, saveDir);
-		StartGameServer();
+		StartGameServer(saveDir);
 		BootScene.Build();
 		if (args.Contains("--server-test"))
 		{
@@ -95,19 +95,26 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Starts the game-server stand-in in this process unless something answers on localhost
-	/// already.
+	/// Starts the game-server stand-in in this process, keeping its players in the save folder
+	/// between starts, unless something answers on localhost already; returns it, or null.
 	/// </summary>
-	private static void StartGameServer()
+	public static GameServer.Server StartGameServer(string saveDir)
 	{
+		GameServer.Server server = new GameServer.Server(new GameServer.World()) { UsersFile = Path.Combine(saveDir, "GameServerUsers.json") };
 		try
 		{
-			new GameServer.Server(new GameServer.World()).Start();
+			server.Start();
+			return server;
 		}
-		catch (System.Net.HttpListenerException)
+		catch (System.Net.HttpListenerException e) when (e.ErrorCode == new System.Net.Sockets.SocketException((int)System.Net.Sockets.SocketError.AddressAlreadyInUse).ErrorCode)
 		{
 			Console.WriteLine("A game server answers on localhost already: using it.");
 		}
+		catch (System.Net.HttpListenerException e)
+		{
+			Console.WriteLine("The game server stand-in could not start: " + e.Message);
+		}
+		return null;
 	}
 
 	/// <summary>

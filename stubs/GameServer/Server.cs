@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Threading.Tasks;
 using LitJson;
 
@@ -15,11 +16,12 @@ namespace GameServer
 	/// Env.ActionServerType.PC) and answers each POST to prefix + action. The request is JSON
 	/// {sessionId, seqNum, version, param}; the reply is JSON {statusCode, serverTime, updateListVersion, param}.
 	/// Under maintenance (World.MaintenanceMessage set) every action gets Maintenance, with the
-	/// message in its param. A client older than World.LowestVersion gets NeededVersionUpdate, a
-	/// login from a client newer than World.Version VersionForApplication. Every action but the
-	/// logins and the debug one needs the session of the last login (a session a newer login
-	/// ended gets MultipleLogin, any other NeededLogin), with a sequence number not seen before in
-	/// that session (requests sent together may arrive in any order).
+	/// message in its param; while World.ResetStatus is set, every action gets that status. A
+	/// client older than World.LowestVersion gets NeededVersionUpdate, a login from a client newer
+	/// than World.Version VersionForApplication. Every action but the logins and the debug one
+	/// needs the session of the last login (a session a newer login ended gets MultipleLogin, any
+	/// other NeededLogin), with a sequence number not seen before in that session (requests sent
+	/// together may arrive in any order).
 	/// </summary>
 	public class Server : IDisposable
 	{
@@ -58,6 +60,8 @@ namespace GameServer
 			{ "Multi/postResult", MultiActions.PostResult },
 		};
 
+		private static readonly JsonSerializerOptions s_usersJson = new JsonSerializerOptions { IncludeFields = true };
+
 		private HttpListener m_listener = new HttpListener();
 		private string m_path;
 
@@ -71,8 +75,18 @@ namespace GameServer
 		/// </summary>
 		public World World { get; set; }
 
+		/// <summary>
+		/// The file the World's users are kept in between starts: read on Start when it exists,
+		/// written after each request. Null keeps them in memory only.
+		/// </summary>
+		public string UsersFile { get; set; }
+
 		public void Start(string prefix = DefaultPrefix)
 		{
+			if (File.Exists(UsersFile))
+			{
+				World.Users = JsonSerializer.Deserialize<List<User>>(File.ReadAllText(UsersFile), s_usersJson);
+			}
 			m_path = new Uri(prefix).AbsolutePath;
 			m_listener.Prefixes.Add(prefix);
 			m_listener.Start();
@@ -128,6 +142,10 @@ namespace GameServer
 						param = new { message = World.MaintenanceMessage };
 						throw new Refused(Status.Maintenance, "under maintenance");
 					}
+					if (World.ResetStatus != null)
+					{
+						throw new Refused(World.ResetStatus.Value, "the world's reset status");
+					}
 					Func<World, User, JsonData, object> handler;
 					if (!s_actions.TryGetValue(action, out handler))
 					{
@@ -175,6 +193,10 @@ namespace GameServer
 				{
 					status = Status.OtherError;
 					Console.Error.WriteLine("GameServer: " + action + " failed: " + e.Message);
+				}
+				if (UsersFile != null)
+				{
+					File.WriteAllText(UsersFile, JsonSerializer.Serialize(World.Users, s_usersJson));
 				}
 			}
 			return JsonMapper.ToJson(new Dictionary<string, object> { { "statusCode", (int)status }, { "serverTime", World.Now() }, { "updateListVersion", World.UpdateListVersion }, { "param", param } });

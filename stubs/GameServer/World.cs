@@ -36,16 +36,37 @@ namespace GameServer
 		/// While set, the server is under maintenance and every action answers with this message.
 		/// </summary>
 		public string MaintenanceMessage;
+		/// <summary>
+		/// While set (WaitingReset, RequestReset or ServiceStop), every action answers with this
+		/// status.
+		/// </summary>
+		public Status? ResetStatus;
 		public int RefundStatus;
 		public int ServiceStatus;
 		public long EnergyRefreshTime = 600;
 		public Item InviteBaseIncentive = new Item(RedStarRings, 5);
 
 		public int CharacterCount = 8;
-		public int[] SkillIds = { 0, 1, 2, 3 };
+		/// <summary>
+		/// The skills every character has: the shared ones of the game's skill table, whose ids
+		/// count from 1.
+		/// </summary>
+		public int[] SkillIds = { 1, 2, 3, 4 };
 		public int CharacterRingPrice = 3000;
 		public int CharacterRedStarRingPrice = 30;
-		public int RedStarRingsPerPurchase = 10;
+		/// <summary>
+		/// The red star rings of each store product, by the product ids of the game's purchase
+		/// menu (DebugPurchase).
+		/// </summary>
+		public Dictionary<string, int> ProductRedStarRings = new Dictionary<string, int>
+		{
+			{ "jp.co.belletra.test.sdl.00", 5 },
+			{ "jp.co.belletra.test.sdl.01", 10 },
+			{ "jp.co.belletra.test.sdl.02", 25 },
+			{ "jp.co.belletra.test.sdl.03", 50 },
+			{ "jp.co.belletra.test.sdl.04", 100 },
+			{ "jp.co.belletra.test.sdl.05", 200 },
+		};
 		public List<Item> NewUserItems = new List<Item> { new Item(Rings, 5000), new Item(RedStarRings, 50) };
 		public List<Item> WelcomePresents = new List<Item> { new Item(Rings, 1000) };
 		public List<int> TitleIds = new List<int> { 1, 2, 3, 4, 5 };
