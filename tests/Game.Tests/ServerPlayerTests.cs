@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Belletra;
+using UnityEngine;
 using Xunit;
 
 public class ServerPlayerTests : ServerTests
@@ -116,5 +117,28 @@ public class ServerPlayerTests : ServerTests
 		ServerOperatorMessageEntry operatorMessage = Assert.Single((List<ServerOperatorMessageEntry>)lists[1]);
 		Assert.Equal(5, operatorMessage.m_presentState.m_num);
 		Assert.Equal(1, ((ServerPlayerState)Succeeds("ServerRetrievePlayerState")[0]).m_numUnreadMessages);
+	}
+
+	[Fact]
+	public void APaidProductsReceiptRaisesThePlayersRedStarRingsByItsCount()
+	{
+		Login();
+		DebugPurchase debug = Add<DebugPurchase>();
+		Frames(1);
+		debug.OpenMenuInGameStart();
+		EngineRuntime.QueueClick("RequestProduct");
+		Frames(2);
+		string product = Get<List<string>>(debug, "mProductList")[3];
+		int before = RedStarRings();
+
+		XeLib.Purchase.CompletePaymentForTest(product);
+		Until(() => XeLib.Purchase.GetUnsentReceiptCount() == 0);
+
+		Assert.Equal(before + m_world.ProductRedStarRings[product], RedStarRings());
+	}
+
+	int RedStarRings()
+	{
+		return ((List<ServerGameItemData>)Succeeds("ServerGetGameItemList")[0]).Find(i => i.m_itemId == Constants.MakeId(Constants.ID_TYPE_RED_STAR_RING, 0)).m_num;
 	}
 }
