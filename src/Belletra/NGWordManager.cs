@@ -20,6 +20,7 @@ namespace Belletra
 
 		private List<string> m_words = new List<string>();
 		private WWW m_www = null;
+		private bool m_isLoadDefault = false;
 
 		/// <summary>
 		/// The one NGWordManager; null before Create.
@@ -93,6 +94,7 @@ namespace Belletra
 			string fileName = (info != null && !string.IsNullOrEmpty(info.serverName)) ? info.serverName : DEFAULT_FILE_NAME;
 			CancelDownload();
 			isLoaded = false;
+			m_isLoadDefault = (fileName == DEFAULT_FILE_NAME);
 			m_www = new WWW(Env.MakeFileURL(fileName, true));
 			CheckDownload();
 		}
@@ -131,7 +133,8 @@ namespace Belletra
 		}
 
 		/// <summary>
-		/// Takes in the downloaded list once the download is done.
+		/// Takes in the downloaded list once the download is done; when the server's file fails,
+		/// loads the default file instead.
 		/// </summary>
 		private void CheckDownload()
 		{
@@ -144,6 +147,11 @@ namespace Belletra
 			if (!string.IsNullOrEmpty(www.error))
 			{
 				Debug.LogWarning("NGWordManager: loading the word list failed: " + www.error);
+				if (!m_isLoadDefault)
+				{
+					m_isLoadDefault = true;
+					m_www = new WWW(Env.MakeFileURL(DEFAULT_FILE_NAME, true));
+				}
 				return;
 			}
 			SetWords(www.text);

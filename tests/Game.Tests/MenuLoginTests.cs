@@ -173,6 +173,21 @@ public class MenuLoginTests : MenuTests
 	}
 
 	[Fact]
+	public void AMissingServerNgWordFileFallsBackToTheDefaultList()
+	{
+		ClearStatics(typeof(NGWordManager));
+		ClearStatics(typeof(FileVersionManager));
+		NGWordManager.Create();
+		FileVersionManager.Create();
+		FileVersionManager.Instance.GetInfo(Constants.FILE_NGWORD).SetNewVersion(2, "ngword_00000002.txt");
+		Server server = StartAfterLogin(false, "xBadWordx");
+
+		Assert.True(Shows(string.Format(Text("ALERT_NG_NICKNAME"), "x*******x")));
+		Press("OK");
+		Assert.False(server.m_finished);
+	}
+
+	[Fact]
 	public void OnceWatchedANewerDataVersionIsLoadedOnceInTheBackground()
 	{
 		BootMenus();
