@@ -4,7 +4,8 @@ using Belletra;
 /// <summary>
 /// Watches the client data version once the login has loaded it: when the server reports an
 /// update-list version (ServerParam.updateListVersion) newer than the one loaded, and no login
-/// runs, the required data are reloaded in the background, once for that version.
+/// runs, the required data are reloaded in the background, forced as the login loads them (so a
+/// reload after a failure fetches every file again), once for that version.
 /// </summary>
 public class ClientDataVersionWatcher : MonoBehaviour
 {
@@ -41,7 +42,7 @@ public class ClientDataVersionWatcher : MonoBehaviour
 		{
 			m_loading = true;
 			m_requestedVersion = serverVersion;
-			EventDispatch.GenerateEvent("LoadRequiredData", MenuLoadRequiredData.emTarget.All, false, true);
+			EventDispatch.GenerateEvent("LoadRequiredData", MenuLoadRequiredData.emTarget.All, true, true);
 		}
 	}
 

@@ -149,6 +149,29 @@ public class DataLoadTests : SceneTest
 	}
 
 	[Fact]
+	public void ReloadAfterAFailedBackgroundLoadFetchesTheFailedFileAgain()
+	{
+		string database = Path.Combine(CopyServer(), "Win", "database.bytes");
+		File.Move(database, database + ".away");
+		GameObject login = new GameObject("MenuServerLogin");
+		login.AddComponent<GuiTrigger>();
+		login.AddComponent<MenuServerLogin>();
+		ErrorDialogProperties dialog = Add<ErrorDialogProperties>();
+		Set(Add<CommunicationErrorWatcher>(), "m_dialogProperties", dialog);
+		Add<ClientDataVersionWatcher>().BeginWatch();
+		EventDispatch.GenerateEvent("OnBeginLoginFlow");
+		EventDispatch.GenerateEvent("OnEndLoginFlow", true, false, false);
+		Frames(2 * MenuTests.SETTLE);
+		Assert.False((bool)Assert.Single(m_finished)[0]);
+		Assert.Equal(MenuTests.Text("ERROR_RELOAD"), dialog.messageLabel.text);
+
+		File.Move(database + ".away", database);
+		MenuTests.Press("Reload");
+		Assert.True((bool)m_finished.Last()[0]);
+		Assert.False(DbManager.Instance.IsFailed);
+	}
+
+	[Fact]
 	public void GetStringAnswersFromTheDownloadedMessageFile()
 	{
 		Assert.Equal("Ranking", LanguageStrings.First.GetString("RANKING_TITLE"));

@@ -66,7 +66,7 @@ public class MenuLoginTests : MenuTests
 
 		void Event_LoadRequiredData(MenuLoadRequiredData.emTarget target, bool isForce, bool isBackground)
 		{
-			m_background += (target == MenuLoadRequiredData.emTarget.All && !isForce && isBackground) ? 1 : 0;
+			m_background += (target == MenuLoadRequiredData.emTarget.All && isForce && isBackground) ? 1 : 0;
 		}
 	}
 
