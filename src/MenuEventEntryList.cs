@@ -23,10 +23,15 @@ public class MenuEventEntryList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A new row copied from template (the list's own when null), the index-th of the list.
+	/// The index-th row of the list: the one there when it exists, else a new row copied from
+	/// template (the list's own when null).
 	/// </summary>
 	public MenuEntryInfo AddItem(MenuEntryInfo template, int index)
 	{
+		if (index < m_items.Count)
+		{
+			return m_items[index];
+		}
 		GameObject row = NGUITools.AddChild(m_grid.gameObject, (template ?? m_template).gameObject);
 		row.name = "Item" + index;
 		row.SetActive(true);

@@ -123,6 +123,14 @@ public class HomeRankingTests : ServerTests
 	}
 
 	[Fact]
+	public void ReopeningThePageShowsEachRowOnce()
+	{
+		m_page.SetActive(false);
+		m_page.SetActive(true);
+		Assert.Equal(new[] { "more above", "24", "25", "26", "27", "28", "29", "30", "31" }, Page().Select(Rank));
+	}
+
+	[Fact]
 	public void APressWhileLoadingIsIgnoredAndARefusedPageLeavesTheListEmpty()
 	{
 		Requests requests = new Requests();
