@@ -12,11 +12,16 @@ public class MenuEventStatus : MonoBehaviour
 	[SerializeField] private GameObject m_totalCaption;
 
 	/// <summary>
-	/// The points the player holds in the event.
+	/// The points the player holds in the event after this run: by the event's type (score,
+	/// distance, enemies, time, rings, pearls), best types keep the best of the stored points and
+	/// the run's figure, total types add the figure. The figures are those the result's counters
+	/// show (no rings outside a mission).
 	/// </summary>
 	public static int GetCurrentPoint(ServerEventData eventData)
 	{
-		return eventData.point;
+		int[] figures = { (int)ScoreTracker.CurrentScore, (int)ScoreTracker.SonicDistanceTravelled, PlayerStats.GetCurrentStats().m_trackedStats[2], (int)ScoreTracker.SonicRunningTime, 0, ScoreTracker.PearlCount };
+		int figure = (eventData.type >= 1 && eventData.type <= 12) ? figures[(eventData.type - 1) / 2] : 0;
+		return Constants.Event.IsBest(eventData.type) ? Mathf.Max(eventData.point, figure) : eventData.point + figure;
 	}
 
 	public void Setting(ServerEventData eventData, int currentPoint)

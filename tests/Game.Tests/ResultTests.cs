@@ -255,7 +255,7 @@ public class ResultTests : ServerTests
 		Assert.Equal("1,500", Counter(8));
 		Assert.True(Get<GameObject>(m_scores[7], "m_effect").activeSelf);
 		Assert.Equal(1500, ServerInterface.EventState.eventData.point);
-		Assert.Equal("0", Get<UILabel>(page.Panel.GetComponentInChildren<MenuEventStatus>(), "m_pointText").text);
+		Assert.Equal("1,500", Get<UILabel>(page.Panel.GetComponentInChildren<MenuEventStatus>(), "m_pointText").text);
 		MenuTests.Press("Leaderboard");
 		Assert.True(MenuStack.Instance.GetComponentsInChildren<GuiTrigger>().Single(t => t.name == "Leaderboard").Visible);
 		MenuTests.Press("Retry");
