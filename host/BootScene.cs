@@ -76,6 +76,7 @@ public static class BootScene
 		CommunicationErrorWatcher watcher = new GameObject("CommunicationErrorWatcher").AddComponent<CommunicationErrorWatcher>();
 		SetField(watcher, "m_dialogProperties", errorDialog);
 		new GameObject("ClientDataVersionWatcher").AddComponent<ClientDataVersionWatcher>();
+		new GameObject("GameState").AddComponent<GameState>();
 	}
 
 	/// <summary>

@@ -1,9 +1,12 @@
 // Running-game stand-in: the game-state machine, which is not in these sources. It holds the mode
-// its callers set and read, and raises the events its callers wait for.
+// its callers set and read, and raises the events its callers wait for; on its boot-scene object
+// it hears "RequestGameReset".
+using UnityEngine;
+
 /// <summary>
 /// The game's top-level mode (menu or a run) and its resets.
 /// </summary>
-public class GameState
+public class GameState : MonoBehaviour
 {
 	public enum Mode
 	{
@@ -83,5 +86,19 @@ public class GameState
 	{
 		s_mode = mode;
 		EventDispatch.GenerateEvent("ResetGameState", mode);
+	}
+
+	void Awake()
+	{
+		EventDispatch.RegisterInterest("RequestGameReset", this);
+	}
+
+	/// <summary>
+	/// Resets the game: back to the menu, then "OnGameReset" to its listeners.
+	/// </summary>
+	void Event_RequestGameReset()
+	{
+		RequestReset(Mode.Menu);
+		EventDispatch.GenerateEvent("OnGameReset");
 	}
 }

@@ -8,13 +8,7 @@ public class MenuErrorTests : MenuTests
 {
 	class Listener
 	{
-		public int m_gameResets;
 		public int m_loads;
-
-		void Event_RequestGameReset()
-		{
-			m_gameResets++;
-		}
 
 		void Event_LoadRequiredData(MenuLoadRequiredData.emTarget target, bool isForce, bool isBackground)
 		{
@@ -33,7 +27,7 @@ public class MenuErrorTests : MenuTests
 		m_dialog = Add<ErrorDialogProperties>();
 		m_watcher = Add<CommunicationErrorWatcher>();
 		Set(m_watcher, "m_dialogProperties", m_dialog);
-		EventDispatch.RegisterInterest(new[] { "RequestGameReset", "LoadRequiredData" }, m_listener);
+		EventDispatch.RegisterInterest("LoadRequiredData", m_listener);
 		Frames(1);
 	}
 
@@ -56,14 +50,19 @@ public class MenuErrorTests : MenuTests
 	public void AnAccountChangeShowsOkWhichResetsTheGame()
 	{
 		Boot();
+		Add<GameState>();
+		Add<MenuFirstStart>();
+		GameState.RequestReset(GameState.Mode.LegendaryMission);
 		EventDispatch.GenerateEvent("OnBeginLoginFlow");
 		EventDispatch.GenerateEvent("OnEndLoginFlow", true, true, false);
 		Frames(SETTLE);
+		Assert.True(MenuFirstStart.IsStarted());
 
 		AssertDialog("ERROR_ACCOUNT_CHANGE", true, false, false);
 		Assert.True(GuiTrigger.IsButtonBlocked);
 		Press("OK");
-		Assert.Equal(1, m_listener.m_gameResets);
+		Assert.Equal(GameState.Mode.Menu, GameState.GetMode());
+		Assert.False(MenuFirstStart.IsStarted());
 		AssertClosed();
 	}
 
