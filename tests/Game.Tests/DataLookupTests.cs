@@ -35,7 +35,7 @@ public class DataLookupTests : SceneTest
 		DbMission mission = db.GetDbCtrMission().GetDbMission(2);
 		Assert.Equal(5, mission.Star3);
 		Assert.Equal(2, mission.GetTerms(1).Type);
-		Assert.Equal(-1, mission.GetTerms(2).Type);
+		Assert.Equal(-1, mission.GetTerms(3).Type);
 		Assert.Null(db.GetDbCtrMission().GetDbMission(4));
 		Assert.Equal(10f, db.GetDbCtrGame().GetDbGameInfo().MagnetDuration);
 		Assert.Equal(100f, db.GetDbCtrGame().GetDbGameInfo().FeverCount);

@@ -72,6 +72,19 @@ public class RunMissionTests : RunTests
 	}
 
 	[Fact]
+	public void MissionTwoClearsAtItsGoalWithTheScoreAndNoMoreThanThreeEnemies()
+	{
+		MissionManager manager = StartMission(2);
+		ScoreTracker.Score = 20000;
+		PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed] = 3;
+		Frames(1);
+		Assert.False(manager.IsFinish);
+		ScoreTracker.SonicDistanceTravelled = 1000f;
+		Frames(1);
+		Assert.True(manager.IsComplete);
+	}
+
+	[Fact]
 	public void GoalsSetByTheMultiplayRulesClearOnTheirOwn()
 	{
 		MissionManager manager = StartMission(0, m => m.SetGoal(Type.Distance, 1000));
