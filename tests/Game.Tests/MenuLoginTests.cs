@@ -66,7 +66,7 @@ public class MenuLoginTests : MenuTests
 
 		void Event_LoadRequiredData(MenuLoadRequiredData.emTarget target, bool isForce, bool isBackground)
 		{
-			m_background += (target == MenuLoadRequiredData.emTarget.All && !isForce && isBackground) ? 1 : 0;
+			m_background += (target == MenuLoadRequiredData.emTarget.All && isForce && isBackground) ? 1 : 0;
 		}
 	}
 
@@ -149,6 +149,21 @@ public class MenuLoginTests : MenuTests
 
 		Assert.Equal("x*******x", ServerInterface.LoginState.m_nickName);
 		Assert.Equal(0, PlayerPrefs.GetInt("Pref_NGWord_Check", 1));
+		Assert.False(server.m_finished);
+	}
+
+	[Fact]
+	public void AMissingServerNgWordFileFallsBackToTheDefaultList()
+	{
+		ClearStatics(typeof(NGWordManager));
+		ClearStatics(typeof(FileVersionManager));
+		NGWordManager.Create();
+		FileVersionManager.Create();
+		FileVersionManager.Instance.GetInfo(Constants.FILE_NGWORD).SetNewVersion(2, "ngword_00000002.txt");
+		Server server = StartAfterLogin(false, "xBadWordx");
+
+		Assert.True(Shows(string.Format(Text("ALERT_NG_NICKNAME"), "x*******x")));
+		Press("OK");
 		Assert.False(server.m_finished);
 	}
 
