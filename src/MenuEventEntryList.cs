@@ -23,15 +23,18 @@ public class MenuEventEntryList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The index-th row of the list: the one there when it exists, else a new row copied from
-	/// template (the list's own when null).
+	/// A hidden list drops its rows, so a reopened page shows only the rows of the page that comes back.
+	/// </summary>
+	void OnDisable()
+	{
+		ClearItem();
+	}
+
+	/// <summary>
+	/// A new row copied from template (the list's own when null), the index-th of the list.
 	/// </summary>
 	public MenuEntryInfo AddItem(MenuEntryInfo template, int index)
 	{
-		if (index < m_items.Count)
-		{
-			return m_items[index];
-		}
 		GameObject row = NGUITools.AddChild(m_grid.gameObject, (template ?? m_template).gameObject);
 		row.name = "Item" + index;
 		row.SetActive(true);

@@ -125,9 +125,15 @@ public class HomeRankingTests : ServerTests
 	[Fact]
 	public void ReopeningThePageShowsEachRowOnce()
 	{
+		MenuTests.Press("Top");
+		Assert.Equal(21, Page().Length);
+		for (int i = 26; i <= 30; i++)
+		{
+			m_world.Events[0].Points.Remove("u" + i);
+		}
 		m_page.SetActive(false);
 		m_page.SetActive(true);
-		Assert.Equal(new[] { "more above", "24", "25", "26", "27", "28", "29", "30", "31" }, Page().Select(Rank));
+		Assert.Equal(new[] { "more above", "24", "25", "26" }, Page().Select(Rank));
 	}
 
 	[Fact]
