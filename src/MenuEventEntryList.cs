@@ -23,7 +23,8 @@ public class MenuEventEntryList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A hidden list drops its rows, so a reopened page shows only the rows of the page that comes back.
+	/// A hidden list drops its rows, so a reopened page shows only the rows of the page that comes
+	/// back.
 	/// </summary>
 	void OnDisable()
 	{
