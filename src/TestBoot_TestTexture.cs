@@ -123,7 +123,7 @@ public class TestBoot_TestTexture : TestBoot_TestBase
 			// 入力
 			CustomGUI.Label( TextRect( 0, 3 ), "ID:[YYXXXX:YY=Category,XXXX=Index]" );
 			mText = CustomGUI.TextField( TextRect( 0, 4 ), mText );
-			// Non-digit characters are stripped so the text handed to int.Parse in
+			// Non-digit characters are stripped so the text handed to int.TryParse in
 			// OnGUI_LoadTexture holds digits only.
 			mText = Regex.Replace( mText, "[^0-9]", "" );
 		}
@@ -165,7 +165,13 @@ public class TestBoot_TestTexture : TestBoot_TestBase
 			return;
 		}
 
-		mKey = DLCManager.Instance.Load( int.Parse( mText ), DidDownloadSuccess, DidDownloadFailure );
+		// An empty or too long id loads nothing, as a failed load: the menu comes back.
+		int id;
+		IsExecuting = int.TryParse( mText, out id );
+		if( IsExecuting )
+		{
+			mKey = DLCManager.Instance.Load( id, DidDownloadSuccess, DidDownloadFailure );
+		}
 		mOnGUI = OnGUI_Standby;
 	}
 

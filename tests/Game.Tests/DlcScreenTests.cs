@@ -86,6 +86,10 @@ public class DlcScreenTests : SceneTest
 		Assert.True(Shows("Path:" + Env.MakeFileURL("Texture/999999.unity3d", true)));
 		Assert.Contains(EngineRuntime.LastFrameControls, c => c.Text == "Load");
 
+		// A cleared id loads nothing: the menu is back.
+		Load("Load", "");
+		Assert.Contains(EngineRuntime.LastFrameControls, c => c.Text == "Load");
+
 		Load("Back");
 		Assert.Equal("Texture>Main", listener.m_flow);
 		Assert.Empty(Loaded());
