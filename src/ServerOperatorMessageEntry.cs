@@ -14,7 +14,7 @@ public class ServerOperatorMessageEntry
 	public ServerOperatorMessageEntry()
 	{
 		// m_presentState is built here so CopyTo always has an object to write into.
-		m_messageId				= 2346789;
+		m_messageId				= 0;
 		m_title					= string.Empty;
 		m_content				= string.Empty;
 		m_expireTime			= 0;
