@@ -451,7 +451,7 @@ public partial class TestBoot_TestAssetBundle : TestBoot_TestBase
         cameraPos.z = -mCameraBasePosition.z + mCameraAdjustPosition;
         cameraPos.y = mCameraBasePosition.y;
         mMainCamera.transform.localPosition = cameraPos;
-        mMainCamera.transform.LookAt(cameraPos, Vector3.up);
+        mMainCamera.transform.LookAt(new Vector3(0.0f, cameraPos.y, 0.0f), Vector3.up);
     }
 
     private void UpdateObject()
