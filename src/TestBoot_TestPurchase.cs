@@ -141,11 +141,11 @@ public class TestBoot_TestPurchase : TestBoot_TestBase
 
 		/** TextField */
 		string tmp = mTargetIndex;
-		// An edit that does not parse as an int is rolled back to the previous text, so the index
-		// text always parses. Clearing the field keeps the old value.
+		// An edit that does not parse as an index of the product list is rolled back to the
+		// previous text, so the index text always does. Clearing the field keeps the old value.
 		mTargetIndex = GUI.TextField( GuiRect( 0, 20, 30, 5 ), mTargetIndex );
 		int xx = 0;
-		if( ! int.TryParse( mTargetIndex, out xx ) )
+		if( ! int.TryParse( mTargetIndex, out xx ) || xx < 0 || xx >= mProductList.Count )
 		{
 			mTargetIndex = tmp;
 		}
