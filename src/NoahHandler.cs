@@ -104,6 +104,7 @@ public class NoahHandler : MonoBehaviour, NoahHandlerInterface {
         switch(result)
         {
         case Noah.ResultState.OK:
+            m_retryCount = 0;
             break;
 
         case Noah.ResultState.NG_INVALID:
