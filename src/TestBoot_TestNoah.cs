@@ -67,18 +67,20 @@ public class TestBoot_TestNoah : TestBoot_TestBase
         }
 
         column++;
+        // An X or Y field that holds text that is not a number, such as an empty field, counts as 0.
+        float x, y;
+        float.TryParse(m_textX, out x);
+        float.TryParse(m_textY, out y);
         if (Belletra.CustomGUI.Button(ButtonRect(0, column), "Banner"))
         {
-            // float.Parse throws when the X or Y field holds text that is not a number, such as an
-            // empty field.
             NoahUnity.Noah.Instance.ShowBannerView(NoahUnity.Noah.BannerSize.SIZE_320x50,
-                        float.Parse(m_textX), float.Parse(m_textY));
+                        x, y);
         }
 
         if (Belletra.CustomGUI.Button(ButtonRect(1, column), "Banner 2x"))
         {
             NoahUnity.Noah.Instance.ShowBannerView(NoahUnity.Noah.BannerSize.SIZE_640x100,
-                        float.Parse(m_textX), float.Parse(m_textY));
+                        x, y);
         }
         if (Belletra.CustomGUI.Button(ButtonRect(2, column), "Banner Close"))
         {
