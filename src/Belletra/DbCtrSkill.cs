@@ -80,7 +80,7 @@ namespace Belletra
 		public bool IsExclusiveSkill(int skillId)
 		{
 			// Columns 0 to 3 are shared skills; columns from 4 on belong to individual characters.
-			return (GetSkillIndex(skillId) < EXCLUSIVE_SKILL_INDEX);
+			return (GetSkillIndex(skillId) >= EXCLUSIVE_SKILL_INDEX);
 		}
 
 		/// <summary>
@@ -96,8 +96,9 @@ namespace Belletra
 
 		public int GetExSkillParameter(int charaIndex, int level)
 		{
-			// Character 0 maps to column 4; with 11 columns, charaIndex must stay below 7.
-			return GetSkillParameter(EXCLUSIVE_SKILL_INDEX + charaIndex, level);
+			// Character 0 maps to column 4, whose skill id is 5; with 11 columns, charaIndex must
+			// stay below 7.
+			return GetSkillParameter(EXCLUSIVE_SKILL_INDEX + 1 + charaIndex, level);
 		}
 
 		/// <summary>
@@ -129,12 +130,12 @@ namespace Belletra
 
 		public int GetExAbilityID(int charaIndex)
 		{
-			return GetAbilityID(EXCLUSIVE_SKILL_INDEX + charaIndex, 0);
+			return GetAbilityID(EXCLUSIVE_SKILL_INDEX + 1 + charaIndex, 0);
 		}
 
 		public int GetExAbilityID(int charaIndex, int level)
 		{
-			return GetAbilityID(EXCLUSIVE_SKILL_INDEX + charaIndex, level);
+			return GetAbilityID(EXCLUSIVE_SKILL_INDEX + 1 + charaIndex, level);
 		}
 
 		public bool IsAbilityAddType(int skillId)
