@@ -112,7 +112,7 @@ namespace Belletra
 
 		/// <summary>
 		/// The model shows up only later, through OnLoadSuccess, so check IsLoaded before calling
-		/// play or Invisible.
+		/// play.
 		/// </summary>
 		public void Load()
 		{
@@ -181,15 +181,16 @@ namespace Belletra
 
 		public void Invisible()
 		{
-			// Throws if the model is absent; the game finished and suspended handlers call this as
-			// well.
-			this.m_model.SetActive( false );
+			// Without a model (before load, after a failed load or Destroy) there is nothing to hide.
+			if ( this.m_model != null ) {
+				this.m_model.SetActive( false );
+			}
 		}
 
 
 		public void Destroy()
 		{
-			this.m_model.SetActive( false );
+			this.Invisible();
 			GameObject.Destroy( this.m_model );
 			this.m_model = null;
 			this.m_isLoaded = false;

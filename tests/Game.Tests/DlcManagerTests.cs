@@ -110,6 +110,12 @@ public class DlcManagerTests : SceneTest
 		EventDispatch.GenerateEvent("OnGameFinished");
 		Assert.False(model.activeSelf);
 		Assert.False(eggman.IsAnim);
+
+		// Without its model it lets the game be suspended and finish.
+		eggman.Destroy();
+		EventDispatch.GenerateEvent("OnGameSuspended");
+		EventDispatch.GenerateEvent("OnGameFinished");
+		Assert.False(eggman.IsLoaded());
 	}
 
 	[Fact]
