@@ -56,7 +56,10 @@ namespace Belletra
         public bool Update()
         {
             if (DoUpdate() == true) {
-                mVersionInfo.UpdateCurrentVersion();
+                // A failed file keeps its old version, so that the next load fetches it again.
+                if (isFailed == false) {
+                    mVersionInfo.UpdateCurrentVersion();
+                }
                 return true;
             }
             return false;

@@ -71,7 +71,7 @@ namespace Belletra
 		}
 
 		/// <summary>
-		/// Steps the running updates; those that finish record their new version.
+		/// Steps the running updates; those that finish without failing record their new version.
 		/// </summary>
 		public void Update()
 		{

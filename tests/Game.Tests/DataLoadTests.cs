@@ -149,6 +149,22 @@ public class DataLoadTests : SceneTest
 	}
 
 	[Fact]
+	public void AFailedFileKeepsItsOldVersionSoTheNextLoadFetchesItAgain()
+	{
+		string database = Path.Combine(CopyServer(), "Win", "database.bytes");
+		Load(MenuLoadRequiredData.emTarget.List, true, true);
+		File.Move(database, database + ".away");
+		Assert.False((bool)Load(MenuLoadRequiredData.emTarget.Data, false, true)[0]);
+		Assert.Equal(0, Version(Constants.FILE_DATABASE));
+		Assert.Equal(1, Version(Constants.FILE_MESSAGE));
+
+		File.Move(database + ".away", database);
+		Assert.True((bool)Load(MenuLoadRequiredData.emTarget.Data, false, true)[0]);
+		Assert.Equal(1, Version(Constants.FILE_DATABASE));
+		Assert.Equal(3, DbManager.Instance.GetDbCtrMission().Count);
+	}
+
+	[Fact]
 	public void ReloadAfterAFailedBackgroundLoadFetchesTheFailedFileAgain()
 	{
 		string database = Path.Combine(CopyServer(), "Win", "database.bytes");
