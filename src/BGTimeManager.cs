@@ -61,6 +61,8 @@ public class BGTimeManager : MonoBehaviour {
 
 		// 一応デフォルトテキスチャをロード
 		LoadDefaultTexture();
+		// Shows them now, so the textures loaded in advance are those of the next time of day.
+		UpdateTex();
 	}
 
 	/// <summary>

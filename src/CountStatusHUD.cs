@@ -33,7 +33,7 @@ public class CountStatusHUD : MonoBehaviour
 		MissionManager.Content content = MissionManager.Instance.Contents[(int)m_monitorType];
 		if( content.IsOverComplete() ) {
 			MissionManager.Instance.PlayCompleteAudio();
-			m_completeObj.SetActive( true );
+			SetStatus(false, true, false);
 			// Clearing the monitor makes the completion sound and icon fire only once.
 			m_monitorType = MissionManager.emType.None;
 		}
