@@ -872,8 +872,9 @@ public class MenuMileageMap : MonoBehaviour
 				if(targetNode.PosCompareTo(m_goalNode))
 				{
 					// The stored goal node takes over the found parent chain, so walks can start
-					// from m_goalNode.
+					// from m_goalNode. Its steps from the start are the route's length.
 					targetNode.CopyTo(m_goalNode);
+					m_routeCount = m_goalNode.GetCostFromStartNode();
 					break;
 				}
 
@@ -914,7 +915,7 @@ public class MenuMileageMap : MonoBehaviour
 						{
 							if(parentNode.GetTotalCost() < node.GetTotalCost())
 							{
-								node = parentNode;
+								parentNode.CopyTo(node);
 							}
 						}
 						else
@@ -931,7 +932,6 @@ public class MenuMileageMap : MonoBehaviour
 							else
 							{
 								openList.Add(parentNode);
-								m_routeCount++;
 							}
 						}
 					}

@@ -268,6 +268,21 @@ public class MapTests : ServerTests
 		Assert.Equal(new[] { 5, 6 }, user.CompletedTutorials.OrderBy(id => id));
 	}
 
+	/// <summary>
+	/// A road chip that also opens upwards (a dead end off the road at the top of the first chip).
+	/// </summary>
+	[Fact]
+	public void ADeadEndOffTheRoadLeavesTheMarkersWhereTheRoadAloneWouldPutThem()
+	{
+		DbCtrRoadPattern roads = Get<DbCtrRoadPattern>(DbManager.Instance, "m_roadPattern");
+		Get<Dictionary<int, DbRoadPatternInfo>>(roads, "mDic").Add(510006, new DbRoadPatternInfo(510006, 0, 1, 0, 1, 1, 1, 0, 0, 0));
+		m_world.Maps[0].Layout[0] = 510006;
+		LoginPlayer(false);
+		ShowWindow();
+		UntilShown(1);
+		Assert.Equal(new[] { new Vector2(10, -10), new Vector2(40, -40), new Vector2(70, -70) }, Missions().Select(At));
+	}
+
 	[Fact]
 	public void MultiplayShowsTheEndedRoomsOneByOneThenOpensTheChosenRoomWhoseRuleBecomesTheGoal()
 	{
