@@ -376,7 +376,8 @@ public class MenuMileageMap : MonoBehaviour
 			m_waitList.Clear();
 		}
 
-		if(m_player != null)
+		// The player listed on this map is updated by the loop below, so only once a frame.
+		if(m_player != null && !m_objectList.Contains(m_player))
 		{
 			m_player.DoUpdate();
 		}
