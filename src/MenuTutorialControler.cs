@@ -165,9 +165,9 @@ public class MenuTutorialControler : MonoBehaviour
         if (m_nextTutorial != null)
         {
             // StartCoroutine needs an active GameObject, and SetVisible(false) has just
-            // deactivated this one, so it is switched back on before the next step is launched.
-            gameObject.SetActive(true);
-            StartCoroutine(NextTutorial(0.5f));
+            // deactivated this one, so the next step's object is switched on and launches it.
+            m_nextTutorial.gameObject.SetActive(true);
+            m_nextTutorial.StartCoroutine(NextTutorial(0.5f));
         }
 
         m_isStart = false;

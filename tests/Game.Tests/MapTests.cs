@@ -266,6 +266,7 @@ public class MapTests : ServerTests
 		ResultTests.Ok(DialogStack.Type.MessagePopup, MenuTests.Text("TUTORIAL_MENU06"));
 		Until(() => user.CompletedTutorials.Count == 2);
 		Assert.Equal(new[] { 5, 6 }, user.CompletedTutorials.OrderBy(id => id));
+		Assert.False(step.gameObject.activeSelf);
 	}
 
 	/// <summary>
