@@ -403,6 +403,7 @@ public class MenuMileageWindow : MenuBase<MenuMileageWindow>
 		GuiTrigger.ButtonBlockOn(GuiTrigger.eButtonBlockMode.Error);
 
 		EventDispatch.RegisterInterest("ServerSetTutorialComplete_Succeeded", this);
+		EventDispatch.RegisterInterest("ServerSetTutorialComplete_Failed", this);
 
 		for( int i = 0; i < s_multiplayTutorialID.Length; ++i )
 		{
@@ -410,8 +411,8 @@ public class MenuMileageWindow : MenuBase<MenuMileageWindow>
 			{
 				m_isTutorialSend = true;
 				MenuTutorialSystem.Instance.UpdateComplete( s_multiplayTutorialID[i] );
-				// Each undone id is saved one at a time, and the loop waits for the success event
-				// before sending the next. A failed send never clears the flag.
+				// Each undone id is saved one at a time, and the loop waits for the success or
+				// failure event before sending the next.
 				while( m_isTutorialSend )
 				{
 					yield return null;
@@ -420,11 +421,17 @@ public class MenuMileageWindow : MenuBase<MenuMileageWindow>
 		}
 
 		EventDispatch.UnregisterInterest("ServerSetTutorialComplete_Succeeded", this);
+		EventDispatch.UnregisterInterest("ServerSetTutorialComplete_Failed", this);
 
 		GuiTrigger.ButtonBlockOff(GuiTrigger.eButtonBlockMode.Error);
 	}
 
 	private void Event_ServerSetTutorialComplete_Succeeded()
+	{
+		m_isTutorialSend = false;
+	}
+
+	private void Event_ServerSetTutorialComplete_Failed(ServerInterface.StatusCode statusCode)
 	{
 		m_isTutorialSend = false;
 	}

@@ -91,6 +91,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		"ServerPostMultiResults_Succeeded",
 		"ServerPostMultiResults_Failed",
 		"ServerSetTutorialComplete_Succeeded",
+		"ServerSetTutorialComplete_Failed",
 		"OnRetryActivation",
 		"ResetGameState",
 	};
@@ -408,7 +409,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 	private IEnumerator UpdateTutorialPopup( Constants.Tutorial.emId tutorialId )
 	{
 		// Each tutorial tip shows only once. After it closes, the coroutine waits until the server
-		// confirms completion through Event_ServerSetTutorialComplete_Succeeded, which clears
+		// answers the completion: Event_ServerSetTutorialComplete_Succeeded or _Failed clears
 		// m_isTutorialSend.
 		if (!MenuTutorialSystem.Instance.IsDone(tutorialId)) {
 			bool isOpen = true;
@@ -421,8 +422,8 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			
 			m_isTutorialSend = true;
 			MenuTutorialSystem.Instance.UpdateComplete(tutorialId);
-			// There is no timeout here. If the confirmation event never arrives, the sequence
-			// stops at this point and the buttons stay hidden.
+			// There is no timeout here. If no answer ever arrives, the sequence stops at this
+			// point and the buttons stay hidden.
 			while (m_isTutorialSend) { yield return null; }
 		}
 	}
@@ -536,6 +537,14 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// The tutorial-complete reply also counts as a posted result, because it sets
 		// m_resultPosted.
 		m_resultPosted = true;
+		m_isTutorialSend = false;
+	}
+	
+	//==========================================================================
+	//		* Event_ServerSetTutorialComplete_Failed
+	//--------------------------------------------------------------------------
+	private void Event_ServerSetTutorialComplete_Failed( ServerInterface.StatusCode statusCode )
+	{
 		m_isTutorialSend = false;
 	}
 	

@@ -269,6 +269,21 @@ public class MapTests : ServerTests
 		Assert.False(step.gameObject.activeSelf);
 	}
 
+	[Fact]
+	public void AMultiplayTutorialWhoseSaveFailsStillSavesTheNextAndFreesTheMenu()
+	{
+		GameServer.User user = LoginPlayer(false);
+		m_world.TutorialIds.Remove(3);
+		ShowWindow(Constants.Tutorial.emId._3);
+		UntilShown(1);
+		foreach (string label in new[] { "TUTORIAL_MENU20", "TUTORIAL_MENU21", "TUTORIAL_MENU22" })
+		{
+			ResultTests.Ok(DialogStack.Type.MessagePopup, MenuTests.Text(label));
+		}
+		Until(() => !GuiTrigger.IsButtonBlocked);
+		Assert.Equal(new[] { 7 }, user.CompletedTutorials);
+	}
+
 	/// <summary>
 	/// A road chip that also opens upwards (a dead end off the road at the top of the first chip).
 	/// </summary>

@@ -313,4 +313,20 @@ public class ResultTests : ServerTests
 		Until(() => MenuTests.Button("OK") != null);
 		Assert.Equal(new[] { 8, 9 }, user.CompletedTutorials.OrderBy(id => id));
 	}
+
+	[Fact]
+	public void ATipWhoseSaveFailsStillEndsInTheButtons()
+	{
+		Login();
+		m_world.TutorialIds.Remove(9);
+		GameState.SetGameMode(GameState.GameMode.Mission);
+		m_mission.SetNumber(1);
+		m_mission.ServerData = new ServerMissionData();
+		AddResultPage().Show(false);
+		Frames(1);
+		EventDispatch.GenerateEvent("ServerMissionPostResult_Succeeded", ServerInterface.PlayerState, 0, 0, new List<ServerMissionIncentiveData>(), 0);
+		Ok(DialogStack.Type.MessagePopup, MenuTests.Text("TUTORIAL_MISSION_RESULT"));
+		Until(() => MenuTests.Button("OK") != null);
+	}
+
 }
