@@ -703,8 +703,8 @@ public class MenuMileageWindow : MenuBase<MenuMileageWindow>
 
 	public int GetMapNum()
 	{
-		// Returns the page number plus one, even though the page was set straight from the map id.
-		return m_camera.ScrollPageNum + 1;
+		// The page number is the id of the map shown.
+		return m_camera.ScrollPageNum;
 	}
 
 	public MenuTutorialControler GetTutorialControler( Belletra.Constants.Tutorial.emId id )
