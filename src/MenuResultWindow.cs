@@ -501,10 +501,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// The grade-0 mission item is set to grade 999. Sorting by grade then puts star rewards
 		// first, in order, and the mission item last.
 		if (m_missionIncentiveList.Count > 0) {
-			int magnetId = Constants.MakeId( (int)Constants.ItemType.MissionItem, 0 );
 			for (int i = 0; i < m_missionIncentiveList.Count; ++i) {
 				ServerMissionIncentiveData itemList = m_missionIncentiveList[i];
-				if (itemList.m_itemId == magnetId) {
+				if (itemList.m_grade == 0) {
 					itemList.m_grade = 999;
 				}
 			}

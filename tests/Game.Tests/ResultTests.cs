@@ -300,7 +300,8 @@ public class ResultTests : ServerTests
 		List<ServerMissionIncentiveData> rewards = new List<ServerMissionIncentiveData>();
 		foreach (int grade in new[] { 0, 1, 2 })
 		{
-			rewards.Add(new ServerMissionIncentiveData { m_itemId = (grade == 0) ? 120000 : GameServer.World.Rings, m_num = 100 * grade + 1, m_grade = grade });
+			// Star 1 gives the mission item too; only grade 0 is the mission item's own reward.
+			rewards.Add(new ServerMissionIncentiveData { m_itemId = (grade < 2) ? 120000 : GameServer.World.Rings, m_num = 100 * grade + 1, m_grade = grade });
 		}
 		Frames(1);
 		EventDispatch.GenerateEvent("ServerMissionPostResult_Succeeded", ServerInterface.PlayerState, 0, 0, rewards, 0);
