@@ -633,15 +633,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		m_setCounter[(int)emCounter.Speed] = SonicSplineTracker.Tracker.Handling.SpeedLevel;
 		m_setCounter[(int)emCounter.Pearl] = ScoreTracker.PearlCount;
 		m_setCounter[(int)emCounter.Enemy] = PlayerStats.GetCurrentStats().m_trackedStats[2]; // エネミー破壊数
-		// Ring counters are filled only in mission mode. Other modes show 0 for them, which also
-		// makes ring-based event points add nothing.
-		if (GameState.GetGameMode() == GameState.GameMode.Mission) {
-			m_setCounter[(int)emCounter.Ring] = RingStorage.HeldRingsView;
-			m_setCounter[(int)emCounter.RingBonus] = RingStorage.GetBonusRings();
-		} else {
-			m_setCounter[(int)emCounter.Ring] = 0;
-			m_setCounter[(int)emCounter.RingBonus] = 0;
-		}
+		// Ring counters are filled in every mode; ring-based event points count them.
+		m_setCounter[(int)emCounter.Ring] = RingStorage.HeldRingsView;
+		m_setCounter[(int)emCounter.RingBonus] = RingStorage.GetBonusRings();
 		m_setCounter[(int)emCounter.Score] = (int)ScoreTracker.CurrentScore;
 		// Best starts at 0 and None, so modes without a best stat leave the best row inactive and
 		// skip the best logic in Update.

@@ -274,6 +274,7 @@ public class ResultTests : ServerTests
 
 		Ok(DialogStack.Type.RankingPopup, "Room 1", "1,234", "500");
 		Until(() => MenuTests.Button("OK") != null);
+		Assert.Equal("50", Counter(5));
 		MenuTests.Press("Retry");
 		Ok(DialogStack.Type.Multiplay, "Room 1");
 		Assert.True(GameState.IsRetry);
@@ -330,4 +331,16 @@ public class ResultTests : ServerTests
 		Until(() => MenuTests.Button("OK") != null);
 	}
 
+	[Fact]
+	public void ARingEventRunCountsItsRingsIntoThePoints()
+	{
+		m_world.Events[0].Type = 10;
+		Login();
+		Succeeds("ServerEventStart", Sonic);
+		GameState.SetGameMode(GameState.GameMode.Event);
+		AddResultPage().Show(false);
+		Until(() => MenuTests.Button("OK") != null);
+		Assert.Equal("50", Counter(5));
+		Assert.Equal(50, ServerInterface.EventState.eventData.point);
+	}
 }
