@@ -376,7 +376,8 @@ public class MenuMileageMap : MonoBehaviour
 			m_waitList.Clear();
 		}
 
-		if(m_player != null)
+		// The player listed on this map is updated by the loop below, so only once a frame.
+		if(m_player != null && !m_objectList.Contains(m_player))
 		{
 			m_player.DoUpdate();
 		}
@@ -872,8 +873,9 @@ public class MenuMileageMap : MonoBehaviour
 				if(targetNode.PosCompareTo(m_goalNode))
 				{
 					// The stored goal node takes over the found parent chain, so walks can start
-					// from m_goalNode.
+					// from m_goalNode. Its steps from the start are the route's length.
 					targetNode.CopyTo(m_goalNode);
+					m_routeCount = m_goalNode.GetCostFromStartNode();
 					break;
 				}
 
@@ -914,7 +916,7 @@ public class MenuMileageMap : MonoBehaviour
 						{
 							if(parentNode.GetTotalCost() < node.GetTotalCost())
 							{
-								node = parentNode;
+								parentNode.CopyTo(node);
 							}
 						}
 						else
@@ -931,7 +933,6 @@ public class MenuMileageMap : MonoBehaviour
 							else
 							{
 								openList.Add(parentNode);
-								m_routeCount++;
 							}
 						}
 					}

@@ -91,6 +91,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		"ServerPostMultiResults_Succeeded",
 		"ServerPostMultiResults_Failed",
 		"ServerSetTutorialComplete_Succeeded",
+		"ServerSetTutorialComplete_Failed",
 		"OnRetryActivation",
 		"ResetGameState",
 	};
@@ -408,7 +409,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 	private IEnumerator UpdateTutorialPopup( Constants.Tutorial.emId tutorialId )
 	{
 		// Each tutorial tip shows only once. After it closes, the coroutine waits until the server
-		// confirms completion through Event_ServerSetTutorialComplete_Succeeded, which clears
+		// answers the completion: Event_ServerSetTutorialComplete_Succeeded or _Failed clears
 		// m_isTutorialSend.
 		if (!MenuTutorialSystem.Instance.IsDone(tutorialId)) {
 			bool isOpen = true;
@@ -421,8 +422,8 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			
 			m_isTutorialSend = true;
 			MenuTutorialSystem.Instance.UpdateComplete(tutorialId);
-			// There is no timeout here. If the confirmation event never arrives, the sequence
-			// stops at this point and the buttons stay hidden.
+			// There is no timeout here. If no answer ever arrives, the sequence stops at this
+			// point and the buttons stay hidden.
 			while (m_isTutorialSend) { yield return null; }
 		}
 	}
@@ -500,10 +501,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// The grade-0 mission item is set to grade 999. Sorting by grade then puts star rewards
 		// first, in order, and the mission item last.
 		if (m_missionIncentiveList.Count > 0) {
-			int magnetId = Constants.MakeId( (int)Constants.ItemType.MissionItem, 0 );
 			for (int i = 0; i < m_missionIncentiveList.Count; ++i) {
 				ServerMissionIncentiveData itemList = m_missionIncentiveList[i];
-				if (itemList.m_itemId == magnetId) {
+				if (itemList.m_grade == 0) {
 					itemList.m_grade = 999;
 				}
 			}
@@ -536,6 +536,14 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// The tutorial-complete reply also counts as a posted result, because it sets
 		// m_resultPosted.
 		m_resultPosted = true;
+		m_isTutorialSend = false;
+	}
+	
+	//==========================================================================
+	//		* Event_ServerSetTutorialComplete_Failed
+	//--------------------------------------------------------------------------
+	private void Event_ServerSetTutorialComplete_Failed( ServerInterface.StatusCode statusCode )
+	{
 		m_isTutorialSend = false;
 	}
 	
@@ -625,15 +633,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		m_setCounter[(int)emCounter.Speed] = SonicSplineTracker.Tracker.Handling.SpeedLevel;
 		m_setCounter[(int)emCounter.Pearl] = ScoreTracker.PearlCount;
 		m_setCounter[(int)emCounter.Enemy] = PlayerStats.GetCurrentStats().m_trackedStats[2]; // エネミー破壊数
-		// Ring counters are filled only in mission mode. Other modes show 0 for them, which also
-		// makes ring-based event points add nothing.
-		if (GameState.GetGameMode() == GameState.GameMode.Mission) {
-			m_setCounter[(int)emCounter.Ring] = RingStorage.HeldRingsView;
-			m_setCounter[(int)emCounter.RingBonus] = RingStorage.GetBonusRings();
-		} else {
-			m_setCounter[(int)emCounter.Ring] = 0;
-			m_setCounter[(int)emCounter.RingBonus] = 0;
-		}
+		// Ring counters are filled in every mode; ring-based event points count them.
+		m_setCounter[(int)emCounter.Ring] = RingStorage.HeldRingsView;
+		m_setCounter[(int)emCounter.RingBonus] = RingStorage.GetBonusRings();
 		m_setCounter[(int)emCounter.Score] = (int)ScoreTracker.CurrentScore;
 		// Best starts at 0 and None, so modes without a best stat leave the best row inactive and
 		// skip the best logic in Update.

@@ -266,6 +266,37 @@ public class MapTests : ServerTests
 		ResultTests.Ok(DialogStack.Type.MessagePopup, MenuTests.Text("TUTORIAL_MENU06"));
 		Until(() => user.CompletedTutorials.Count == 2);
 		Assert.Equal(new[] { 5, 6 }, user.CompletedTutorials.OrderBy(id => id));
+		Assert.False(step.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AMultiplayTutorialWhoseSaveFailsStillSavesTheNextAndFreesTheMenu()
+	{
+		GameServer.User user = LoginPlayer(false);
+		m_world.TutorialIds.Remove(3);
+		ShowWindow(Constants.Tutorial.emId._3);
+		UntilShown(1);
+		foreach (string label in new[] { "TUTORIAL_MENU20", "TUTORIAL_MENU21", "TUTORIAL_MENU22" })
+		{
+			ResultTests.Ok(DialogStack.Type.MessagePopup, MenuTests.Text(label));
+		}
+		Until(() => !GuiTrigger.IsButtonBlocked);
+		Assert.Equal(new[] { 7 }, user.CompletedTutorials);
+	}
+
+	/// <summary>
+	/// A road chip that also opens upwards (a dead end off the road at the top of the first chip).
+	/// </summary>
+	[Fact]
+	public void ADeadEndOffTheRoadLeavesTheMarkersWhereTheRoadAloneWouldPutThem()
+	{
+		DbCtrRoadPattern roads = Get<DbCtrRoadPattern>(DbManager.Instance, "m_roadPattern");
+		Get<Dictionary<int, DbRoadPatternInfo>>(roads, "mDic").Add(510006, new DbRoadPatternInfo(510006, 0, 1, 0, 1, 1, 1, 0, 0, 0));
+		m_world.Maps[0].Layout[0] = 510006;
+		LoginPlayer(false);
+		ShowWindow();
+		UntilShown(1);
+		Assert.Equal(new[] { new Vector2(10, -10), new Vector2(40, -40), new Vector2(70, -70) }, Missions().Select(At));
 	}
 
 	[Fact]

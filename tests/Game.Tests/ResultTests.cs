@@ -274,6 +274,7 @@ public class ResultTests : ServerTests
 
 		Ok(DialogStack.Type.RankingPopup, "Room 1", "1,234", "500");
 		Until(() => MenuTests.Button("OK") != null);
+		Assert.Equal("50", Counter(5));
 		MenuTests.Press("Retry");
 		Ok(DialogStack.Type.Multiplay, "Room 1");
 		Assert.True(GameState.IsRetry);
@@ -300,7 +301,8 @@ public class ResultTests : ServerTests
 		List<ServerMissionIncentiveData> rewards = new List<ServerMissionIncentiveData>();
 		foreach (int grade in new[] { 0, 1, 2 })
 		{
-			rewards.Add(new ServerMissionIncentiveData { m_itemId = (grade == 0) ? 120000 : GameServer.World.Rings, m_num = 100 * grade + 1, m_grade = grade });
+			// Star 1 gives the mission item too; only grade 0 is the mission item's own reward.
+			rewards.Add(new ServerMissionIncentiveData { m_itemId = (grade < 2) ? 120000 : GameServer.World.Rings, m_num = 100 * grade + 1, m_grade = grade });
 		}
 		Frames(1);
 		EventDispatch.GenerateEvent("ServerMissionPostResult_Succeeded", ServerInterface.PlayerState, 0, 0, rewards, 0);
@@ -312,5 +314,33 @@ public class ResultTests : ServerTests
 		Ok(DialogStack.Type.MessagePopup, MenuTests.Text("TUTORIAL_MISSION_RESULT"));
 		Until(() => MenuTests.Button("OK") != null);
 		Assert.Equal(new[] { 8, 9 }, user.CompletedTutorials.OrderBy(id => id));
+	}
+
+	[Fact]
+	public void ATipWhoseSaveFailsStillEndsInTheButtons()
+	{
+		Login();
+		m_world.TutorialIds.Remove(9);
+		GameState.SetGameMode(GameState.GameMode.Mission);
+		m_mission.SetNumber(1);
+		m_mission.ServerData = new ServerMissionData();
+		AddResultPage().Show(false);
+		Frames(1);
+		EventDispatch.GenerateEvent("ServerMissionPostResult_Succeeded", ServerInterface.PlayerState, 0, 0, new List<ServerMissionIncentiveData>(), 0);
+		Ok(DialogStack.Type.MessagePopup, MenuTests.Text("TUTORIAL_MISSION_RESULT"));
+		Until(() => MenuTests.Button("OK") != null);
+	}
+
+	[Fact]
+	public void ARingEventRunCountsItsRingsIntoThePoints()
+	{
+		m_world.Events[0].Type = 10;
+		Login();
+		Succeeds("ServerEventStart", Sonic);
+		GameState.SetGameMode(GameState.GameMode.Event);
+		AddResultPage().Show(false);
+		Until(() => MenuTests.Button("OK") != null);
+		Assert.Equal("50", Counter(5));
+		Assert.Equal(50, ServerInterface.EventState.eventData.point);
 	}
 }
