@@ -50,10 +50,13 @@ public class MenuEventEntryList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the view to the index-th row.
+	/// Moves the view to the index-th row; an empty list has none to move to.
 	/// </summary>
 	public void LookAtObject(int index)
 	{
-		m_scrollBar.LookAtObject(m_items[index].gameObject);
+		if (index < m_items.Count)
+		{
+			m_scrollBar.LookAtObject(m_items[index].gameObject);
+		}
 	}
 }

@@ -44,6 +44,7 @@ public class MenuLeaderboard : MenuBase<MenuLeaderboard>
 		RegisterInterestEvent();
 
 		// データリクエスト (frindboard決めうち)
+		m_boardKbn = false;
 		BeginRequestRankingList( false, false, string.Empty );
 	}
 
@@ -216,15 +217,15 @@ public class MenuLeaderboard : MenuBase<MenuLeaderboard>
 
 
 		// 先頭が1位か？ (1位だったら「さらに読み込む」ボタン(上位)を追加しない)
-		//				 (一覧が空の場合はデフォルト値「false」)
-		bool topRank = m_serverEntries.Count > 0 ? m_serverEntries[0].order == 1 : false;       
+		//				 (an empty list adds none either: it has no entry to page up from)
+		bool topRank = m_serverEntries.Count > 0 ? m_serverEntries[0].order == 1 : true;       
 		
 
 		// サーバーの配列が指定数取れなかったか
 		bool nextEnd = m_serverEntries.Count < ENTRY_NUM;
 
 
-		// Stays 0 when nothing matches, so the view then looks at the first row. On the friend
+		// Stays 0 when nothing matches, so the view then looks at the first entry. On the friend
 		// board the last matching row wins.
 		int myselfIndex = 0;
 		// アイテム表示
@@ -259,11 +260,12 @@ public class MenuLeaderboard : MenuBase<MenuLeaderboard>
 		// トップみたいに自分が1位じゃなかったら"もっとみる"を表示する
 		if( ! topRank )
 		{
-			// count is the row index; the upper "more" row takes index 0 and shifts every entry
-			// down one.
+			// count is the row index; the upper "more" row takes index 0 and shifts every entry,
+			// and the row the view goes to, down one.
 			MenuEntryInfo buttonItem_up = m_entryList.AddItem( null, count );
 			buttonItem_up.SetupMore( true );	// "もっとみる"を表示する
 			++count;
+			++myselfIndex;
 		}
 
 

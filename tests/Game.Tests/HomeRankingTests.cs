@@ -102,8 +102,8 @@ public class HomeRankingTests : ServerTests
 		Assert.Equal(m_user.UserId, Get<UILabel>(rows[3], "m_nameLabel").text);
 		Assert.Equal(new[] { 3 }, Enumerable.Range(1, 8).Where(i => Get<UISprite>(rows[i], "m_myselfImage").enabled));
 		Assert.Equal(MenuTests.Text("RANKING_TITLE"), Get<UILabel>(m_page.GetComponent<MenuLeaderboard>(), "m_titleLabel").text);
-		// The view goes to the row at the player's place in the page, the more row counted.
-		Assert.Equal(rows[2].transform.position.x, m_camera.transform.position.x);
+		// The view goes to the player's row, below the more row.
+		Assert.Equal(rows[3].transform.position.x, m_camera.transform.position.x);
 
 		Get<LeaderboardListItemProperties>(rows[0], "m_more").SendMessage("OnClick");
 		Assert.True(Get<GameObject>(Get<LeaderboardListItemProperties>(rows[0], "m_more"), "m_throbberObj").activeSelf);
@@ -133,7 +133,18 @@ public class HomeRankingTests : ServerTests
 		}
 		m_page.SetActive(false);
 		m_page.SetActive(true);
-		Assert.Equal(new[] { "more above", "24", "25", "26" }, Page().Select(Rank));
+		MenuEntryInfo[] rows = Page();
+		Assert.Equal(new[] { "more above", "24", "25", "26" }, rows.Select(Rank));
+		// Back on the friends' board, the view goes to the player's row.
+		Assert.Equal(rows[3].transform.position.x, m_camera.transform.position.x);
+	}
+
+	[Fact]
+	public void AnEmptyRankingShowsNoMoreRowToPageFrom()
+	{
+		m_world.Events[0].Points.Clear();
+		MenuTests.Press("Own");
+		Assert.Empty(Page());
 	}
 
 	[Fact]
