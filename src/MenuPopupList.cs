@@ -24,8 +24,8 @@ public class MenuPopupList<T> : MonoBehaviour where T : MonoBehaviour
 	protected T MakeObject( string name )
 	{
 		this.m_rootObject.SetActive( true );
-		// The root must be active before children are added, so the list is opened as a side
-		// effect.
+		// The root must be active before children are added; it is shut again below when the
+		// list is closed.
 		GameObject createObject = NGUITools.AddChild( this.m_rootObject, this.m_itemTemplate.gameObject );
 		createObject.name = name;
 		createObject.transform.localScale = this.m_itemTemplate.transform.localScale;
@@ -36,6 +36,7 @@ public class MenuPopupList<T> : MonoBehaviour where T : MonoBehaviour
 		
 		T component = ( T )createObject.GetComponent<T>();
 		this.AddObject( component );
+		this.m_rootObject.SetActive( this.m_enable );
 		return component;
 	}
 

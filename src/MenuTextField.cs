@@ -170,6 +170,8 @@ public class MenuTextField : MonoBehaviour {
 					i--;
 					continue;
 				}
+				// A kept pair is stepped over whole, so its low surrogate is not read as a new pair.
+				i++;
 			} else {
 				int code = (int)m_string[i];
 				bool detect = false;

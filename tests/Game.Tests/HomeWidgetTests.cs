@@ -74,8 +74,10 @@ public class HomeWidgetTests : SceneTest
 		}
 		Assert.Equal(new[] { 0f, -38f, -76f }, list.items.Select(item => item.transform.localPosition.y));
 		Assert.All(list.items, item => Assert.True(item.GetComponent<BoxCollider>().enabled));
+		Assert.False(root.activeSelf);
 
 		list.Toggle();
+		Assert.True(root.activeSelf);
 		list.items[1].SendMessage("OnClick");
 		Assert.Equal("Normal", list.selection);
 		Assert.Equal("Normal", header.text);
@@ -140,6 +142,13 @@ public class HomeWidgetTests : SceneTest
 		Frames(2);
 		Assert.Equal("pass1", field.text);
 		Assert.Equal("*****", label.text);
+
+		// A pair outside the emoji range stays whole.
+		Set(field, "m_isMask", false);
+		field.SendMessage("OnClick");
+		EngineRuntime.QueueKeyboardText("a\U00020000b");
+		Frames(2);
+		Assert.Equal("a\U00020000b", label.text);
 	}
 
 	[Fact]
