@@ -24,7 +24,7 @@ public class MenuBadge : MonoBehaviour
 		ShowWidgets(false);
 	}
 
-	void ShowWidgets(bool isShown)
+	protected void ShowWidgets(bool isShown)
 	{
 		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
 		{

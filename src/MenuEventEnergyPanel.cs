@@ -16,9 +16,9 @@ public class MenuEventEnergyPanel : MenuEnergyPanelBase<MenuEventEnergyPanel> {
 	}
 	
 	protected override void UpdateRestTime(TimeSpan timeSpan){
-		// A negative span (refill time already passed) has negative Days and hides the label; e.g.
-		// 1h 5m 3s shows "1:05:03".
-		if (timeSpan.Days >= 0) {
+		// A negative span (refill time already passed) hides the label; e.g. 1h 5m 3s shows
+		// "1:05:03".
+		if (timeSpan.Ticks >= 0) {
 			m_timeCountLabel.enabled = true;
 			m_string.Length = 0;
 			m_string.AppendFormat ("{0}:{1}:{2}", timeSpan.Hours, timeSpan.Minutes.ToString ("D2"), timeSpan.Seconds.ToString ("D2"));

@@ -11,17 +11,18 @@ public class MenuSaleBadge : MenuBadge
 
 	void Update()
 	{
-		// Until campaign state exists the badge keeps its previous enabled state.
+		// Until campaign state exists the badge keeps its widgets as they are; it stays enabled, so
+		// it checks again each frame.
 		if( ServerInterface.CampaignState != null )
 		{
 			// Only this campaign type is checked per character.
 			if( m_campaignId == Campaign.emType.CharacterUpgradeCost )
 			{
-				this.enabled = ServerInterface.CampaignState.InSession( this.m_campaignId, this.m_charaId );
+				ShowWidgets( ServerInterface.CampaignState.InSession( this.m_campaignId, this.m_charaId ) );
 			}
 			else
 			{
-				this.enabled = ServerInterface.CampaignState.InSession( this.m_campaignId );
+				ShowWidgets( ServerInterface.CampaignState.InSession( this.m_campaignId ) );
 			}
 		}
 	}

@@ -19,6 +19,8 @@ public class MenuTexture : MonoBehaviour {
 		Belletra.DLCManager.LoadWithRefCnt(id, (Belletra.AssetBundleResult result)=>{
 			Texture texture = result.Texture;
 			this.SetTexture(texture);
+			// The id held until now is released, as on disable, before the new one takes its place.
+			this.UnloadTexture();
 			m_textureId = id;
 		}, (Belletra.AssetBundleResult result)=>{
 			});
