@@ -101,6 +101,8 @@ public class TransitionReaction : MonoBehaviour
             Vector3 position        = mOffset + toOffset;
 
             var tween = TweenPosition.Begin(tweenTarget.gameObject, duration, position);
+            // Begin starts from where the target is; a bounce still under way starts again from rest.
+            tween.from = mOffset;
             tween.method = method;
             tween.animationCurve = curve;
             
@@ -109,6 +111,7 @@ public class TransitionReaction : MonoBehaviour
             duration        = durationScale;
             Vector3 scale   = Vector3.Scale(mScale, toScale);
             var tweenS = TweenScale.Begin(tweenTarget.gameObject, duration, scale);
+            tweenS.from = mScale;
             tweenS.method = method;
             tweenS.animationCurve = curve;
                         

@@ -98,6 +98,14 @@ public class WidgetTests : SceneTest
 		Assert.Equal(1f, reaction.transform.localScale.x, 3);
 		Assert.False(reaction.GetComponent<TweenPosition>().enabled);
 
+		// A second end mid-bounce bounces again from rest and returns there.
+		EventDispatch.GenerateEvent("OnGuiTransition", false);
+		Frames(4);
+		EventDispatch.GenerateEvent("OnGuiTransition", false);
+		Frames(14);
+		Assert.Equal(new Vector3(5f, 0f, 0f), reaction.transform.localPosition);
+		Assert.Equal(1f, reaction.transform.localScale.x, 3);
+
 		// Disabled mid-bounce, the target goes back to rest.
 		EventDispatch.GenerateEvent("OnGuiTransition", false);
 		Frames(4);
