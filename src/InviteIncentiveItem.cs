@@ -60,9 +60,9 @@ public class InviteIncentiveItem : MonoBehaviour {
 
 	public void Clear()
 	{
-		if( !mLoaded && !mLoading )
+		if( 0 != incentiveId )
 		{
-			// ロードが来てない、ロード中かじゃなかったらunload
+			// The setup's load holds a reference to the id, whether the picture came or not.
 			Belletra.DLCManager.UnloadWithRefCnt( incentiveId );
 		}
 
@@ -81,6 +81,7 @@ public class InviteIncentiveItem : MonoBehaviour {
 		additionalValue_1 = 0;
 		additionalValue_2 = 0;
 		isComplete = false;
+		mLoaded = false;
 	}
 
 	// Update is called once per frame

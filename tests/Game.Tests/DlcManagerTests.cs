@@ -34,7 +34,7 @@ public class DlcManagerTests : SceneTest
 		DLCManager.Create();
 	}
 
-	static string[] Loaded()
+	internal static string[] Loaded()
 	{
 		return Get<IDictionary>(DLCManager.Instance, "m_entries").Keys.Cast<string>().ToArray();
 	}

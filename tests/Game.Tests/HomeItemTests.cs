@@ -119,5 +119,11 @@ public class HomeItemTests : SceneTest
 		tile.Clear();
 		Assert.All(digits, d => Assert.False(d.activeSelf));
 		Assert.Equal(0, tile.incentiveId);
+		Assert.Empty(DlcManagerTests.Loaded());
+
+		// Set up again after a clear, the tile loads and shows its new reward.
+		tile.Setup(1, 330002, 7, 0, 0, false);
+		Frames(1);
+		Assert.Equal("330002", Get<UITexture>(tile, "mUiItem").mainTexture.name);
 	}
 }
