@@ -51,9 +51,8 @@ public class MenuHomeItemList : MonoBehaviour
     public void SetButtonEnable(bool enable)
     {
         foreach(MenuItemInfo info in m_itemList) {
-            // An item that was already disabled stays disabled even when enable is true; this can
-            // only narrow, never re-enable.
-            info.SetButtonEnable(info.IsEnableButton && enable);
+            // Every row follows enable, so buttons turned off together come back on together.
+            info.SetButtonEnable(enable);
         }
     }
     

@@ -74,6 +74,10 @@ public class HomeItemTests : SceneTest
 		Get<GameObject>(rows[2], "m_buttonObject").SendMessage("OnClick");
 		Assert.Null(selected);
 		Assert.Equal(63 / 255f, Get<UISprite>(rows[2], "m_selectImage").color.r, 3);
+		list.SetButtonEnable(false);
+		list.SetButtonEnable(true);
+		Get<GameObject>(rows[0], "m_buttonObject").SendMessage("OnClick");
+		Assert.Same(rows[0], selected);
 		list.ClearItem();
 		Frames(1);
 		Assert.Empty(grid.GetComponentsInChildren<MenuItemInfo>(true));
