@@ -74,6 +74,10 @@ public class HomeItemTests : SceneTest
 		Get<GameObject>(rows[2], "m_buttonObject").SendMessage("OnClick");
 		Assert.Null(selected);
 		Assert.Equal(63 / 255f, Get<UISprite>(rows[2], "m_selectImage").color.r, 3);
+		list.SetButtonEnable(false);
+		list.SetButtonEnable(true);
+		Get<GameObject>(rows[0], "m_buttonObject").SendMessage("OnClick");
+		Assert.Same(rows[0], selected);
 		list.ClearItem();
 		Frames(1);
 		Assert.Empty(grid.GetComponentsInChildren<MenuItemInfo>(true));
@@ -119,5 +123,11 @@ public class HomeItemTests : SceneTest
 		tile.Clear();
 		Assert.All(digits, d => Assert.False(d.activeSelf));
 		Assert.Equal(0, tile.incentiveId);
+		Assert.Empty(DlcManagerTests.Loaded());
+
+		// Set up again after a clear, the tile loads and shows its new reward.
+		tile.Setup(1, 330002, 7, 0, 0, false);
+		Frames(1);
+		Assert.Equal("330002", Get<UITexture>(tile, "mUiItem").mainTexture.name);
 	}
 }
