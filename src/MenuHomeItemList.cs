@@ -51,8 +51,9 @@ public class MenuHomeItemList : MonoBehaviour
     public void SetButtonEnable(bool enable)
     {
         foreach(MenuItemInfo info in m_itemList) {
-            // Every row follows enable, so buttons turned off together come back on together.
-            info.SetButtonEnable(enable);
+            // Buttons turned off together come back on together; a row Init left off (an item
+            // neither owned nor for sale) stays off.
+            info.SetButtonEnable(enable && (info.Cost > 0 || info.Num > 0));
         }
     }
     

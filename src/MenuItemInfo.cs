@@ -29,6 +29,9 @@ public class MenuItemInfo : MonoBehaviour
     public int Cost {
         get { return m_cost; }
     }
+    public int Num {
+        get { return m_num; }
+    }
     public bool IsEnableButton {
         get { return m_enabled; }
     }

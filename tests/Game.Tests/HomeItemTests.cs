@@ -78,6 +78,7 @@ public class HomeItemTests : SceneTest
 		list.SetButtonEnable(true);
 		Get<GameObject>(rows[0], "m_buttonObject").SendMessage("OnClick");
 		Assert.Same(rows[0], selected);
+		Assert.Equal(new[] { true, true, false }, rows.Select(row => row.IsEnableButton));
 		list.ClearItem();
 		Frames(1);
 		Assert.Empty(grid.GetComponentsInChildren<MenuItemInfo>(true));
