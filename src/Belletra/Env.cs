@@ -112,7 +112,7 @@ namespace Belletra
 		{
 			get
 			{
-				return 960f;
+				return Env.BaseWidth;
 			}
 		}
 
@@ -120,7 +120,7 @@ namespace Belletra
 		{
 			get
 			{
-				return 640f;
+				return Env.BaseHeight;
 			}
 		}
 
@@ -128,7 +128,7 @@ namespace Belletra
 		{
 			get
 			{
-				return 1.5f;
+				return Env.BaseAspect;
 			}
 		}
 
