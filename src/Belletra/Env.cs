@@ -134,8 +134,7 @@ namespace Belletra
 
 		public static string GetStorageRootPath()
 		{
-			string text = UnityEngine.Application.persistentDataPath + "/.";
-			return text;
+			return UnityEngine.Application.persistentDataPath + "/.";
 		}
 
 		public static string GetStorageResourcesDir()
@@ -150,8 +149,8 @@ namespace Belletra
 
 		public static string MakeStorageFilePath(string filePath, bool common)
 		{
-			string text = Env.GetStorageRootPath();
-			string str = string.Empty;
+			string path = Env.GetStorageRootPath();
+			string scheme = string.Empty;
 			RuntimePlatform platform = UnityEngine.Application.platform;
 			if (platform != RuntimePlatform.Android)
 			{
@@ -163,82 +162,81 @@ namespace Belletra
 						{
 							if (platform != RuntimePlatform.WindowsEditor)
 							{
-								str = "file://";
+								scheme = "file://";
 								if (common)
 								{
-									text = text + "Common/" + Env.GetCommonLanguageFolderName() + "/";
+									path = path + "Common/" + Env.GetCommonLanguageFolderName() + "/";
 								}
 								else
 								{
-									text += "Win/";
+									path += "Win/";
 								}
 							}
 							else
 							{
-								str = "file://";
+								scheme = "file://";
 								if (common)
 								{
-									text = text + "Common/" + Env.GetCommonLanguageFolderName() + "/";
+									path = path + "Common/" + Env.GetCommonLanguageFolderName() + "/";
 								}
 								else
 								{
-									text += "Win/";
+									path += "Win/";
 								}
 							}
 						}
 						else
 						{
-							str = "file://";
+							scheme = "file://";
 							if (common)
 							{
-								text = text + "Common/" + Env.GetCommonLanguageFolderName() + "/";
+								path = path + "Common/" + Env.GetCommonLanguageFolderName() + "/";
 							}
 							else
 							{
-								text += "Mac/";
+								path += "Mac/";
 							}
 						}
 					}
 					else
 					{
-						str = "file://";
+						scheme = "file://";
 						if (common)
 						{
-							text = text + "Common/" + Env.GetCommonLanguageFolderName() + "/";
+							path = path + "Common/" + Env.GetCommonLanguageFolderName() + "/";
 						}
 						else
 						{
-							text += "Win/";
+							path += "Win/";
 						}
 					}
 				}
 				else
 				{
-					str = "file://";
+					scheme = "file://";
 					if (common)
 					{
-						text = text + "Common/" + Env.GetCommonLanguageFolderName() + "/";
+						path = path + "Common/" + Env.GetCommonLanguageFolderName() + "/";
 					}
 					else
 					{
-						text += "iPhone/";
+						path += "iPhone/";
 					}
 				}
 			}
 			else
 			{
-				str = "file://";
+				scheme = "file://";
 				if (common)
 				{
-					text = text + "Common/" + Env.GetCommonLanguageFolderName() + "/";
+					path = path + "Common/" + Env.GetCommonLanguageFolderName() + "/";
 				}
 				else
 				{
-					text += "Android/";
+					path += "Android/";
 				}
 			}
-			text = str + text + filePath;
-			return text;
+			return scheme + path + filePath;
 		}
 
 		public static string MakeFileURL(string filePath, bool common)
@@ -258,16 +256,11 @@ namespace Belletra
 
 		public static string MakeFileURL(string filePath, bool common, Env.FileServerType serverType, bool useCdn)
 		{
-			string text;
-			bool flag = false;
+			string url;
 			if (serverType == Env.FileServerType.PC)
 			{
-				flag = true;
-			}
-			if (flag)
-			{
-				string str = string.Empty;
-				string text2 = string.Empty;
+				string scheme = string.Empty;
+				string folder = string.Empty;
 				RuntimePlatform platform = UnityEngine.Application.platform;
 				if (platform != RuntimePlatform.Android)
 				{
@@ -279,93 +272,87 @@ namespace Belletra
 							{
 								if (platform != RuntimePlatform.WindowsWebPlayer)
 								{
-									str = "file://";
+									scheme = "file://";
 									if (common)
 									{
-										text2 = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
+										folder = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
 									}
 									else
 									{
-										text2 = "/../../ServerData/Win/";
+										folder = "/../../ServerData/Win/";
 									}
 								}
 								else
 								{
 									if (common)
 									{
-										text2 = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
+										folder = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
 									}
 									else
 									{
-										text2 = "/../../ServerData/Win/";
+										folder = "/../../ServerData/Win/";
 									}
 								}
 							}
 							else
 							{
-								str = "file://";
+								scheme = "file://";
 								if (common)
 								{
-									text2 = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
+									folder = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
 								}
 								else
 								{
-									text2 = "/../../ServerData/Win/";
+									folder = "/../../ServerData/Win/";
 								}
 							}
 						}
 						else
 						{
-							str = "file://";
+							scheme = "file://";
 							if (common)
 							{
-								text2 = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
+								folder = "/../../ServerData/Common/" + Env.GetCommonLanguageFolderName() + "/";
 							}
 							else
 							{
-								text2 = "/../../ServerData/Mac/";
+								folder = "/../../ServerData/Mac/";
 							}
 						}
 					}
 					else
 					{
-						str = "file://";
+						scheme = "file://";
 						if (common)
 						{
-							text2 = "/Raw/Common/" + Env.GetCommonLanguageFolderName() + "/";
+							folder = "/Raw/Common/" + Env.GetCommonLanguageFolderName() + "/";
 						}
 						else
 						{
-							text2 = "/Raw/iPhone/";
+							folder = "/Raw/iPhone/";
 						}
 					}
 				}
 				else
 				{
-					str = "jar:file://";
+					scheme = "jar:file://";
 					if (common)
 					{
-						text2 = "!/assets/Common/" + Env.GetCommonLanguageFolderName() + "/";
+						folder = "!/assets/Common/" + Env.GetCommonLanguageFolderName() + "/";
 					}
 					else
 					{
-						text2 = "!/assets/Android/";
+						folder = "!/assets/Android/";
 					}
 				}
-				text = string.Concat(new string[]
-				{
-					str,
-					UnityEngine.Application.dataPath,
-					text2,
-					filePath
-				});
+				url = scheme + UnityEngine.Application.dataPath + folder + filePath;
 			}
 			else
 			{
-				string str2 = string.Empty;
+				string folder = string.Empty;
 				if (common)
 				{
-					str2 = "Common/" + Env.GetCommonLanguageFolderName() + "/";
+					folder = "Common/" + Env.GetCommonLanguageFolderName() + "/";
 				}
 				else
 				{
@@ -380,45 +367,43 @@ namespace Belletra
 								{
 									if (platform != RuntimePlatform.WindowsEditor)
 									{
-										str2 = "Win/";
+										folder = "Win/";
 									}
 									else
 									{
-										str2 = "Win/";
+										folder = "Win/";
 									}
 								}
 								else
 								{
-									str2 = "Win/";
+									folder = "Win/";
 								}
 							}
 							else
 							{
-								str2 = "Mac/";
+								folder = "Mac/";
 							}
 						}
 						else
 						{
-							str2 = "iPhone/";
+							folder = "iPhone/";
 						}
 					}
 					else
 					{
-						str2 = "Android/";
+						folder = "Android/";
 					}
 				}
-				string str3 = string.Empty;
-				text = str3 + Env.mFileServerUrlTable[(int)serverType] + str2 + filePath;
+				url = Env.mFileServerUrlTable[(int)serverType] + folder + filePath;
 			}
-			return text;
+			return url;
 		}
 
 		public static string ActionServerURL
 		{
 			get
 			{
-				string result = Env.mActionServerUrlTable[(int)Env.actionServerType];
-				return result;
+				return Env.mActionServerUrlTable[(int)Env.actionServerType];
 			}
 		}
 
@@ -451,20 +436,20 @@ namespace Belletra
 
 		public static string[] GetURLSeparator()
 		{
-			string[] array = Env.mFileServerUrlSeparatorTable[(int)Env.fileServerType];
+			string[] separators = Env.mFileServerUrlSeparatorTable[(int)Env.fileServerType];
 			if (Env.IsServerTypePC())
 			{
 				RuntimePlatform platform = UnityEngine.Application.platform;
 				if (platform != RuntimePlatform.Android)
 				{
-					array = Env.mUrlSeparatorMyPCPC;
+					separators = Env.mUrlSeparatorMyPCPC;
 				}
 				else
 				{
-					array = Env.mUrlSeparatorMyPCAndroid;
+					separators = Env.mUrlSeparatorMyPCAndroid;
 				}
 			}
-			return array;
+			return separators;
 		}
 
 		public static bool IsUseCdnAboutBasicFile()
@@ -479,8 +464,7 @@ namespace Belletra
 
 		public static string GetCommonLanguageFolderName()
 		{
-			string text = "_" + global::Language.GetExtension().ToLower();
-			return text;
+			return "_" + global::Language.GetExtension().ToLower();
 		}
 
 		public static bool IsNoahDebugMode
