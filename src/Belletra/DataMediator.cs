@@ -209,8 +209,7 @@ namespace Belletra {
 			DbAbilityInfo info = DbManager.Instance.GetDbAbilityInfo(abilityId);
 			// paramType codes: 1 or 2 count, 3 coefficient, 4 distance, 5 time; the four checks
 			// below rely on them not overlapping.
-			bool r = info.paramType == 5;
-			return r;
+			return info.paramType == Constants.Ability.PARAM_TIME;
 		}
 
 		/// <summary>
@@ -227,8 +226,7 @@ namespace Belletra {
 		/// <param name="abilityId">M009~M019までのID</param>
 		public static bool IsNumberById(int abilityId) {
 			DbAbilityInfo info = DbManager.Instance.GetDbAbilityInfo(abilityId);
-			bool r = info.paramType == 1 | info.paramType == 2;
-			return r;
+			return info.paramType == Constants.Ability.PARAM_VALUE | info.paramType == Constants.Ability.PARAM_COUNT;
 		}
 
 		/// <summary>
@@ -245,8 +243,7 @@ namespace Belletra {
 		/// <param name="abilityId">M009~M019までのID</param>
 		public static bool IsDistanceById(int abilityId) {
 			DbAbilityInfo info = DbManager.Instance.GetDbAbilityInfo(abilityId);
-			bool r = info.paramType == 4;
-			return r;
+			return info.paramType == Constants.Ability.PARAM_DISTANCE;
 		}
 
 		/// <summary>
@@ -263,8 +260,7 @@ namespace Belletra {
 		/// <param name="abilityId">M009~M019までのID</param>
 		public static bool IsCoefficientById(int abilityId) {
 			DbAbilityInfo info = DbManager.Instance.GetDbAbilityInfo(abilityId);
-			bool r = info.paramType == 3;
-			return r;
+			return info.paramType == Constants.Ability.PARAM_COEFFICIENT;
 		}
 
 		/// <summary>
