@@ -90,7 +90,7 @@ namespace Belletra {
 			}
 
 			// モディファイアを作成　キャラクター0
-			int modifierId = Constants.MakeId(30, characterIndex);
+			int modifierId = Constants.MakeId(Constants.ID_TYPE_CHARACTER, characterIndex);
 
 			DbCtrSkill sctrl = DbManager.Instance.GetDbCtrSkill();
 			// プレイヤーデータに格納されている各アビリティ自身のレベルを取得
@@ -386,7 +386,7 @@ namespace Belletra {
 		private static int MakeCharacterId(int index) {
 			// Character IDs are built with type 30, the same type GetNameById sends to the
 			// character name lookup.
-			return Constants.MakeId(30, index);
+			return Constants.MakeId(Constants.ID_TYPE_CHARACTER, index);
 		}
 		
 		// ==============================================================================
@@ -412,20 +412,20 @@ namespace Belletra {
 			int type = Constants.GetIdType(id);
 			switch(type) {
 			// Type 31 takes the character path too, as does MakeAcquiredMessage.
-			case 30:
-			case 31:	// Unknown
+			case Constants.ID_TYPE_CHARACTER:
+			case Constants.ID_TYPE_CHARACTER_THUMB:
 				return GetCharacterNameById(id);
-			case 10:
-			case 11:
-			case 12:
-			case 20:
-			case 21:
+			case Constants.ID_TYPE_NONDISPOSABLE_ITEM:
+			case Constants.ID_TYPE_DISPOSABLE_ITEM:
+			case Constants.ID_TYPE_PICKUP_ITEM:
+			case Constants.ID_TYPE_JACKPOT_ITEM:
+			case Constants.ID_TYPE_ROULLETE_ITEM:
 				return GetItemNameById(id);
-			case 13:
-			case 22:
-			case 90:
-			case 91:
-			case 92:
+			case Constants.ID_TYPE_CHAO_PWUP_ITEM:
+			case Constants.ID_TYPE_EGG_ITEM:
+			case Constants.ID_TYPE_RED_STAR_RING:
+			case Constants.ID_TYPE_RING:
+			case Constants.ID_TYPE_ENERGY:
 				return GetOtherNameById(id);
 			default:
 				return string.Empty;
@@ -444,16 +444,16 @@ namespace Belletra {
 			// GetNameById gives it a name.
 			int type = Constants.GetIdType(id);
 			switch(type) {
-			case 10:
-			case 11:
-			case 12:
-			case 20:
-			case 21:
-			case 22:
+			case Constants.ID_TYPE_NONDISPOSABLE_ITEM:
+			case Constants.ID_TYPE_DISPOSABLE_ITEM:
+			case Constants.ID_TYPE_PICKUP_ITEM:
+			case Constants.ID_TYPE_JACKPOT_ITEM:
+			case Constants.ID_TYPE_ROULLETE_ITEM:
+			case Constants.ID_TYPE_EGG_ITEM:
 				return GetItemExpById(id);
-			case 90:
-			case 91:
-			case 92:
+			case Constants.ID_TYPE_RED_STAR_RING:
+			case Constants.ID_TYPE_RING:
+			case Constants.ID_TYPE_ENERGY:
 				return GetOtherExpById(id);
 			default:
 				return string.Empty;
@@ -634,7 +634,7 @@ namespace Belletra {
 			string msg = string.Empty;
 			int type = Constants.GetIdType(id);
 			// Characters get an unlock message with no name or count.
-			if((type == 30) || (type == 31/*Unknown*/)) {
+			if((type == Constants.ID_TYPE_CHARACTER) || (type == Constants.ID_TYPE_CHARACTER_THUMB)) {
 				msg = LanguageStrings.First.GetString("RESULT_UNLOCK_CHARA");
 			}
 			else {
