@@ -226,9 +226,9 @@ namespace Belletra
 				{
 					return 0;
 				}
-				int road_id = id / 100;
-				road_id = road_id % 100;
-				return road_id;
+				int location = id / 100;
+				location = location % 100;
+				return location;
 			}
 			public static int GetIdLandType(int id)
 			{
@@ -236,8 +236,8 @@ namespace Belletra
 				{
 					return 0;
 				}
-				int road_id = id % 100;
-				return road_id;
+				int land = id % 100;
+				return land;
 			}
 		}
 
@@ -314,7 +314,7 @@ namespace Belletra
 			}
 			public static bool IsInduce(emId id)
 			{
-				bool islogin = false;
+				bool isInduce = false;
 				switch (id)
 				{
 					case emId._1:
@@ -324,10 +324,10 @@ namespace Belletra
 					case emId._5:
 					case emId._6:
 					case emId._7:
-						islogin = true;
+						isInduce = true;
 						break;
 				}
-				return islogin;
+				return isInduce;
 			}
 		}
 
