@@ -229,8 +229,7 @@ public class MissionManager : MonoBehaviour
 	}
 
 	public bool IsSetting(emType type) {
-		bool result = Contents[(int)type].IsSetting();
-		return result;
+		return Contents[(int)type].IsSetting();
     }
 
 	/// <summary>
@@ -466,8 +465,7 @@ public class MissionManager : MonoBehaviour
 			m_stage = stage;
 		}
 
-		SpringTV.Type springType = (SpringTV.Type)DbManager.Instance.GetDbCtrStageChange().GetNextStage(m_springTable, rnd);
-		return springType;
+		return (SpringTV.Type)DbManager.Instance.GetDbCtrStageChange().GetNextStage(m_springTable, rnd);
 	}
 
 	public void SettingRunningStart()
