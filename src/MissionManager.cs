@@ -188,11 +188,11 @@ public class MissionManager : MonoBehaviour
 	/// -1 marks no stage selected yet, forcing GetSpringType to reinitialise the stage selection on
 	/// its next call.
 	/// </summary>
-	int m_stage = 0 - 1;
+	int m_stage = -1;
 	/// <summary>
 	/// A negative timer tells UpdateComplete to arm the schedulers on its first call.
 	/// </summary>
-	float m_timer = 0.0f - 1.0f;
+	float m_timer = -1.0f;
 	Scheduler[] m_scheduler = new Scheduler[COMPLETE_SCHEDULE_NUM];
 	bool m_isGetStar3 = false;
 
@@ -480,7 +480,7 @@ public class MissionManager : MonoBehaviour
 			EventDispatch.GenerateEvent("ChangeSpringTV", (Track.Lane)i, springType);
 		}
 		
-		m_stage = 0 - 1;
+		m_stage = -1;
     }
 
 
@@ -752,7 +752,7 @@ public class MissionManager : MonoBehaviour
 		m_step = emStep.Invalid;
 		m_update = null;
 		m_timer = -1.0f;
-		m_stage = 0 - 1;
+		m_stage = -1;
 		m_isGetStar3 = false;
 		AllClear();
 
