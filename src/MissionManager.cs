@@ -640,7 +640,7 @@ public class MissionManager : MonoBehaviour
 
     void Schedule_CompleteSe()
     {
-        Audio.PlayClip(m_audioComplete, false, 1.0f, 3.0f);
+        Audio.PlayClip(m_audioComplete, false, 1.0f, VOLUME_MISSION_CLEAR_SE);
     }
 
 	void Schedule_CompleteFinish() {
