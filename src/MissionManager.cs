@@ -34,7 +34,7 @@ public class MissionManager : MonoBehaviour
 	/// Index of emType.Distance, so goal checks cover only Distance, Time, Spring and SpeedLv,
 	/// never the counted items before it.
 	/// </summary>
-	const int GOAL_TYPE_START = 5;
+	const int GOAL_TYPE_START = (int)emType.Distance;
 
 	[SerializeField] AudioClip m_audioTermsComplete = null;
 	[SerializeField] AudioClip m_audioComplete = null;
