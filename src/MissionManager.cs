@@ -739,9 +739,9 @@ public class MissionManager : MonoBehaviour
 				}
 			}
 			if(PowerUps.IsActive(PowerUps.Type.ExtendDistance)) {
-				Content contentTime = Contents[(int)emType.Distance];
-				if(contentTime.IsSetting()) {
-					contentTime.Target += (int)PowerUps.GetParameter(PowerUps.Type.ExtendDistance);
+				Content contentDistance = Contents[(int)emType.Distance];
+				if(contentDistance.IsSetting()) {
+					contentDistance.Target += (int)PowerUps.GetParameter(PowerUps.Type.ExtendDistance);
 				}
 			}
 			
