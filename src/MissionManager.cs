@@ -615,9 +615,9 @@ public class MissionManager : MonoBehaviour
 		else {
 			// Failure is a goal reached with Over limits unmet, or any Under limit broken;
 			// otherwise the run keeps going.
-			bool forceComplete = ((!isComplete && isGoal) || isFailed);
+			bool missionFailed = ((!isComplete && isGoal) || isFailed);
 			
-			if(forceComplete) { 	
+			if(missionFailed) { 	
 				m_step = emStep.Failed;
 				m_update = UpdateFailed;
 			}
