@@ -80,7 +80,7 @@ public class MultiplayManager : MonoBehaviour {
 			bool isOpen = true;
 			if(inc.itemId > 0 && inc.numItem > 0) {
 				isGetItem = true;
-				PopupRanking popup = PopupBase.Create<PopupRanking>(DialogStack.Type.RankingPopup) as PopupRanking;
+				PopupRanking popup = PopupBase.Create<PopupRanking>(DialogStack.Type.RankingPopup);
 				// Rule 23 and 28 scores are times, so they use the time layout.
 				if(inc.ruleId == 23 || inc.ruleId == 28 ) {	// inditor:time エンドレス：SpeedLvもタイム目標扱い
 					popup.SetContentTime( inc.name, inc.grade, inc.score, inc.itemId, inc.numItem );
@@ -91,7 +91,7 @@ public class MultiplayManager : MonoBehaviour {
 					isOpen = false;
 				};
 			} else {
-				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup) as PopupMessage;
+				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 				string message;
 				if(!inc.IsDailyHiroba) {
 					message = String.Format(LanguageStrings.First.GetString("MULTIPLAY_END"), inc.grade);
@@ -158,7 +158,7 @@ public class MultiplayManager : MonoBehaviour {
 	IEnumerator StartPopupFlow(ServerHirobaData hirobaData) {
 		yield return StartCoroutine(HideWaitDialog());
 		GameState.SetGameMode( GameState.GameMode.Multiplay );
-		PopupMultiplay popup = PopupBase.Create<PopupMultiplay>(DialogStack.Type.Multiplay) as PopupMultiplay;
+		PopupMultiplay popup = PopupBase.Create<PopupMultiplay>(DialogStack.Type.Multiplay);
 		popup.SetContent( hirobaData );
 	}
 
@@ -171,7 +171,7 @@ public class MultiplayManager : MonoBehaviour {
 			DialogStack.HideDialog();
 		}
 		if(statusCode == ServerInterface.StatusCode.GetHirobaDataFailed) {
-			PopupMessage popup = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup) as PopupMessage;
+			PopupMessage popup = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 			popup.SetOkContent(LanguageStrings.First.GetString("MULTIPLAY_ERROR_GET_DATA"));
 		}
 	}
