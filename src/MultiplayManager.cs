@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Belletra;
 
 /// <summary>
 /// マルチプレイ管理
@@ -82,7 +83,7 @@ public class MultiplayManager : MonoBehaviour {
 				isGetItem = true;
 				PopupRanking popup = PopupBase.Create<PopupRanking>(DialogStack.Type.RankingPopup);
 				// Rule 23 and 28 scores are times, so they use the time layout.
-				if(inc.ruleId == 23 || inc.ruleId == 28 ) {	// inditor:time エンドレス：SpeedLvもタイム目標扱い
+				if(inc.ruleId == Constants.Multiplay.TYPE_TIME_ATTACK || inc.ruleId == Constants.Multiplay.TYPE_SPEED_LEVEL ) {	// inditor:time エンドレス：SpeedLvもタイム目標扱い
 					popup.SetContentTime( inc.name, inc.grade, inc.score, inc.itemId, inc.numItem );
 				} else {
 					popup.SetContent( inc.name, inc.grade, inc.score, inc.itemId, inc.numItem );
@@ -188,39 +189,39 @@ public class MultiplayManager : MonoBehaviour {
             MissionManager.Instance.StartMission();
         }
 		// スピードレベルはミッション扱い
-		else if( hirobaData.ruleId == 28 ) {
+		else if( hirobaData.ruleId == Constants.Multiplay.TYPE_SPEED_LEVEL ) {
 			MissionManager.Instance.AllClear();
-			MissionManager.Instance.SetMission(MissionManager.emType.SpeedLv, 10, MissionManager.emLimit.Over);
+			MissionManager.Instance.SetMission(MissionManager.emType.SpeedLv, Constants.Multiplay.TARGET_SPEED_LEVEL, MissionManager.emLimit.Over);
 			MissionManager.Instance.StartMission();
 		}
         // 特殊HUD
         switch( hirobaData.ruleId ) {
-        case 19:
+        case Constants.Multiplay.TYPE_SCORE_ATTACK_LIMITED:
 			break;
-        case 20:	// 特殊カウンター
+        case Constants.Multiplay.TYPE_ENEMY_ATTACK_LIMITED:	// 特殊カウンター
 			EventDispatch.GenerateEvent("OnInitOtherCountHUD", 0, OtherCountHUD.emType.Enemy);
 			break;
-        case 21:
+        case Constants.Multiplay.TYPE_LONG_RUN:
 			break;
-        case 22:	// 表示なし
+        case Constants.Multiplay.TYPE_SCORE_ATTACK:	// 表示なし
 			break;
-        case 23:	    // タイムカウント
+        case Constants.Multiplay.TYPE_TIME_ATTACK:	    // タイムカウント
 		// Both rules count time up instead of down.
-		case 28:			// タイムカウント＆スピードレベル
+		case Constants.Multiplay.TYPE_SPEED_LEVEL:			// タイムカウント＆スピードレベル
 			MissionManager.Instance.IsTimeCountUp = true;
             break;
         }
     }
 
     public bool IsTimeAttack {
-        get { return ServerInterface.HirobaData.ruleId == 23 || ServerInterface.HirobaData.ruleId == 28; }
+        get { return ServerInterface.HirobaData.ruleId == Constants.Multiplay.TYPE_TIME_ATTACK || ServerInterface.HirobaData.ruleId == Constants.Multiplay.TYPE_SPEED_LEVEL; }
     }
 
 	/// <summary>
 	/// スピードレベル目標か
 	/// </summary>
 	public bool IsSpeedLvAttack {
-		get { return (ServerInterface.HirobaData.ruleId == 28 && GameState.GetGameMode() == GameState.GameMode.Multiplay); }
+		get { return (ServerInterface.HirobaData.ruleId == Constants.Multiplay.TYPE_SPEED_LEVEL && GameState.GetGameMode() == GameState.GameMode.Multiplay); }
 	}
 
 
