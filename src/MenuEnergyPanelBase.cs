@@ -254,7 +254,7 @@ public abstract class MenuEnergyPanelBase<T> : MenuBase<T> where T : MonoBehavio
 
 				eventName = "ServerMultiStart";
 
-				eventData = new object[]{ character, MultiplayManager.Instance.HirodaId };
+				eventData = new object[]{ character, MultiplayManager.Instance.HirobaId };
 
 				break;
 			}

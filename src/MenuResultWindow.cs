@@ -484,7 +484,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				(long)RingStorage.RunFinalHeldRings,
 				(long)ScoreTracker.PearlCount,
 				MultiplayManager.Instance.IsTimeAttack ? !MissionManager.Instance.IsComplete : false,
-				MultiplayManager.Instance.HirodaId
+				MultiplayManager.Instance.HirobaId
 			);
 			break;
 		};

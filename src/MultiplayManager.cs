@@ -69,7 +69,7 @@ public class MultiplayManager : MonoBehaviour {
 
 	int m_hirobaId;
 	int m_noahPartyId;
-	public int HirodaId { get { return m_hirobaId; } }
+	public int HirobaId { get { return m_hirobaId; } }
 
 	IEnumerator IncentiveFlow() {
 		bool isGetItem = false;
