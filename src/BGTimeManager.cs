@@ -31,7 +31,7 @@ public class BGTimeManager : MonoBehaviour {
 
 	private int m_waitCount;											// 空のプランクトン点滅回数のカウント
 	public static BGTimeManager m_instance = null;
-	private int m_timeIntent;											// 時間帯(0 朝 / 1 昼 / 2 夕方 / 3 夜)
+	private int m_timeOfDay;											// 時間帯(0 朝 / 1 昼 / 2 夕方 / 3 夜)
 	
 	private Texture m_nextSkydomeTex;									// 次回スカイドームのテクスチャ
 	private Texture m_nextScenicsTex;									// 次回風景グラデーションのテクスチャ
@@ -42,7 +42,7 @@ public class BGTimeManager : MonoBehaviour {
 	{
 		get {
 			// Throws if no BGTimeManager has run Start yet, because the instance is still null.
-			return m_instance.m_timeIntent;
+			return m_instance.m_timeOfDay;
 		}
 	}
 	
@@ -56,7 +56,7 @@ public class BGTimeManager : MonoBehaviour {
 		EventDispatch.RegisterInterest("OnGameReset", this);
 		EventDispatch.RegisterInterest("OnLoadFadeOutEnd", this);
 		// Starts at morning, which matches the textures LoadDefaultTexture loads just below.
-		m_instance.m_timeIntent = 0;
+		m_instance.m_timeOfDay = 0;
 		m_waitCount = 0;
 
 		// 一応デフォルトテキスチャをロード
@@ -71,7 +71,7 @@ public class BGTimeManager : MonoBehaviour {
 	/// </summary>
 	public void Reset()
 	{
-		m_timeIntent = 0;
+		m_timeOfDay = 0;
 		m_waitCount = 0;
 		LoadDefaultTexture();
 		UpdateTex();
@@ -111,7 +111,7 @@ public class BGTimeManager : MonoBehaviour {
 			
 			m_waitCount = 0;
 			// Wraps round: night (3) goes back to morning (0).
-			m_timeIntent = (m_timeIntent + 1) % PATTERN_COUNT;
+			m_timeOfDay = (m_timeOfDay + 1) % PATTERN_COUNT;
 			UpdateTex();
 		}
 	}
@@ -140,14 +140,14 @@ public class BGTimeManager : MonoBehaviour {
 				// 水面
 				if ( mats[i].name.Contains("water_underside") ) {
 					
-					mats[i].SetColor("_MainColor", m_surfaceCols[m_timeIntent]);
+					mats[i].SetColor("_MainColor", m_surfaceCols[m_timeOfDay]);
 				}
 
 			
 				// ビーチ
 				if ( mats[i].name.Contains( "ssh_beach_combined_01_d_ref") ) {
 					
-					mats[i].SetColor("_Color1", m_surfaceCols[m_timeIntent]);
+					mats[i].SetColor("_Color1", m_surfaceCols[m_timeOfDay]);
 				}
 			}
 		}
@@ -175,7 +175,7 @@ public class BGTimeManager : MonoBehaviour {
 			Resources.UnloadAsset( m_scenicsMat.GetTexture("_MainTex") );
 			
 			m_scenicsMat.SetTexture( "_MainTex", m_nextScenicsTex );
-			m_scenicsMat.SetColor( "_Color" , m_scenicsCols[m_timeIntent] );
+			m_scenicsMat.SetColor( "_Color" , m_scenicsCols[m_timeOfDay] );
 		}
 
 		// サンゴ
@@ -184,7 +184,7 @@ public class BGTimeManager : MonoBehaviour {
 			Resources.UnloadAsset( m_coralMat.GetTexture("_MainTex") );
 			
 			m_coralMat.SetTexture( "_MainTex", m_nextCoralTex );
-			m_coralMat.SetColor( "_Color" , m_coralCols[m_timeIntent] );
+			m_coralMat.SetColor( "_Color" , m_coralCols[m_timeOfDay] );
 		}
 		
 		// リーフのマテリアルを更新する
@@ -194,13 +194,13 @@ public class BGTimeManager : MonoBehaviour {
 		// 水平線
 		if ( m_horizonMat != null ) {
 			
-			m_horizonMat.SetColor( "_Color" , m_horizonCols[m_timeIntent] );
+			m_horizonMat.SetColor( "_Color" , m_horizonCols[m_timeOfDay] );
 		}
 
 		// 太陽
 		if ( m_sunLight != null ) {
 
-			m_sunLight.color = m_sunCols[m_timeIntent];
+			m_sunLight.color = m_sunCols[m_timeOfDay];
 		}
 
 		// 次回のテクスチャをコルーチンでロードしておく
@@ -223,11 +223,11 @@ public class BGTimeManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator LoadNextTexture()
 	{
-		// Resource names are numbered 01 to 04. For example, with m_timeIntent 3 the next time of
+		// Resource names are numbered 01 to 04. For example, with m_timeOfDay 3 the next time of
 		// day is (3+1)%4 = 0, so "+1" and "d2" give "ssh_skydome_01".
-		m_nextSkydomeTex 	= Resources.Load( "BGTex/ssh_skydome_" +		((m_timeIntent + 1) % PATTERN_COUNT + 1).ToString( "d2" ) , typeof( Texture ) ) as Texture;
-		m_nextScenicsTex 	= Resources.Load( "BGTex/ssh_distant_scenics_" +((m_timeIntent + 1) % PATTERN_COUNT + 1).ToString( "d2" ) , typeof( Texture ) ) as Texture;
-		m_nextCoralTex 		= Resources.Load( "BGTex/ssh_coral_" +			((m_timeIntent + 1) % PATTERN_COUNT + 1).ToString( "d2" ) , typeof( Texture ) ) as Texture;
+		m_nextSkydomeTex 	= Resources.Load( "BGTex/ssh_skydome_" +		((m_timeOfDay + 1) % PATTERN_COUNT + 1).ToString( "d2" ) , typeof( Texture ) ) as Texture;
+		m_nextScenicsTex 	= Resources.Load( "BGTex/ssh_distant_scenics_" +((m_timeOfDay + 1) % PATTERN_COUNT + 1).ToString( "d2" ) , typeof( Texture ) ) as Texture;
+		m_nextCoralTex 		= Resources.Load( "BGTex/ssh_coral_" +			((m_timeOfDay + 1) % PATTERN_COUNT + 1).ToString( "d2" ) , typeof( Texture ) ) as Texture;
 
 		// Resources.Load blocks, so all the loading happens before this yield; the coroutine only
 		// puts off the end by one frame.
