@@ -34,7 +34,7 @@ public class MissionManager : MonoBehaviour
 	/// Index of emType.Distance, so goal checks cover only Distance, Time, Spring and SpeedLv,
 	/// never the counted items before it.
 	/// </summary>
-	const int GOAL_TYPE_START = 5;
+	const int GOAL_TYPE_START = (int)emType.Distance;
 
 	[SerializeField] AudioClip m_audioTermsComplete = null;
 	[SerializeField] AudioClip m_audioComplete = null;
@@ -188,11 +188,11 @@ public class MissionManager : MonoBehaviour
 	/// -1 marks no stage selected yet, forcing GetSpringType to reinitialise the stage selection on
 	/// its next call.
 	/// </summary>
-	int m_stage = 0 - 1;
+	int m_stage = -1;
 	/// <summary>
 	/// A negative timer tells UpdateComplete to arm the schedulers on its first call.
 	/// </summary>
-	float m_timer = 0.0f - 1.0f;
+	float m_timer = -1.0f;
 	Scheduler[] m_scheduler = new Scheduler[COMPLETE_SCHEDULE_NUM];
 	bool m_isGetStar3 = false;
 
@@ -229,8 +229,7 @@ public class MissionManager : MonoBehaviour
 	}
 
 	public bool IsSetting(emType type) {
-		bool result = Contents[(int)type].IsSetting();
-		return result;
+		return Contents[(int)type].IsSetting();
     }
 
 	/// <summary>
@@ -466,8 +465,7 @@ public class MissionManager : MonoBehaviour
 			m_stage = stage;
 		}
 
-		SpringTV.Type springType = (SpringTV.Type)DbManager.Instance.GetDbCtrStageChange().GetNextStage(m_springTable, rnd);
-		return springType;
+		return (SpringTV.Type)DbManager.Instance.GetDbCtrStageChange().GetNextStage(m_springTable, rnd);
 	}
 
 	public void SettingRunningStart()
@@ -482,7 +480,7 @@ public class MissionManager : MonoBehaviour
 			EventDispatch.GenerateEvent("ChangeSpringTV", (Track.Lane)i, springType);
 		}
 		
-		m_stage = 0 - 1;
+		m_stage = -1;
     }
 
 
@@ -617,9 +615,9 @@ public class MissionManager : MonoBehaviour
 		else {
 			// Failure is a goal reached with Over limits unmet, or any Under limit broken;
 			// otherwise the run keeps going.
-			bool forceComplete = ((!isComplete && isGoal) || isFailed);
+			bool missionFailed = ((!isComplete && isGoal) || isFailed);
 			
-			if(forceComplete) { 	
+			if(missionFailed) { 	
 				m_step = emStep.Failed;
 				m_update = UpdateFailed;
 			}
@@ -642,7 +640,7 @@ public class MissionManager : MonoBehaviour
 
     void Schedule_CompleteSe()
     {
-        Audio.PlayClip(m_audioComplete, false, 1.0f, 3.0f);
+        Audio.PlayClip(m_audioComplete, false, 1.0f, VOLUME_MISSION_CLEAR_SE);
     }
 
 	void Schedule_CompleteFinish() {
@@ -741,9 +739,9 @@ public class MissionManager : MonoBehaviour
 				}
 			}
 			if(PowerUps.IsActive(PowerUps.Type.ExtendDistance)) {
-				Content contentTime = Contents[(int)emType.Distance];
-				if(contentTime.IsSetting()) {
-					contentTime.Target += (int)PowerUps.GetParameter(PowerUps.Type.ExtendDistance);
+				Content contentDistance = Contents[(int)emType.Distance];
+				if(contentDistance.IsSetting()) {
+					contentDistance.Target += (int)PowerUps.GetParameter(PowerUps.Type.ExtendDistance);
 				}
 			}
 			
@@ -754,7 +752,7 @@ public class MissionManager : MonoBehaviour
 		m_step = emStep.Invalid;
 		m_update = null;
 		m_timer = -1.0f;
-		m_stage = 0 - 1;
+		m_stage = -1;
 		m_isGetStar3 = false;
 		AllClear();
 
