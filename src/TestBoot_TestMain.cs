@@ -160,8 +160,8 @@ public class TestBoot_TestMain : TestBoot_TestBase
         }
         ++cursor;
         // ビルド時間を画面に表示しておきます.
-        string dateText = Utility.GetDayStringFromUNIXTime(1460531895L);
-        string timeText = Utility.GetTimeStringFromUNIXTime(1460531895L);
+        string dateText = Utility.GetDayStringFromUNIXTime(Env.BuildTime);
+        string timeText = Utility.GetTimeStringFromUNIXTime(Env.BuildTime);
         CustomGUI.Label(new Rect(ButtonX(0), ButtonY(cursor), 800, 50), "buildTime:" + dateText + "  " + timeText + "\ndeviceModel:[" + SystemInfo.deviceModel + "]" );
     }
 }
