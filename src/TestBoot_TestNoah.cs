@@ -39,25 +39,24 @@ public class TestBoot_TestNoah : TestBoot_TestBase
 
     void OnGUI()
     {
-        // Each "column" is one row of buttons; ButtonRect places a button by its slot in the row
-        // (0 to 2) and the row number.
-        int column = 1;
-        if (Belletra.CustomGUI.Button(ButtonRect(0, column), "Back"))
+        // ButtonRect places a button by its slot in the row (0 to 2) and the row number.
+        int row = 1;
+        if (Belletra.CustomGUI.Button(ButtonRect(0, row), "Back"))
         {
             EventDispatch.GenerateEvent(TestBootState.TransitionFlowEventName, TestBootState.emFlow.Noah, TestBootState.emFlow.Main);
         }
 
-        column++;
-        if (Belletra.CustomGUI.Button(ButtonRect(0, column), "SetGUID"))
+        row++;
+        if (Belletra.CustomGUI.Button(ButtonRect(0, row), "SetGUID"))
         {
             NoahUnity.Noah.Instance.SetGUID(m_userId);
         }
-        if (Belletra.CustomGUI.Button(ButtonRect(1, column), "Offer"))
+        if (Belletra.CustomGUI.Button(ButtonRect(1, row), "Offer"))
         {
             NoahUnity.Noah.Instance.Offer(m_userId, NoahUnity.Noah.Orientation.OTHER_INTENT_GAME);
         }
         NoahUnity.Noah.BannerEffect effect = (NoahUnity.Noah.BannerEffect)m_effect;
-        if (Belletra.CustomGUI.Button(ButtonRect(2, column), "Effect[" + effect + "]"))
+        if (Belletra.CustomGUI.Button(ButtonRect(2, row), "Effect[" + effect + "]"))
         {
             // The "& 1" keeps the index at 0 or 1, so the button only flips between the first two
             // BannerEffect values: 0 becomes 1, and 1 becomes 0.
@@ -66,74 +65,74 @@ public class TestBoot_TestNoah : TestBoot_TestBase
             NoahUnity.Noah.Instance.SetBannerEffect(effect);
         }
 
-        column++;
+        row++;
         // An X or Y field that holds text that is not a number, such as an empty field, counts as 0.
         float x, y;
         float.TryParse(m_textX, out x);
         float.TryParse(m_textY, out y);
-        if (Belletra.CustomGUI.Button(ButtonRect(0, column), "Banner"))
+        if (Belletra.CustomGUI.Button(ButtonRect(0, row), "Banner"))
         {
             NoahUnity.Noah.Instance.ShowBannerView(NoahUnity.Noah.BannerSize.SIZE_320x50,
                         x, y);
         }
 
-        if (Belletra.CustomGUI.Button(ButtonRect(1, column), "Banner 2x"))
+        if (Belletra.CustomGUI.Button(ButtonRect(1, row), "Banner 2x"))
         {
             NoahUnity.Noah.Instance.ShowBannerView(NoahUnity.Noah.BannerSize.SIZE_640x100,
                         x, y);
         }
-        if (Belletra.CustomGUI.Button(ButtonRect(2, column), "Banner Close"))
+        if (Belletra.CustomGUI.Button(ButtonRect(2, row), "Banner Close"))
         {
             NoahUnity.Noah.Instance.CloseBanner();
         }
 
-        column++;
-        Belletra.CustomGUI.Label(ButtonRect(0, column), "Banner XY");
-        m_textX = Belletra.CustomGUI.TextField(ButtonRect(1, column), m_textX);
-        m_textY = Belletra.CustomGUI.TextField(ButtonRect(2, column), m_textY);
+        row++;
+        Belletra.CustomGUI.Label(ButtonRect(0, row), "Banner XY");
+        m_textX = Belletra.CustomGUI.TextField(ButtonRect(1, row), m_textX);
+        m_textY = Belletra.CustomGUI.TextField(ButtonRect(2, row), m_textY);
 
-        column++;
-        Belletra.CustomGUI.Label(ButtonRect(0, column), "User ID");
-        m_userId = Belletra.CustomGUI.TextField(ButtonRect(1, column), m_userId);
-        column++;
-        Belletra.CustomGUI.Label(ButtonRect(0, column),
+        row++;
+        Belletra.CustomGUI.Label(ButtonRect(0, row), "User ID");
+        m_userId = Belletra.CustomGUI.TextField(ButtonRect(1, row), m_userId);
+        row++;
+        Belletra.CustomGUI.Label(ButtonRect(0, row),
             "Noah ID:" + m_noahId + "\n" +
             "Screen Width:" + Screen.width + " Height:" + Screen.height);
 
-        column++;
-        if (Belletra.CustomGUI.Button(ButtonRect(0, column), "Setup"))
+        row++;
+        if (Belletra.CustomGUI.Button(ButtonRect(0, row), "Setup"))
         {
             NoahPartyHandler.Instance.Setup();
             // The play callback is set after Setup, so it is attached only once the handler has
             // been set up.
             NoahUnity.NoahParty.Instance.playCallback = new NoahUnity.NoahPartyPlugin.PlayCallback(PlayCallBack);
         }
-        if (Belletra.CustomGUI.Button(ButtonRect(1, column), "Debug Mode"))
+        if (Belletra.CustomGUI.Button(ButtonRect(1, row), "Debug Mode"))
         {
             m_isDebug = !m_isDebug;
             NoahUnity.NoahParty.Instance.SetDebugMode(m_isDebug);
         }
-        if (Belletra.CustomGUI.Button(ButtonRect(2, column), "SignIn"))
+        if (Belletra.CustomGUI.Button(ButtonRect(2, row), "SignIn"))
         {
             NoahUnity.NoahParty.Instance.Signin(new NoahUnity.NoahPartyPlugin.SigninCallback(SigninCallBack));
         }
-        column++;
-        if (Belletra.CustomGUI.Button(ButtonRect(0, column), "SetGUID"))
+        row++;
+        if (Belletra.CustomGUI.Button(ButtonRect(0, row), "SetGUID"))
         {
             // This is the NoahParty GUID, which is separate from the Noah banner GUID set in the
             // row above.
             NoahUnity.NoahParty.Instance.SetGUID("GUID");
         }
-        if (Belletra.CustomGUI.Button(ButtonRect(1, column), "SetGameUserName"))
+        if (Belletra.CustomGUI.Button(ButtonRect(1, row), "SetGameUserName"))
         {
             NoahUnity.NoahParty.Instance.SetGameUserName("FromTestNoah");
         }
-        if (Belletra.CustomGUI.Button(ButtonRect(2, column), "ShowNoahPartyView"))
+        if (Belletra.CustomGUI.Button(ButtonRect(2, row), "ShowNoahPartyView"))
         {
             NoahUnity.NoahParty.Instance.ShowNoahPartyView(NoahUnity.NoahPartyPlugin.NoahPartyDisplayOption.BADGE_GAMES_TAB, null);
         }
-        column++;
-        Belletra.CustomGUI.Label(TextRect(0, column),
+        row++;
+        Belletra.CustomGUI.Label(TextRect(0, row),
             "sdk version:" + NoahUnity.NoahParty.Instance.GetSDKVersion() +
             " / debug mode:" + m_isDebug +
             " / is ready:" + NoahUnity.NoahParty.Instance.IsReady() +
