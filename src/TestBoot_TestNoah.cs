@@ -24,8 +24,8 @@ public class TestBoot_TestNoah : TestBoot_TestBase
     // --------------------------------------------------
     private void Awake()
     {
-        // The banner position fields start at "0", so float.Parse in the banner buttons has a
-        // number to read on the first press.
+        // The banner position fields start at "0", so the banner buttons have a number to read on
+        // the first press.
         m_textX = "0";
         m_textY = "0";
         m_effect = 0;
