@@ -544,9 +544,9 @@ public partial class TestBoot_TestAssetBundle : TestBoot_TestBase
 
         // The scroll value is clamped to ±2 and scaled by 15, so one frame changes the FOV by at
         // most 30 degrees. The FOV itself stays within 10 to 170.
-        float f = Input.GetAxis("Mouse ScrollWheel");
-        f = Mathf.Clamp(f, -2.0f, 2.0f);
-        mMainCamera.fieldOfView -= f * 15.0f;
+        float scroll = Input.GetAxis("Mouse ScrollWheel");
+        scroll = Mathf.Clamp(scroll, -2.0f, 2.0f);
+        mMainCamera.fieldOfView -= scroll * 15.0f;
         mMainCamera.fieldOfView = Mathf.Clamp(mMainCamera.fieldOfView, 10.0f, 170.0f);
     }
 
