@@ -362,7 +362,7 @@ public partial class TestBoot_TestAssetBundle : TestBoot_TestBase
 
         // The text field is passed as the ID. The returned key is needed for the later unload and
         // LoadGameObject calls.
-        mKey = DLCManager.Instance.Load(mLoadType, mText, new DidDownloadSuccess(this.DidDownloadSuccess), new DidDownloadFailure(this.DidDownloadFailure));
+        mKey = DLCManager.Instance.Load(mLoadType, mText, DidDownloadSuccess, DidDownloadFailure);
 
         // テクスチャの表示(待機中）へ.
         mOnGUI = OnGUI_Standby;

@@ -105,7 +105,7 @@ public class TestBoot_TestNoah : TestBoot_TestBase
             NoahPartyHandler.Instance.Setup();
             // The play callback is set after Setup, so it is attached only once the handler has
             // been set up.
-            NoahUnity.NoahParty.Instance.playCallback = new NoahUnity.NoahPartyPlugin.PlayCallback(PlayCallBack);
+            NoahUnity.NoahParty.Instance.playCallback = PlayCallBack;
         }
         if (Belletra.CustomGUI.Button(ButtonRect(1, row), "Debug Mode"))
         {
@@ -114,7 +114,7 @@ public class TestBoot_TestNoah : TestBoot_TestBase
         }
         if (Belletra.CustomGUI.Button(ButtonRect(2, row), "SignIn"))
         {
-            NoahUnity.NoahParty.Instance.Signin(new NoahUnity.NoahPartyPlugin.SigninCallback(SigninCallBack));
+            NoahUnity.NoahParty.Instance.Signin(SigninCallBack);
         }
         row++;
         if (Belletra.CustomGUI.Button(ButtonRect(0, row), "SetGUID"))
