@@ -48,10 +48,10 @@ public class NoahHandler : MonoBehaviour, NoahHandlerInterface {
         IsOpenBanner = false;
     }
 
-    public void OnApplicationPause(bool flag) {
+    public void OnApplicationPause(bool pause) {
         // On pause the banner is closed before suspending. On resume the SDK is resumed before
         // reconnecting with the same keys.
-        if( flag ) {
+        if( pause ) {
             NoahUnity.Noah.Instance.CloseBanner();
             NoahUnity.Noah.Instance.Suspend();
         } else {
