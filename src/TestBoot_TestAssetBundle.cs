@@ -362,7 +362,7 @@ public partial class TestBoot_TestAssetBundle : TestBoot_TestBase
 
         // The text field is passed as the ID. The returned key is needed for the later unload and
         // LoadGameObject calls.
-        mKey = DLCManager.Instance.Load(mLoadType, mText, new DidDownloadSuccess(this.DidDownloadSuccess), new DidDownloadFailure(this.DidDownloadFailure));
+        mKey = DLCManager.Instance.Load(mLoadType, mText, DidDownloadSuccess, DidDownloadFailure);
 
         // テクスチャの表示(待機中）へ.
         mOnGUI = OnGUI_Standby;
@@ -544,9 +544,9 @@ public partial class TestBoot_TestAssetBundle : TestBoot_TestBase
 
         // The scroll value is clamped to ±2 and scaled by 15, so one frame changes the FOV by at
         // most 30 degrees. The FOV itself stays within 10 to 170.
-        float f = Input.GetAxis("Mouse ScrollWheel");
-        f = Mathf.Clamp(f, -2.0f, 2.0f);
-        mMainCamera.fieldOfView -= f * 15.0f;
+        float scroll = Input.GetAxis("Mouse ScrollWheel");
+        scroll = Mathf.Clamp(scroll, -2.0f, 2.0f);
+        mMainCamera.fieldOfView -= scroll * 15.0f;
         mMainCamera.fieldOfView = Mathf.Clamp(mMainCamera.fieldOfView, 10.0f, 170.0f);
     }
 
