@@ -200,7 +200,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			// Only the first eight counters (Distance through Score) count up here. Best is index
 			// 8 and is driven separately below, so that it only rises once the tracked value
 			// passes the stored best.
-			for (int i = 0; i < 8; ++i) {
+			for (int i = 0; i < (int)emCounter.Best; ++i) {
 				int tn = (int)(m_setCounter[i] * scoreFraction);
 				m_scoreCounter[i].SetNumber(tn);
 			}
@@ -210,8 +210,8 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				// The best counter starts at the stored best, and it is only overwritten while the
 				// counted value is above it. For a best of 5000 and a score of 8000, the display
 				// holds 5000 until the count passes it, then follows the count up to 8000.
-				if ( tn > m_setCounter[8] ) {
-					m_scoreCounter[8].SetNumber( tn );
+				if ( tn > m_setCounter[(int)emCounter.Best] ) {
+					m_scoreCounter[(int)emCounter.Best].SetNumber( tn );
 				}
 			}
 		}
@@ -228,7 +228,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			// Best counter ends on the larger of the old best and this run's value.
 			if (m_bestScoreObj.activeSelf & m_isUpdateBestScore) {
 				int tn = m_setCounter[(int)m_bestScoreType];
-				if (m_setCounter[8] < tn) { m_setCounter[8] = tn; }
+				if (m_setCounter[(int)emCounter.Best] < tn) { m_setCounter[(int)emCounter.Best] = tn; }
 			}
 			
 			for (int i = 0; i < m_scoreCounter.Length; ++i) {
@@ -465,7 +465,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				(long)ScoreTracker.SonicDistanceTravelled,
 				(long)ScoreTracker.SonicRunningTime,
 				(long)RingStorage.AllPickupRing,
-				(long)PlayerStats.GetCurrentStats().m_trackedStats[2],
+				(long)PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed],
 				(long)ScoreTracker.PearlCount,
 				false
 			);
@@ -478,7 +478,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			EventDispatch.GenerateEvent(
 				"ServerPostMultiResults",
 				ScoreTracker.CurrentScore,
-				(long)PlayerStats.GetCurrentStats().m_trackedStats[2],
+				(long)PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed],
 				(long)(ScoreTracker.SonicRunningTime * 1000),
 				(long)ScoreTracker.SonicDistanceTravelled,
 				(long)RingStorage.RunFinalHeldRings,
@@ -632,7 +632,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		m_setCounter[(int)emCounter.Time] = (int)ScoreTracker.SonicRunningTime;
 		m_setCounter[(int)emCounter.Speed] = SonicSplineTracker.Tracker.Handling.SpeedLevel;
 		m_setCounter[(int)emCounter.Pearl] = ScoreTracker.PearlCount;
-		m_setCounter[(int)emCounter.Enemy] = PlayerStats.GetCurrentStats().m_trackedStats[2]; // エネミー破壊数
+		m_setCounter[(int)emCounter.Enemy] = PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed]; // エネミー破壊数
 		// Ring counters are filled in every mode; ring-based event points count them.
 		m_setCounter[(int)emCounter.Ring] = RingStorage.HeldRingsView;
 		m_setCounter[(int)emCounter.RingBonus] = RingStorage.GetBonusRings();
