@@ -365,7 +365,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			PopupRanking popupRanking = PopupBase.Create<PopupRanking>( DialogStack.Type.RankingPopup );
 			// Rules 23 and 28 rank by running time, sent in milliseconds just as PostResults sends
 			// it. Other rules rank by a counter value. Any unlisted rule shows a score of 0.
-			if (m_multiplayHirobaData.ruleId == 23 || m_multiplayHirobaData.ruleId == 28) {
+			if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_TIME_ATTACK || m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_SPEED_LEVEL) {
 				int time = (int)(ScoreTracker.SonicRunningTime * 1000);
 				popupRanking.SetContentJoinTime(
 					m_multiplayHirobaData.name,
@@ -375,11 +375,11 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				);
 			} else {
 				int score = 0;
-				if (m_multiplayHirobaData.ruleId == 19 || m_multiplayHirobaData.ruleId == 22) {
+				if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_SCORE_ATTACK_LIMITED || m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_SCORE_ATTACK) {
 					score = m_setCounter[(int)emCounter.Score];
-				} else if (m_multiplayHirobaData.ruleId == 20) {
+				} else if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_ENEMY_ATTACK_LIMITED) {
 					score = m_setCounter[(int)emCounter.Enemy];
-				} else if (m_multiplayHirobaData.ruleId == 21) {
+				} else if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_LONG_RUN) {
 					score = m_setCounter[(int)emCounter.Distance];
 				}
 				popupRanking.SetContentJoin(
@@ -742,46 +742,46 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// Odd event types keep the best value and show the Best row. Even types add the run's
 		// value onto the accumulated points. An unknown type changes nothing.
 		switch (eventData.type) {
-		case 1:
+		case Constants.Event.TYPE_SCORE_BEST:
 			isBest = true;
 			newCounter = emCounter.Score;
 			break;
-		case 2:
+		case Constants.Event.TYPE_SCORE_TOTAL:
 			newCounter = emCounter.Score;
 			break;
-		case 3:
+		case Constants.Event.TYPE_DISTANCE_BEST:
 			isBest = true;
 			newCounter = emCounter.Distance;
 			break;
-		case 4:
+		case Constants.Event.TYPE_DISTANCE_TOTAL:
 			newCounter = emCounter.Distance;
 			break;
-		case 7:
+		case Constants.Event.TYPE_TIME_BEST:
 			isBest = true;
 			newCounter = emCounter.Time;
 			break;
-		case 8:
+		case Constants.Event.TYPE_TIME_TOTAL:
 			newCounter = emCounter.Time;
 			break;
-		case 9:
+		case Constants.Event.TYPE_RING_BEST:
 			isBest = true;
 			newCounter = emCounter.Ring;
 			break;
-		case 10:
+		case Constants.Event.TYPE_RING_TOTAL:
 			newCounter = emCounter.Ring;
 			break;
-		case 5:
+		case Constants.Event.TYPE_ENEMY_BEST:
 			isBest = true;
 			newCounter = emCounter.Enemy;
 			break;
-		case 6:
+		case Constants.Event.TYPE_ENEMY_TOTAL:
 			newCounter = emCounter.Enemy;
 			break;
-		case 11:
+		case Constants.Event.TYPE_ORB_BEST:
 			isBest = true;
 			newCounter = emCounter.Pearl;
 			break;
-		case 12:
+		case Constants.Event.TYPE_ORB_TOTAL:
 			newCounter = emCounter.Pearl;
 			break;
 		};
@@ -820,20 +820,20 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		m_multiStatus.Setting( hirobaData );
 		
 		switch (hirobaData.ruleId) {
-		case 19:
+		case Constants.Multiplay.TYPE_SCORE_ATTACK_LIMITED:
 			m_scoreCounter[(int)emCounter.Score].SetEffect(true);
 			break;
-		case 20:
+		case Constants.Multiplay.TYPE_ENEMY_ATTACK_LIMITED:
 			m_scoreCounter[(int)emCounter.Enemy].SetEffect(true);
 			break;
-		case 21:
+		case Constants.Multiplay.TYPE_LONG_RUN:
 			m_scoreCounter[(int)emCounter.Distance].SetEffect(true);
 			break;
-		case 22:
+		case Constants.Multiplay.TYPE_SCORE_ATTACK:
 			m_scoreCounter[(int)emCounter.Score].SetEffect(true);
 			break;
-		case 23:
-		case 28:
+		case Constants.Multiplay.TYPE_TIME_ATTACK:
+		case Constants.Multiplay.TYPE_SPEED_LEVEL:
 			m_scoreCounter[(int)emCounter.Time].SetEffect(true);
 			break;
 		};
