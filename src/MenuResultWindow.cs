@@ -201,17 +201,17 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			// 8 and is driven separately below, so that it only rises once the tracked value
 			// passes the stored best.
 			for (int i = 0; i < (int)emCounter.Best; ++i) {
-				int tn = (int)(m_setCounter[i] * scoreFraction);
-				m_scoreCounter[i].SetNumber(tn);
+				int number = (int)(m_setCounter[i] * scoreFraction);
+				m_scoreCounter[i].SetNumber(number);
 			}
 			
 			if (m_bestScoreObj.activeSelf & m_isUpdateBestScore) {
-				int tn = (int)(m_setCounter[(int)m_bestScoreType] * scoreFraction);
+				int number = (int)(m_setCounter[(int)m_bestScoreType] * scoreFraction);
 				// The best counter starts at the stored best, and it is only overwritten while the
 				// counted value is above it. For a best of 5000 and a score of 8000, the display
 				// holds 5000 until the count passes it, then follows the count up to 8000.
-				if ( tn > m_setCounter[(int)emCounter.Best] ) {
-					m_scoreCounter[(int)emCounter.Best].SetNumber( tn );
+				if ( number > m_setCounter[(int)emCounter.Best] ) {
+					m_scoreCounter[(int)emCounter.Best].SetNumber( number );
 				}
 			}
 		}
@@ -227,8 +227,8 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			// The new best is stored into m_setCounter[8] before the final SetNumber loop, so the
 			// Best counter ends on the larger of the old best and this run's value.
 			if (m_bestScoreObj.activeSelf & m_isUpdateBestScore) {
-				int tn = m_setCounter[(int)m_bestScoreType];
-				if (m_setCounter[(int)emCounter.Best] < tn) { m_setCounter[(int)emCounter.Best] = tn; }
+				int number = m_setCounter[(int)m_bestScoreType];
+				if (m_setCounter[(int)emCounter.Best] < number) { m_setCounter[(int)emCounter.Best] = number; }
 			}
 			
 			for (int i = 0; i < m_scoreCounter.Length; ++i) {
@@ -331,7 +331,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			StringBuilder stringWork = new StringBuilder(128);
 			
 			for (int i = 0; i < m_missionIncentiveList.Count; ++i) {
-				ServerMissionIncentiveData t_ = m_missionIncentiveList[i];
+				ServerMissionIncentiveData incentive = m_missionIncentiveList[i];
 				bool isItem = false;
 				bool isOpen = true;
 				
@@ -341,14 +341,14 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				m_stringWork.Length = 0;
 				// Grades 1 to 3 are mission star rewards. The success handler pushes the grade-0
 				// mission item to 999, so it lands in this item branch after sorting.
-				if (t_.m_grade <= 3) {
-					MenuMissionStatus.GetMissionTermsText( ref stringWork, MissionManager.Instance.Number, t_.m_grade );
-					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION"), stringWork.ToString(), t_.m_num );
+				if (incentive.m_grade <= 3) {
+					MenuMissionStatus.GetMissionTermsText( ref stringWork, MissionManager.Instance.Number, incentive.m_grade );
+					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION"), stringWork.ToString(), incentive.m_num );
 				} else {
-					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION_ITEM"), DataMediator.GetNameById(t_.m_itemId) );
+					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION_ITEM"), DataMediator.GetNameById(incentive.m_itemId) );
 					isItem = true;
 				}
-				popup.SetContent( t_.m_itemId, m_stringWork.ToString() );
+				popup.SetContent( incentive.m_itemId, m_stringWork.ToString() );
 				popup.TriggerOnHidden = () => { isOpen = false; };
 				while (isOpen) { yield return null; }
 				
@@ -502,9 +502,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// first, in order, and the mission item last.
 		if (m_missionIncentiveList.Count > 0) {
 			for (int i = 0; i < m_missionIncentiveList.Count; ++i) {
-				ServerMissionIncentiveData itemList = m_missionIncentiveList[i];
-				if (itemList.m_grade == 0) {
-					itemList.m_grade = 999;
+				ServerMissionIncentiveData incentive = m_missionIncentiveList[i];
+				if (incentive.m_grade == 0) {
+					incentive.m_grade = 999;
 				}
 			}
 			// The comparer subtracts grades, which stays in range because grades here are small or
@@ -953,9 +953,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 	//--------------------------------------------------------------------------
 	private void CallResetPopup()
 	{
-		string t_ = LanguageStrings.First.GetString("ERROR_TIMEOVER");
+		string message = LanguageStrings.First.GetString("ERROR_TIMEOVER");
 		PopupMessage popup = PopupBase.Create<PopupMessage>( DialogStack.Type.MessagePopup );
-		popup.SetOkContent( t_ );
+		popup.SetOkContent( message );
 		popup.TriggerOnHidden = () => {
 			Trigger_OkButton();
 		};
