@@ -222,7 +222,7 @@ public class InviteIncentiveItem : MonoBehaviour {
 		int idType_buf = Belletra.Constants.GetIdType(incentiveId);
 						
 		// もし、特典IDの種別判別番号が「40」だったら
-		if(idType_buf == 40)
+		if(idType_buf == Belletra.Constants.ID_TYPE_CHAO)
 		{
 			//テクスチャを chaoUi のオブジェクトにセット
 			mUiItem.enabled = false;

@@ -230,7 +230,7 @@ public abstract class MenuEnergyPanelBase<T> : MenuBase<T> where T : MonoBehavio
 			object[] eventData = null;
 
 			int character = (int)CharacterManager.CurrentCharacter;
-			character = Constants.MakeId(30, character);
+			character = Constants.MakeId(Constants.ID_TYPE_CHARACTER, character);
 
 			// Any mode other than Mission or Event is sent as a multiplayer start.
 			switch (GameState.GetGameMode()) {

@@ -74,7 +74,7 @@ public class MenuMissionStatus : MonoBehaviour {
 			}
 			case 2:
 			{
-				int    npcRid = Belletra.Constants.MakeId( 30, dbMission.Star2 );
+				int    npcRid = Belletra.Constants.MakeId( Belletra.Constants.ID_TYPE_CHARACTER, dbMission.Star2 );
 				string npcName = Belletra.DataMediator.GetCharacterNameById( npcRid );
 				outString.AppendFormat( LanguageStrings.First.GetString("MISSION_TERMS_STAR2"), npcName  );
 				break;

@@ -67,7 +67,7 @@ public class HomeCharacterTests : SceneTest
 		{
 			ServerInterface.PlayerState.m_characterStates.Add(new ServerCharacterState { Status = i == 1 ? ServerCharacterState.CharacterStatus.Unlocked : ServerCharacterState.CharacterStatus.Locked });
 		}
-		CharacterManager.SetCurrentCharacterId(Constants.MakeId(30, 0));
+		CharacterManager.SetCurrentCharacterId(Constants.MakeId(Constants.ID_TYPE_CHARACTER, 0));
 		MenuCharacterList list = Inactive<MenuCharacterList>();
 		GameObject[] items = Enumerable.Range(0, 8).Select(i => Inactive<UISprite>("Chara" + i).gameObject).ToArray();
 		GameObject[] marks = { new GameObject("Unlocked"), new GameObject("Locked") };

@@ -54,7 +54,7 @@ public class HomeEnergyTests : ServerTests
 		MenuTests.BootMenus();
 		Set(Add<CommunicationErrorWatcher>(), "m_dialogProperties", Add<ErrorDialogProperties>());
 		Login();
-		CharacterManager.SetCurrentCharacterId(Constants.MakeId(30, 0));
+		CharacterManager.SetCurrentCharacterId(Constants.MakeId(Constants.ID_TYPE_CHARACTER, 0));
 		PlayerPrefs.SetInt("EventEnergyCount", energy);
 		PlayerPrefs.SetString("EventEnergyRenewsAt", (Utility.GetCurrentUnixTime() + renewsIn).ToString());
 
