@@ -55,10 +55,10 @@ public class MenuMileageMapChip : UnityEngine.MonoBehaviour
 	public void Init(int locationId, int randId, int roadId)
 	{
 		this.m_active = false;
-		int num = Constants.Mileage.MakeRoadId(locationId, randId);
+		int textureId = Constants.Mileage.MakeRoadId(locationId, randId);
 		this.SetRoadPattern(roadId);
 
-		string text = DLCManager.Instance.Load(num, delegate(AssetBundleResult result)
+		string textureKey = DLCManager.Instance.Load(textureId, delegate(AssetBundleResult result)
 			{
 				UnityEngine.Texture texture = result.Texture;
 				this.ReplaceRoadImage(texture);
@@ -70,9 +70,9 @@ public class MenuMileageMapChip : UnityEngine.MonoBehaviour
 			}
 		);
 		// Only a non-empty key is recorded.
-		if (text != string.Empty)
+		if (textureKey != string.Empty)
 		{
-			MenuMileageWindow.AddTextureKey(num, text);
+			MenuMileageWindow.AddTextureKey(textureId, textureKey);
 		}
 	}
 
@@ -111,8 +111,8 @@ public class MenuMileageMapChip : UnityEngine.MonoBehaviour
 			this.m_roadImage.spriteName = string.Empty;
 			this.m_roadImage.spriteName = this.s_LoadPatternName[roadId];
 		}
-		int num = Constants.MakeId(51, roadId);
-		this.m_mapPointData = DbManager.Instance.GetRoadPattern(num);
+		int patternId = Constants.MakeId(Constants.ID_TYPE_MILEAGE_ROAD_CHIP, roadId);
+		this.m_mapPointData = DbManager.Instance.GetRoadPattern(patternId);
 	}
 
 	private void ReplaceRoadImage(UnityEngine.Texture tex)
@@ -129,8 +129,8 @@ public class MenuMileageMapChip : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Material spriteMaterial2 = this.m_roadImage.atlas.spriteMaterial;
-				spriteMaterial2.mainTexture = null;
+				UnityEngine.Material spriteMaterial = this.m_roadImage.atlas.spriteMaterial;
+				spriteMaterial.mainTexture = null;
 				this.m_roadImage.enabled = false;
 			}
 		}
