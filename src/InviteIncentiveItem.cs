@@ -178,7 +178,7 @@ public class InviteIncentiveItem : MonoBehaviour {
 		
 		var message_buff = Belletra.DataMediator.MakeAcquiredMessage(incentiveId_buf, numIncentive_buf);   //ボーナスメッセージの作成(リワードから先に受け取った場合も正しく作れるように)
 		
-		var popupReward = PopupBase.Create<PopupReward>(DialogStack.Type.RewardPopup) as PopupReward;
+		var popupReward = PopupBase.Create<PopupReward>(DialogStack.Type.RewardPopup);
 		popupReward.SetContent(incentiveId_buf, message_buff, numIncentive_buf);
 		popupReward.TriggerOkButton = popupReward.TriggerCloseButton = () => {};	// 「OK」「close」ボタンが押せないようにしておく
 		popupReward.VisibleBackButton = false;

@@ -189,7 +189,7 @@ public class MenuLeaderboard : MenuBase<MenuLeaderboard>
 	private void Trigger_PlayButton()
 	{
 		// 詳細ポップアップを開く
-		var popup = PopupBase.Create<PopupEvent>(DialogStack.Type.Event) as PopupEvent;
+		var popup = PopupBase.Create<PopupEvent>(DialogStack.Type.Event);
 		popup.SetContent();
 		popup.VisibleOkButton = true;
 		popup.TriggerOkButton = () => {};

@@ -284,7 +284,7 @@ public class MenuMileageWindow : MenuBase<MenuMileageWindow>
 		if(0 < beforeRank)
 		{
 			bool isOpen = true;
-			var popup = PopupBase.Create<PopupRanking>(DialogStack.Type.RankingPopup) as PopupRanking;
+			var popup = PopupBase.Create<PopupRanking>(DialogStack.Type.RankingPopup);
 			popup.SetContent( beforeRank, beforeScore );
 			popup.TriggerOnHidden = delegate()
 			{
@@ -386,7 +386,7 @@ public class MenuMileageWindow : MenuBase<MenuMileageWindow>
 			bool isOpen = true;
 			System.String  label   = s_multiplayTutorialLabel[i];
 			System.String  message = LanguageStrings.First.GetString( label );
-			PopupMessage message_popup = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup) as PopupMessage;
+			PopupMessage message_popup = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 			message_popup.SetOkContent( message );
 			message_popup.TriggerOnHidden = delegate()
 			{

@@ -34,7 +34,7 @@ public class MenuPopupList<T> : MonoBehaviour where T : MonoBehaviour
 		// Assumes the template holds at least one UIDragCamera; without one this throws.
 		dragCamera[0].draggableCamera = this.m_draggableCamera;
 		
-		T component = ( T )createObject.GetComponent<T>();
+		T component = createObject.GetComponent<T>();
 		this.AddObject( component );
 		this.m_rootObject.SetActive( this.m_enable );
 		return component;
