@@ -508,7 +508,7 @@ public class MenuMileageMap : MonoBehaviour
 	{
 		// For example, 300 over a routeCount of 10 gives 30 per step. A routeCount of 0 gives
 		// infinity or NaN.
-		return (float)(mapDistance / m_mapData.routeCount);
+		return mapDistance / m_mapData.routeCount;
 	}
 
 	public float GetDistanceForNode(Node node)
@@ -623,7 +623,7 @@ public class MenuMileageMap : MonoBehaviour
 		if(distance <= mapDistance && m_mapData.routeCount > 0)
 		{
 			prev = m_mapData.goalNode;
-			float oneNodeDist = (float)(mapDistance / m_mapData.routeCount);
+			float oneNodeDist = mapDistance / m_mapData.routeCount;
 			float destLeftDist = mapDistance - distance;
 			for( ; true; )
 			{
@@ -820,16 +820,16 @@ public class MenuMileageMap : MonoBehaviour
 				int[] chipMapData = null;
 				for(int i=0; i<mapChip.Length; i++)
 				{
-					int w_tmp = (int)(i % MenuMileageMap.Width) * MenuMileageMap.Width;
+					int w_tmp = (i % MenuMileageMap.Width) * MenuMileageMap.Width;
 					// Dividing the chip index by Height gives the right row only because Width
 					// equals Height. Chip 5 starts at x 6 and y 3, and its point 7 lands at (7,5).
-					int h_tmp = (int)(i / MenuMileageMap.Height) * MenuMileageMap.Height;
+					int h_tmp = (i / MenuMileageMap.Height) * MenuMileageMap.Height;
 					chipMapData = mapChip[i].mapPointData;
 
 					for(int j=0; j<chipMapData.Length; j++)
 					{
-						int x = w_tmp + (int)(j % MenuMileageMap.Width);
-						int y = h_tmp + (int)(j / MenuMileageMap.Height);
+						int x = w_tmp + (j % MenuMileageMap.Width);
+						int y = h_tmp + (j / MenuMileageMap.Height);
 
 						m_mapData[y, x] = chipMapData[j];
 					}
