@@ -905,34 +905,33 @@ public class MenuMileageMap : MonoBehaviour
 						int costFromStart = targetNode.GetCostFromStartNode() + 1;
 						int costToGoal = CalcCostToGoalNode(posX, posY);
 
-						Node parentNode = new Node(posX, posY);
-						parentNode.SetParentNode(targetNode);
-						parentNode.SetCostFromStartNode(costFromStart);
-						parentNode.SetCostToGoalNode(costToGoal);
+						Node neighbourNode = new Node(posX, posY);
+						neighbourNode.SetParentNode(targetNode);
+						neighbourNode.SetCostFromStartNode(costFromStart);
+						neighbourNode.SetCostToGoalNode(costToGoal);
 
-						Node node = null;
-						node = IsInNodeList(openList, parentNode);
+						Node node = IsInNodeList(openList, neighbourNode);
 						if(node != null)
 						{
-							if(parentNode.GetTotalCost() < node.GetTotalCost())
+							if(neighbourNode.GetTotalCost() < node.GetTotalCost())
 							{
-								parentNode.CopyTo(node);
+								neighbourNode.CopyTo(node);
 							}
 						}
 						else
 						{
-							node = IsInNodeList(closeList, parentNode);
+							node = IsInNodeList(closeList, neighbourNode);
 							if(node != null)
 							{
-								if(parentNode.GetTotalCost() < node.GetTotalCost())
+								if(neighbourNode.GetTotalCost() < node.GetTotalCost())
 								{
 									closeList.Remove(node);
-									openList.Add(parentNode);
+									openList.Add(neighbourNode);
 								}
 							}
 							else
 							{
-								openList.Add(parentNode);
+								openList.Add(neighbourNode);
 							}
 						}
 					}
