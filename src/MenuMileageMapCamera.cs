@@ -41,11 +41,7 @@ public class MenuMileageMapCamera : MonoBehaviour
 	{
 		get
 		{
-			MenuMileageMap obj = null;
-
-			obj = m_mapObject[m_currentIndex];
-		
-			return obj;
+			return m_mapObject[m_currentIndex];
 		}
 	}
 
