@@ -216,9 +216,8 @@ public class MenuItemInfo : MonoBehaviour
     // ボタン押した
     private void Trigger_SelectButton()
     {
-        bool nv = true;
         // XOR with true toggles the selection; the callback runs even when SetSelect ignored it.
-        SetSelect(m_isSelected ^ nv);
+        SetSelect(m_isSelected ^ true);
         
         // 関数コールバック
         if (m_onSelect != null) {
