@@ -81,8 +81,8 @@ public class MenuCost : MonoBehaviour
 			if( m_rsrImage != null ) m_rsrImage.enabled = false;
 			break;
 		case Type.RSR:
-			if( m_ringImage != null ) m_ringImage.enabled = (false);
-			if( m_rsrImage != null ) m_rsrImage.enabled = (true);
+			if( m_ringImage != null ) m_ringImage.enabled = false;
+			if( m_rsrImage != null ) m_rsrImage.enabled = true;
 			break;
 		}
 	}
