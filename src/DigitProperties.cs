@@ -38,9 +38,9 @@ public class DigitProperties : MonoBehaviour
 		// mDigits[0] is the ones place, then tens and so on, e.g. 47 gives 7 then 4 then 0 for
 		// each remaining sprite. Leading digits show 0, and higher digits beyond mDigits.Length
 		// are dropped.
-		for (int i0 = 0; i0 < mDigits.Length; i0++)
+		for (int i = 0; i < mDigits.Length; i++)
 		{
-			UISprite digit = mDigits[i0];
+			UISprite digit = mDigits[i];
 			if (digit != null)
 			{
 				// A negative value gives a negative remainder that matches no case, so those
