@@ -23,12 +23,12 @@ public class MenuFlow {
 
 		if (s_checkFlow != null)
 		{
-			bool done = true;
+			bool checkNext = true;
 			// Keeps stepping through the checks until one returns true.
 			do
 			{
-				done = !s_checkFlow(out retMode);
-			} while (done);
+				checkNext = !s_checkFlow(out retMode);
+			} while (checkNext);
 		}
 
 		return retMode;
