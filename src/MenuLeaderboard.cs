@@ -170,8 +170,8 @@ public class MenuLeaderboard : MenuBase<MenuLeaderboard>
 			
 			// Upward paging anchors on the first entry's userId, downward on the last (index 19 of
 			// a full page).
-			int firstIndex = upperAndLower ? 0 : m_serverEntries.Count - 1;
-			string listUserId = m_serverEntries[firstIndex].userId;
+			int anchorIndex = upperAndLower ? 0 : m_serverEntries.Count - 1;
+			string listUserId = m_serverEntries[anchorIndex].userId;
 
 
 			// データリクエスト
