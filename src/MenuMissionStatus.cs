@@ -67,9 +67,9 @@ public class MenuMissionStatus : MonoBehaviour {
 			{
 				// Builds a zero-padded key, for example mission 7 gives MISSION_TERMS_007.
 				outString.AppendFormat( "MISSION_TERMS_{0:000}", missionNo );
-				string key = LanguageStrings.First.GetString( outString.ToString() );
+				string terms = LanguageStrings.First.GetString( outString.ToString() );
 				outString.Length = 0;
-				outString.Append( key );
+				outString.Append( terms );
 				break;
 			}
 			case 2:
