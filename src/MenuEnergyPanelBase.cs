@@ -214,10 +214,10 @@ public abstract class MenuEnergyPanelBase<T> : MenuBase<T> where T : MonoBehavio
 
 		if (m_startGameTrigger != null) {
 
-			GuiTrigger itbox = DialogStack.GetDialogTrigger(DialogStack.Type.ServerInfo);
+			GuiTrigger dialog = DialogStack.GetDialogTrigger(DialogStack.Type.ServerInfo);
 
 			// Avoids stacking a second waiting dialog when one is already visible.
-			if (!itbox.Visible) {
+			if (!dialog.Visible) {
 
 				DialogContent_ServerInfo.Display(DialogContent_ServerInfo.Type.WaitingForServer);
 			}
@@ -235,11 +235,11 @@ public abstract class MenuEnergyPanelBase<T> : MenuBase<T> where T : MonoBehavio
 			// Any mode other than Mission or Event is sent as a multiplayer start.
 			switch (GameState.GetGameMode()) {
 			case GameState.GameMode.Mission:
-				int mn = MissionManager.Instance.Number;
+				int missionNo = MissionManager.Instance.Number;
 
 				eventName = "ServerMissionStart";
 
-				eventData = new object[] { mods, mn, character };
+				eventData = new object[] { mods, missionNo, character };
 				break;
 
 			case GameState.GameMode.Event:
