@@ -50,8 +50,8 @@ public class MenuFirstStart : MenuBase<MenuFirstStart>
 	{
 		for (int i = mInterestEvent.Length, j = 0; j < i; j++)
 		{
-			string v = mInterestEvent[j];
-			EventDispatch.RegisterInterest(v, this);
+			string eventName = mInterestEvent[j];
+			EventDispatch.RegisterInterest(eventName, this);
 		}
 	}
 	
@@ -59,8 +59,8 @@ public class MenuFirstStart : MenuBase<MenuFirstStart>
 	{
 		for (int i = mInterestEvent.Length, j = 0; j < i; j++)
 		{
-			string v = mInterestEvent[j];
-			EventDispatch.UnregisterInterest(v, this);
+			string eventName = mInterestEvent[j];
+			EventDispatch.UnregisterInterest(eventName, this);
 		}
 	}
 
