@@ -11,21 +11,21 @@ public class NumImageWithCross : NumImage {
 		if(m_spriteImage != null) {
 			// Shows the cross whose index is the shown digit count minus one; three digits pick
 			// m_spriteCross[2].
-			int fiercestLevel = 0;
+			int crossIndex = 0;
 			for(int i=0; i<m_spriteImage.Length; i++) {
 				UISprite image = m_spriteImage[i];
 				if(null != image && image.enabled) {
-					fiercestLevel++;
+					crossIndex++;
 				}
 			}
-			if(0 < fiercestLevel) {
-				fiercestLevel--;
+			if(0 < crossIndex) {
+				crossIndex--;
 			}
 			if(m_spriteCross != null) {
 				for(int i=0; i<m_spriteCross.Length; i++) {
 					UISprite image = m_spriteCross[i];
 					if(null != image) {
-						image.enabled = this.enabled && (fiercestLevel == i);
+						image.enabled = this.enabled && (crossIndex == i);
 					}
 				}
 			}
