@@ -20,7 +20,7 @@ public class MenuEventStatus : MonoBehaviour
 	public static int GetCurrentPoint(ServerEventData eventData)
 	{
 		int[] figures = { (int)ScoreTracker.CurrentScore, (int)ScoreTracker.SonicDistanceTravelled, PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed], (int)ScoreTracker.SonicRunningTime, 0, ScoreTracker.PearlCount };
-		int figure = (eventData.type >= 1 && eventData.type <= 12) ? figures[(eventData.type - 1) / 2] : 0;
+		int figure = (eventData.type >= Constants.Event.TYPE_SCORE_BEST && eventData.type <= Constants.Event.TYPE_ORB_TOTAL) ? figures[(eventData.type - Constants.Event.TYPE_SCORE_BEST) / 2] : 0;
 		return Constants.Event.IsBest(eventData.type) ? Mathf.Max(eventData.point, figure) : eventData.point + figure;
 	}
 
