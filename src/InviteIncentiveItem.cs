@@ -178,7 +178,7 @@ public class InviteIncentiveItem : MonoBehaviour {
 		
 		var message_buff = Belletra.DataMediator.MakeAcquiredMessage(incentiveId_buf, numIncentive_buf);   //ボーナスメッセージの作成(リワードから先に受け取った場合も正しく作れるように)
 		
-		var popupReward = PopupBase.Create<PopupReward>(DialogStack.Type.RewardPopup) as PopupReward;
+		var popupReward = PopupBase.Create<PopupReward>(DialogStack.Type.RewardPopup);
 		popupReward.SetContent(incentiveId_buf, message_buff, numIncentive_buf);
 		popupReward.TriggerOkButton = popupReward.TriggerCloseButton = () => {};	// 「OK」「close」ボタンが押せないようにしておく
 		popupReward.VisibleBackButton = false;
@@ -222,7 +222,7 @@ public class InviteIncentiveItem : MonoBehaviour {
 		int idType_buf = Belletra.Constants.GetIdType(incentiveId);
 						
 		// もし、特典IDの種別判別番号が「40」だったら
-		if(idType_buf == 40)
+		if(idType_buf == Belletra.Constants.ID_TYPE_CHAO)
 		{
 			//テクスチャを chaoUi のオブジェクトにセット
 			mUiItem.enabled = false;

@@ -170,8 +170,8 @@ public class MenuLeaderboard : MenuBase<MenuLeaderboard>
 			
 			// Upward paging anchors on the first entry's userId, downward on the last (index 19 of
 			// a full page).
-			int firstIndex = upperAndLower ? 0 : m_serverEntries.Count - 1;
-			string listUserId = m_serverEntries[firstIndex].userId;
+			int anchorIndex = upperAndLower ? 0 : m_serverEntries.Count - 1;
+			string listUserId = m_serverEntries[anchorIndex].userId;
 
 
 			// データリクエスト
@@ -189,7 +189,7 @@ public class MenuLeaderboard : MenuBase<MenuLeaderboard>
 	private void Trigger_PlayButton()
 	{
 		// 詳細ポップアップを開く
-		var popup = PopupBase.Create<PopupEvent>(DialogStack.Type.Event) as PopupEvent;
+		var popup = PopupBase.Create<PopupEvent>(DialogStack.Type.Event);
 		popup.SetContent();
 		popup.VisibleOkButton = true;
 		popup.TriggerOkButton = () => {};

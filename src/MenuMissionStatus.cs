@@ -67,14 +67,14 @@ public class MenuMissionStatus : MonoBehaviour {
 			{
 				// Builds a zero-padded key, for example mission 7 gives MISSION_TERMS_007.
 				outString.AppendFormat( "MISSION_TERMS_{0:000}", missionNo );
-				string key = LanguageStrings.First.GetString( outString.ToString() );
+				string terms = LanguageStrings.First.GetString( outString.ToString() );
 				outString.Length = 0;
-				outString.Append( key );
+				outString.Append( terms );
 				break;
 			}
 			case 2:
 			{
-				int    npcRid = Belletra.Constants.MakeId( 30, dbMission.Star2 );
+				int    npcRid = Belletra.Constants.MakeId( Belletra.Constants.ID_TYPE_CHARACTER, dbMission.Star2 );
 				string npcName = Belletra.DataMediator.GetCharacterNameById( npcRid );
 				outString.AppendFormat( LanguageStrings.First.GetString("MISSION_TERMS_STAR2"), npcName  );
 				break;

@@ -200,18 +200,18 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			// Only the first eight counters (Distance through Score) count up here. Best is index
 			// 8 and is driven separately below, so that it only rises once the tracked value
 			// passes the stored best.
-			for (int i = 0; i < 8; ++i) {
-				int tn = (int)(m_setCounter[i] * scoreFraction);
-				m_scoreCounter[i].SetNumber(tn);
+			for (int i = 0; i < (int)emCounter.Best; ++i) {
+				int number = (int)(m_setCounter[i] * scoreFraction);
+				m_scoreCounter[i].SetNumber(number);
 			}
 			
 			if (m_bestScoreObj.activeSelf & m_isUpdateBestScore) {
-				int tn = (int)(m_setCounter[(int)m_bestScoreType] * scoreFraction);
+				int number = (int)(m_setCounter[(int)m_bestScoreType] * scoreFraction);
 				// The best counter starts at the stored best, and it is only overwritten while the
 				// counted value is above it. For a best of 5000 and a score of 8000, the display
 				// holds 5000 until the count passes it, then follows the count up to 8000.
-				if ( tn > m_setCounter[8] ) {
-					m_scoreCounter[8].SetNumber( tn );
+				if ( number > m_setCounter[(int)emCounter.Best] ) {
+					m_scoreCounter[(int)emCounter.Best].SetNumber( number );
 				}
 			}
 		}
@@ -227,8 +227,8 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			// The new best is stored into m_setCounter[8] before the final SetNumber loop, so the
 			// Best counter ends on the larger of the old best and this run's value.
 			if (m_bestScoreObj.activeSelf & m_isUpdateBestScore) {
-				int tn = m_setCounter[(int)m_bestScoreType];
-				if (m_setCounter[8] < tn) { m_setCounter[8] = tn; }
+				int number = m_setCounter[(int)m_bestScoreType];
+				if (m_setCounter[(int)emCounter.Best] < number) { m_setCounter[(int)emCounter.Best] = number; }
 			}
 			
 			for (int i = 0; i < m_scoreCounter.Length; ++i) {
@@ -331,7 +331,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			StringBuilder stringWork = new StringBuilder(128);
 			
 			for (int i = 0; i < m_missionIncentiveList.Count; ++i) {
-				ServerMissionIncentiveData t_ = m_missionIncentiveList[i];
+				ServerMissionIncentiveData incentive = m_missionIncentiveList[i];
 				bool isItem = false;
 				bool isOpen = true;
 				
@@ -341,14 +341,14 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				m_stringWork.Length = 0;
 				// Grades 1 to 3 are mission star rewards. The success handler pushes the grade-0
 				// mission item to 999, so it lands in this item branch after sorting.
-				if (t_.m_grade <= 3) {
-					MenuMissionStatus.GetMissionTermsText( ref stringWork, MissionManager.Instance.Number, t_.m_grade );
-					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION"), stringWork.ToString(), t_.m_num );
+				if (incentive.m_grade <= 3) {
+					MenuMissionStatus.GetMissionTermsText( ref stringWork, MissionManager.Instance.Number, incentive.m_grade );
+					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION"), stringWork.ToString(), incentive.m_num );
 				} else {
-					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION_ITEM"), DataMediator.GetNameById(t_.m_itemId) );
+					m_stringWork.AppendFormat( LanguageStrings.First.GetString("DIALOG_GET_REWARD_MISSION_ITEM"), DataMediator.GetNameById(incentive.m_itemId) );
 					isItem = true;
 				}
-				popup.SetContent( t_.m_itemId, m_stringWork.ToString() );
+				popup.SetContent( incentive.m_itemId, m_stringWork.ToString() );
 				popup.TriggerOnHidden = () => { isOpen = false; };
 				while (isOpen) { yield return null; }
 				
@@ -365,7 +365,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			PopupRanking popupRanking = PopupBase.Create<PopupRanking>( DialogStack.Type.RankingPopup );
 			// Rules 23 and 28 rank by running time, sent in milliseconds just as PostResults sends
 			// it. Other rules rank by a counter value. Any unlisted rule shows a score of 0.
-			if (m_multiplayHirobaData.ruleId == 23 || m_multiplayHirobaData.ruleId == 28) {
+			if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_TIME_ATTACK || m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_SPEED_LEVEL) {
 				int time = (int)(ScoreTracker.SonicRunningTime * 1000);
 				popupRanking.SetContentJoinTime(
 					m_multiplayHirobaData.name,
@@ -375,11 +375,11 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				);
 			} else {
 				int score = 0;
-				if (m_multiplayHirobaData.ruleId == 19 || m_multiplayHirobaData.ruleId == 22) {
+				if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_SCORE_ATTACK_LIMITED || m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_SCORE_ATTACK) {
 					score = m_setCounter[(int)emCounter.Score];
-				} else if (m_multiplayHirobaData.ruleId == 20) {
+				} else if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_ENEMY_ATTACK_LIMITED) {
 					score = m_setCounter[(int)emCounter.Enemy];
-				} else if (m_multiplayHirobaData.ruleId == 21) {
+				} else if (m_multiplayHirobaData.ruleId == Constants.Multiplay.TYPE_LONG_RUN) {
 					score = m_setCounter[(int)emCounter.Distance];
 				}
 				popupRanking.SetContentJoin(
@@ -465,7 +465,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 				(long)ScoreTracker.SonicDistanceTravelled,
 				(long)ScoreTracker.SonicRunningTime,
 				(long)RingStorage.AllPickupRing,
-				(long)PlayerStats.GetCurrentStats().m_trackedStats[2],
+				(long)PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed],
 				(long)ScoreTracker.PearlCount,
 				false
 			);
@@ -478,7 +478,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 			EventDispatch.GenerateEvent(
 				"ServerPostMultiResults",
 				ScoreTracker.CurrentScore,
-				(long)PlayerStats.GetCurrentStats().m_trackedStats[2],
+				(long)PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed],
 				(long)(ScoreTracker.SonicRunningTime * 1000),
 				(long)ScoreTracker.SonicDistanceTravelled,
 				(long)RingStorage.RunFinalHeldRings,
@@ -502,9 +502,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// first, in order, and the mission item last.
 		if (m_missionIncentiveList.Count > 0) {
 			for (int i = 0; i < m_missionIncentiveList.Count; ++i) {
-				ServerMissionIncentiveData itemList = m_missionIncentiveList[i];
-				if (itemList.m_grade == 0) {
-					itemList.m_grade = 999;
+				ServerMissionIncentiveData incentive = m_missionIncentiveList[i];
+				if (incentive.m_grade == 0) {
+					incentive.m_grade = 999;
 				}
 			}
 			// The comparer subtracts grades, which stays in range because grades here are small or
@@ -632,7 +632,7 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		m_setCounter[(int)emCounter.Time] = (int)ScoreTracker.SonicRunningTime;
 		m_setCounter[(int)emCounter.Speed] = SonicSplineTracker.Tracker.Handling.SpeedLevel;
 		m_setCounter[(int)emCounter.Pearl] = ScoreTracker.PearlCount;
-		m_setCounter[(int)emCounter.Enemy] = PlayerStats.GetCurrentStats().m_trackedStats[2]; // エネミー破壊数
+		m_setCounter[(int)emCounter.Enemy] = PlayerStats.GetCurrentStats().m_trackedStats[(int)ScoreTracker.eTrackedStat.EnemyDestroyed]; // エネミー破壊数
 		// Ring counters are filled in every mode; ring-based event points count them.
 		m_setCounter[(int)emCounter.Ring] = RingStorage.HeldRingsView;
 		m_setCounter[(int)emCounter.RingBonus] = RingStorage.GetBonusRings();
@@ -742,46 +742,46 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		// Odd event types keep the best value and show the Best row. Even types add the run's
 		// value onto the accumulated points. An unknown type changes nothing.
 		switch (eventData.type) {
-		case 1:
+		case Constants.Event.TYPE_SCORE_BEST:
 			isBest = true;
 			newCounter = emCounter.Score;
 			break;
-		case 2:
+		case Constants.Event.TYPE_SCORE_TOTAL:
 			newCounter = emCounter.Score;
 			break;
-		case 3:
+		case Constants.Event.TYPE_DISTANCE_BEST:
 			isBest = true;
 			newCounter = emCounter.Distance;
 			break;
-		case 4:
+		case Constants.Event.TYPE_DISTANCE_TOTAL:
 			newCounter = emCounter.Distance;
 			break;
-		case 7:
+		case Constants.Event.TYPE_TIME_BEST:
 			isBest = true;
 			newCounter = emCounter.Time;
 			break;
-		case 8:
+		case Constants.Event.TYPE_TIME_TOTAL:
 			newCounter = emCounter.Time;
 			break;
-		case 9:
+		case Constants.Event.TYPE_RING_BEST:
 			isBest = true;
 			newCounter = emCounter.Ring;
 			break;
-		case 10:
+		case Constants.Event.TYPE_RING_TOTAL:
 			newCounter = emCounter.Ring;
 			break;
-		case 5:
+		case Constants.Event.TYPE_ENEMY_BEST:
 			isBest = true;
 			newCounter = emCounter.Enemy;
 			break;
-		case 6:
+		case Constants.Event.TYPE_ENEMY_TOTAL:
 			newCounter = emCounter.Enemy;
 			break;
-		case 11:
+		case Constants.Event.TYPE_ORB_BEST:
 			isBest = true;
 			newCounter = emCounter.Pearl;
 			break;
-		case 12:
+		case Constants.Event.TYPE_ORB_TOTAL:
 			newCounter = emCounter.Pearl;
 			break;
 		};
@@ -820,20 +820,20 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 		m_multiStatus.Setting( hirobaData );
 		
 		switch (hirobaData.ruleId) {
-		case 19:
+		case Constants.Multiplay.TYPE_SCORE_ATTACK_LIMITED:
 			m_scoreCounter[(int)emCounter.Score].SetEffect(true);
 			break;
-		case 20:
+		case Constants.Multiplay.TYPE_ENEMY_ATTACK_LIMITED:
 			m_scoreCounter[(int)emCounter.Enemy].SetEffect(true);
 			break;
-		case 21:
+		case Constants.Multiplay.TYPE_LONG_RUN:
 			m_scoreCounter[(int)emCounter.Distance].SetEffect(true);
 			break;
-		case 22:
+		case Constants.Multiplay.TYPE_SCORE_ATTACK:
 			m_scoreCounter[(int)emCounter.Score].SetEffect(true);
 			break;
-		case 23:
-		case 28:
+		case Constants.Multiplay.TYPE_TIME_ATTACK:
+		case Constants.Multiplay.TYPE_SPEED_LEVEL:
 			m_scoreCounter[(int)emCounter.Time].SetEffect(true);
 			break;
 		};
@@ -953,9 +953,9 @@ public class MenuResultWindow : MenuBase<MenuResultWindow>
 	//--------------------------------------------------------------------------
 	private void CallResetPopup()
 	{
-		string t_ = LanguageStrings.First.GetString("ERROR_TIMEOVER");
+		string message = LanguageStrings.First.GetString("ERROR_TIMEOVER");
 		PopupMessage popup = PopupBase.Create<PopupMessage>( DialogStack.Type.MessagePopup );
-		popup.SetOkContent( t_ );
+		popup.SetOkContent( message );
 		popup.TriggerOnHidden = () => {
 			Trigger_OkButton();
 		};
