@@ -33,13 +33,11 @@ public class ServerGetGameItemList
 				gameItemList.Add(gameItemData);
 				i++;
 			}
-			object[] parameters = new object[1];
-			parameters[0] = gameItemList;
-			EventDispatch.GenerateEvent(ServerGetGameItemList.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetGameItemList.SuccessEvent, gameItemList);
 		}
 		else
 		{
-			// On failure the request's status code is passed instead of a parameter array.
+			// On failure the request's status code is passed instead of the list.
 			EventDispatch.GenerateEvent(ServerGetGameItemList.FailEvent, net.resultStCd);
 		}
 	}

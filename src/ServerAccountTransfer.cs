@@ -16,9 +16,7 @@ public class ServerAccountTransfer
 		if (net.IsSucceeded())
 		{
 			// Only the login id from the reply is forwarded; LoginState is not touched here.
-			object[] parameters = new object[1];
-			parameters[0] = net.loginId;
-			EventDispatch.GenerateEvent(ServerAccountTransfer.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerAccountTransfer.SuccessEvent, net.loginId);
 		}
 		else
 		{

@@ -16,9 +16,7 @@ public class ServerChkHirobaEnd
 		if (net.IsSucceeded())
 		{
 			// The incentive list goes out only in the event. This call updates no shared state.
-			object[] parameters = new object[1];
-			parameters[0] = net.resultIncentiveList;
-			EventDispatch.GenerateEvent(ServerChkHirobaEnd.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerChkHirobaEnd.SuccessEvent, net.resultIncentiveList);
 		}
 		else
 		{

@@ -22,10 +22,7 @@ public class ServerEventPostResult
 			ServerPlayerState playerState = ServerInterface.PlayerState;
 			net.resultPlayerState.CopyTo(playerState);
 			ServerInterface.EventState.eventData = net.resultEventData;
-			object[] parameters = new object[2];
-			parameters[0] = playerState;
-			parameters[1] = net.resultTitleIdList;
-			EventDispatch.GenerateEvent(ServerEventPostResult.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerEventPostResult.SuccessEvent, playerState, net.resultTitleIdList);
 		}
 		else
 		{

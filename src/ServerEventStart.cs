@@ -22,9 +22,7 @@ public class ServerEventStart
 			ServerPlayerState playerState = ServerInterface.PlayerState;
 			net.resultPlayerState.CopyTo(playerState);
 			ServerInterface.EventState.eventData = net.resultEventData;
-			object[] parameters = new object[1];
-			parameters[0] = playerState;
-			EventDispatch.GenerateEvent(ServerEventStart.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerEventStart.SuccessEvent, playerState);
 		}
 		else
 		{

@@ -20,9 +20,7 @@ public class ServerGetHirobaData
 			// Copies into the existing shared instance, so anything holding
 			// ServerInterface.HirobaData sees the new data. The event passes that same instance.
 			resultHirobaData.CopyTo(hirobaData);
-			object[] parameters = new object[1];
-			parameters[0] = hirobaData;
-			EventDispatch.GenerateEvent(ServerGetHirobaData.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetHirobaData.SuccessEvent, hirobaData);
 		}
 		else
 		{

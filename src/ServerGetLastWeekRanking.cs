@@ -22,10 +22,7 @@ public class ServerGetLastWeekRanking
 			ServerSettingState settingState = ServerInterface.SettingState;
 			settingState.m_beforeRank = net.resultOrder;
 			settingState.m_beforeScore = net.resultPoint;
-			object[] parameters = new object[2];
-			parameters[0] = net.resultOrder;
-			parameters[1] = net.resultPoint;
-			EventDispatch.GenerateEvent(ServerGetLastWeekRanking.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetLastWeekRanking.SuccessEvent, net.resultOrder, net.resultPoint);
 		}
 		else
 		{

@@ -20,10 +20,7 @@ public class ServerGetLeaderboardEntries
 		}
 		if (net.IsSucceeded())
 		{
-			object[] parameters = new object[2];
-			parameters[0] = ServerInterface.LoginState.m_userId;
-			parameters[1] = net.resultEntryList;
-			EventDispatch.GenerateEvent(ServerGetLeaderboardEntries.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetLeaderboardEntries.SuccessEvent, ServerInterface.LoginState.m_userId, net.resultEntryList);
 		}
 		else
 		{

@@ -24,9 +24,7 @@ public class ServerGetMapData
 				missionState.mapList.Remove(find);
 			}
 			missionState.mapList.Add(net.resultMapData);
-			object[] parameters = new object[1];
-			parameters[0] = net.resultMapData;
-			EventDispatch.GenerateEvent(ServerGetMapData.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetMapData.SuccessEvent, net.resultMapData);
 		}
 		else
 		{

@@ -19,10 +19,7 @@ public class ServerGetMessageList
 		}
 		if (net.IsSucceeded())
 		{
-			object[] parameters = new object[2];
-			parameters[0] = net.resultMessageList;
-			parameters[1] = net.resultOperatorMessageList;
-			EventDispatch.GenerateEvent(ServerGetMessageList.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetMessageList.SuccessEvent, net.resultMessageList, net.resultOperatorMessageList);
 		}
 		else
 		{

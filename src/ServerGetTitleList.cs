@@ -24,9 +24,7 @@ public class ServerGetTitleList
 				titleList.Add(net.GetResultTitle(i));
 				i++;
 			}
-			object[] parameters = new object[1];
-			parameters[0] = titleList;
-			EventDispatch.GenerateEvent(ServerGetTitleList.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetTitleList.SuccessEvent, titleList);
 		}
 		else
 		{

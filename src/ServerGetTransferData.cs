@@ -15,11 +15,9 @@ public class ServerGetTransferData
 		}
 		if (net.IsSucceeded())
 		{
-			object[] parameters = new object[1];
 			// The code is forwarded in the event only. LoginState.transferCode is set at login and
 			// is not updated here.
-			parameters[0] = net.transferCode;
-			EventDispatch.GenerateEvent(ServerGetTransferData.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetTransferData.SuccessEvent, net.transferCode);
 		}
 		else
 		{

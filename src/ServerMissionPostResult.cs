@@ -24,15 +24,9 @@ public class ServerMissionPostResult
 		{
 			ServerPlayerState playerState = ServerInterface.PlayerState;
 			net.resultPlayerState.CopyTo(playerState);
-			object[] parameters = new object[5];
-			// Index 0 is the reply's own player state object, not the shared one it was just
-			// copied into.
-			parameters[0] = net.resultPlayerState;
-			parameters[1] = net.resultReleaseCharacterId;
-			parameters[2] = net.resultBestScore;
-			parameters[3] = net.resultMissionIncentiveList;
-			parameters[4] = net.resultNextMissionId;
-			EventDispatch.GenerateEvent(ServerMissionPostResult.SuccessEvent, parameters);
+			// The first argument is the reply's own player state object, not the shared one it was
+			// just copied into.
+			EventDispatch.GenerateEvent(ServerMissionPostResult.SuccessEvent, net.resultPlayerState, net.resultReleaseCharacterId, net.resultBestScore, net.resultMissionIncentiveList, net.resultNextMissionId);
 		}
 		else
 		{

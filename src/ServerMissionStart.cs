@@ -25,10 +25,8 @@ public class ServerMissionStart
 			ServerPlayerState playerState = ServerInterface.PlayerState;
 			ServerPlayerState resultPlayerState = net.resultPlayerState;
 			resultPlayerState.CopyTo(playerState);
-			object[] parameters = new object[1];
 			// Passes the shared player state after the reply has been copied into it.
-			parameters[0] = playerState;
-			EventDispatch.GenerateEvent(ServerMissionStart.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerMissionStart.SuccessEvent, playerState);
 		}
 		else
 		{

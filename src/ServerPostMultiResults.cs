@@ -23,11 +23,7 @@ public class ServerPostMultiResults
 			ServerHirobaData hirobaData = ServerInterface.HirobaData;
 			ServerHirobaData resultHirobaData = net.resultHirobaData;
 			resultHirobaData.CopyTo(hirobaData);
-			object[] parameters = new object[3];
-			parameters[0] = playerState;
-			parameters[1] = hirobaData;
-			parameters[2] = net.resultIncentiveData;
-			EventDispatch.GenerateEvent(ServerPostMultiResults.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerPostMultiResults.SuccessEvent, playerState, hirobaData, net.resultIncentiveData);
 		}
 		else
 		{

@@ -20,9 +20,7 @@ public class ServerRetrievePlayerState
 		{
 			ServerPlayerState playerState = ServerInterface.PlayerState;
 			net.resultPlayerState.CopyTo(playerState);
-			object[] parameters = new object[1];
-			parameters[0] = playerState;
-			EventDispatch.GenerateEvent(ServerRetrievePlayerState.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerRetrievePlayerState.SuccessEvent, playerState);
 		}
 		else
 		{

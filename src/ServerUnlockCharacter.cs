@@ -21,9 +21,7 @@ public class ServerUnlockCharacter
 		{
 			ServerPlayerState playerState = ServerInterface.PlayerState;
 			net.resultPlayerState.CopyTo(playerState);
-			object[] parameters = new object[1];
-			parameters[0] = playerState;
-			EventDispatch.GenerateEvent(ServerUnlockCharacter.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerUnlockCharacter.SuccessEvent, playerState);
 		}
 		else
 		{
