@@ -74,10 +74,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 		if (UnityEngine.GUI.Button(position, "Login"))
 		{
 			UnityEngine.MonoBehaviour.print("Logging in...");
-			object[] parameters = new object[2];
-			parameters[0] = "4000000012345678";
-			parameters[1] = "012345678";
-			EventDispatch.GenerateEvent("ServerLogin", parameters);
+			EventDispatch.GenerateEvent("ServerLogin", "4000000012345678", "012345678");
 			// Pauses the game. Only the login success and failure handlers set the scale back to
 			// 1, so it stays paused if neither event arrives.
 			UnityEngine.Time.timeScale = 0f;
@@ -92,20 +89,13 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 		if (UnityEngine.GUI.Button(position, "Get Leaderboard Entries"))
 		{
 			UnityEngine.MonoBehaviour.print("Getting Leaderboard Entries...");
-			object[] parameters2 = new object[3];
-			parameters2[0] = true;
-			parameters2[1] = false;
-			parameters2[2] = string.Empty;
-			EventDispatch.GenerateEvent("ServerGetLeaderboardEntries", parameters2);
+			EventDispatch.GenerateEvent("ServerGetLeaderboardEntries", true, false, string.Empty);
 		}
 		position.y += 40f;
 		if (UnityEngine.GUI.Button(position, "Unlock Character"))
 		{
 			UnityEngine.MonoBehaviour.print("Unlocking Character...");
-			object[] parameters3 = new object[2];
-			parameters3[0] = 0;
-			parameters3[1] = 1;
-			EventDispatch.GenerateEvent("ServerUnlockCharacter", parameters3);
+			EventDispatch.GenerateEvent("ServerUnlockCharacter", 0, 1);
 		}
 		position.y += 40f;
 		if (UnityEngine.GUI.Button(position, "Get Message List"))
