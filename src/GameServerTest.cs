@@ -68,7 +68,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	public void OnGUI()
 	{
 		// Shows the time scale, which stays 0 while a login sent from this screen is pending.
-		UnityEngine.GUILayout.Label("timeScale = " + UnityEngine.Time.timeScale, new UnityEngine.GUILayoutOption[0]);
+		UnityEngine.GUILayout.Label("timeScale = " + UnityEngine.Time.timeScale);
 		// Buttons are 30 high and move down by 40, leaving a 10 gap: y is 20, 60, 100, 140, 180.
 		UnityEngine.Rect position = new UnityEngine.Rect(10f, 20f, 150f, 30f);
 		if (UnityEngine.GUI.Button(position, "Login"))
@@ -108,7 +108,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	{
 		// Undoes the pause set by the Login button.
 		UnityEngine.Time.timeScale = 1f;
-		UnityEngine.Debug.Log(string.Format("Logged in successfully", new object[0]));
+		UnityEngine.Debug.Log(string.Format("Logged in successfully"));
 	}
 	private void Event_ServerLogin_Failed(ServerInterface.StatusCode statusCode)
 	{
@@ -118,7 +118,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	}
 	private void Event_ServerRetrievePlayerState_Succeeded(ServerPlayerState playerState)
 	{
-		UnityEngine.Debug.Log(string.Format("RetrievePlayerState in succeeded", new object[0]));
+		UnityEngine.Debug.Log(string.Format("RetrievePlayerState in succeeded"));
 		playerState.Dump();
 	}
 	private void Event_ServerRetrievePlayerState_Failed(ServerInterface.StatusCode statusCode)
@@ -134,7 +134,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	}
 	private void Event_ServerUnlockCharacter_Succeeded(ServerPlayerState playerState)
 	{
-		UnityEngine.Debug.Log(string.Format("Unlock Character succeeded", new object[0]));
+		UnityEngine.Debug.Log(string.Format("Unlock Character succeeded"));
 		playerState.Dump();
 	}
 	private void Event_ServerUnlockCharacter_Failed(ServerInterface.StatusCode statusCode)
