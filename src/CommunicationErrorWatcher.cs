@@ -838,9 +838,9 @@ public class CommunicationErrorWatcher : MonoBehaviour
 				}
 				while (!IsIdling());
 
-				// Bit 0x0800 is FAILED_LOGIN_INNER, tested by its raw value. It decides whether to
-				// wait for the login flow to finish or only to wait while m_isLoginWait stays set.
-				bool isLoginInner = (((int)m_errorState & 0x0800) != 0x0000);
+				// Decides whether to wait for the login flow to finish or only to wait while
+				// m_isLoginWait stays set.
+				bool isLoginInner = ((m_errorState & flErrorState.FAILED_LOGIN_INNER) == flErrorState.FAILED_LOGIN_INNER);
 
 				MenuServerLogin.Mode loginMode = MenuServerLogin.Mode.RESUME;
 
