@@ -194,13 +194,11 @@ public class CommunicationErrorWatcher : MonoBehaviour
 	/// </summary>
 	public void DisplayNoticeDialog(string message, bool enableOk, bool enableHome, bool enableReload, System.Action triggerEvent)
 	{
-		string Message = message;
-
 		m_dialogProperties.noticeObject.SetActive(true);
 		m_dialogProperties.waitingObject.SetActive(false);
 
 		// テキスト変更
-		m_dialogProperties.messageLabel.text = Message;
+		m_dialogProperties.messageLabel.text = message;
 
 		// ボタン管理
 		m_dialogProperties.okButton.SetActive(enableOk);
@@ -855,7 +853,7 @@ public class CommunicationErrorWatcher : MonoBehaviour
 					m_isLoginWait = isLoginInner;
 				}
 
-				bool showing = MenuServerLogin.Show(loginMode);
+				MenuServerLogin.Show(loginMode);
 
 				// ログインフローエラー以外
 				if(!isLoginInner)
