@@ -322,7 +322,7 @@ public class CommunicationErrorWatcher : MonoBehaviour
 			if (target is flErrorState)
 			{
 				// ErrorWatcher内で指定したエラーを処理
-				newState = (flErrorState)(newState | (flErrorState)target);
+				newState = (newState | (flErrorState)target);
 				m_removeWatchList.Add(target);
 			}
 			else if (target is Belletra.NetBase)
