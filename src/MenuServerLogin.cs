@@ -371,7 +371,7 @@ public class MenuServerLogin : MonoBehaviour
             {
                 HideInner();
                 MenuBootLoadText.Finish();
-                PopupScrollMessage popupMsg = PopupBase.Create<PopupScrollMessage>(DialogStack.Type.ScrollMessagePopup) as PopupScrollMessage;
+                PopupScrollMessage popupMsg = PopupBase.Create<PopupScrollMessage>(DialogStack.Type.ScrollMessagePopup);
                 string content = LanguageStrings.First.GetString("REFUND_NOTICE");
                 popupMsg.SetMessageContent(content);
                 popupMsg.TriggerOnHidden = () =>

@@ -80,7 +80,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 			{
 				isAgreement = false;
 				isOpen = true;
-				PopupAgreement popupAgree = PopupBase.Create<PopupAgreement>(DialogStack.Type.Agreement) as PopupAgreement;
+				PopupAgreement popupAgree = PopupBase.Create<PopupAgreement>(DialogStack.Type.Agreement);
 				popupAgree.TriggerAgreementButton = (isAgree) => { isAgreement = isAgree; };
 				popupAgree.TriggerOnHidden = () => { isOpen = false; };
 				while (isOpen)
@@ -93,7 +93,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 					break;
 				}
 				isOpen = true;
-				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup) as PopupMessage;
+				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 				popupMessage.SetOkContent(LanguageStrings.First.GetString("POPUP_NOT_AGREEMENT"));
 				popupMessage.TriggerOnHidden = () => { isOpen = false; };
 				while (isOpen)
@@ -134,7 +134,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 				isBack = false;
 				bool isOpen = true;
 				bool isTakeOver = false;
-				PopupTakeOver popupTo = PopupBase.Create<PopupTakeOver>(DialogStack.Type.TakeOver) as PopupTakeOver;
+				PopupTakeOver popupTo = PopupBase.Create<PopupTakeOver>(DialogStack.Type.TakeOver);
 				popupTo.TriggerTakeOverButton = () => { isTakeOver = true; };
 				popupTo.TriggerOnHidden = () => { isOpen = false; };
 				while (isOpen)
@@ -145,7 +145,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 				if (!isTakeOver)
 				{
 					isOpen = true;
-					PopupNameEntry popupNE = PopupBase.Create<PopupNameEntry>(DialogStack.Type.NameEntry) as PopupNameEntry;
+					PopupNameEntry popupNE = PopupBase.Create<PopupNameEntry>(DialogStack.Type.NameEntry);
 					popupNE.SetContent(ServerInterface.LoginState.m_nickName);
 					popupNE.TriggerCloseButton = () => { isBack = true; };
 					popupNE.EntrySucceeded = () => { isBack = false; };
@@ -158,7 +158,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 				else
 				{
 					isOpen = true;
-					PopupCodeEntry popupCE = PopupBase.Create<PopupCodeEntry>(DialogStack.Type.CodeEntry) as PopupCodeEntry;
+					PopupCodeEntry popupCE = PopupBase.Create<PopupCodeEntry>(DialogStack.Type.CodeEntry);
 					popupCE.SetContent();
 					popupCE.TriggerCloseButton = () => { isBack = true; };
 					popupCE.EntrySucceeded = () => { password = popupCE.loginId; isBack = false; };
@@ -176,7 +176,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 			{
 				SocialPlatform.SaveAltId(password, null);
 				bool isEnd = true;
-				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup) as PopupMessage;
+				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 				string content = LanguageStrings.First.GetString("TRANSFER_PASSWORD_SUCCESS");
 				popupMessage.SetOkContent(content);
 				popupMessage.TriggerOnHidden = () => { isEnd = false; };
@@ -206,7 +206,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 			if (Belletra.NGWordManager.Instance.Check(ServerInterface.LoginState.m_nickName, out name))
 			{
 				m_isSend = true;
-				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup) as PopupMessage;
+				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 				string content = string.Format(LanguageStrings.First.GetString("ALERT_NG_NICKNAME"), name);
 				popupMessage.SetOkContent(content, true);
 				popupMessage.PreTriggerOkButton = () =>
