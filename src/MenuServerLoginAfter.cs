@@ -127,7 +127,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 			yield return StartCoroutine(MenuServerLogin.CloseWindow());
 
 			bool isBack = false;
-			string password = string.Empty;
+			string loginId = string.Empty;
 			// Closing either entry popup with its close button returns to the takeover choice.
 			do
 			{
@@ -161,7 +161,7 @@ public class MenuServerLoginAfter : MonoBehaviour
 					PopupCodeEntry popupCE = PopupBase.Create<PopupCodeEntry>(DialogStack.Type.CodeEntry);
 					popupCE.SetContent();
 					popupCE.TriggerCloseButton = () => { isBack = true; };
-					popupCE.EntrySucceeded = () => { password = popupCE.loginId; isBack = false; };
+					popupCE.EntrySucceeded = () => { loginId = popupCE.loginId; isBack = false; };
 					popupCE.TriggerOnHidden = () => { isOpen = false; };
 					while (isOpen)
 					{
@@ -172,9 +172,9 @@ public class MenuServerLoginAfter : MonoBehaviour
 
 			// Non-empty only after a code entry succeeded. Finish(true) then requests a fresh
 			// server login, skipping the nickname sync below.
-			if (password != string.Empty)
+			if (loginId != string.Empty)
 			{
-				SocialPlatform.SaveAltId(password, null);
+				SocialPlatform.SaveAltId(loginId, null);
 				bool isEnd = true;
 				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 				string content = LanguageStrings.First.GetString("TRANSFER_PASSWORD_SUCCESS");
