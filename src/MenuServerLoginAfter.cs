@@ -175,12 +175,12 @@ public class MenuServerLoginAfter : MonoBehaviour
 			if (loginId != string.Empty)
 			{
 				SocialPlatform.SaveAltId(loginId, null);
-				bool isEnd = true;
+				bool isOpen = true;
 				PopupMessage popupMessage = PopupBase.Create<PopupMessage>(DialogStack.Type.MessagePopup);
 				string content = LanguageStrings.First.GetString("TRANSFER_PASSWORD_SUCCESS");
 				popupMessage.SetOkContent(content);
-				popupMessage.TriggerOnHidden = () => { isEnd = false; };
-				while (isEnd)
+				popupMessage.TriggerOnHidden = () => { isOpen = false; };
+				while (isOpen)
 				{
 					yield return null;
 				}
