@@ -42,8 +42,8 @@ public class ServerLoginState
 	{
         get {
             // A null or empty nickname counts as first play.
-            bool flag = (m_nickName == null) || (m_nickName == String.Empty);
-            return flag;
+            bool ret = (m_nickName == null) || (m_nickName == String.Empty);
+            return ret;
         }
 	}
 
