@@ -14,7 +14,6 @@ namespace GameServer
 		public static object Login(World world, User user, JsonData param)
 		{
 			user = Find(world, param, true);
-			long now = World.Now();
 			return new
 			{
 				loginId = user.LoginId,
