@@ -136,7 +136,7 @@ public class MenuRequestErrorTests : ServerTests
 		m_world.LowestVersion = "1.1.0";
 		ShowsError(MenuTests.Text("ERROR_VERSION_UPDATE"), false, false, true);
 
-		// The login window restarts in TIMEOUT mode and stops at the service-end check (DESIGN 7).
+		// The login window restarts in TIMEOUT mode and stops at the service-end check.
 		MenuTests.Press("Reload");
 		Until(() => m_replies.Has("ServerRetrievePlayerState_Failed"));
 		Assert.Equal(ServerInterface.StatusCode.NeededVersionUpdate, m_replies.Args("ServerRetrievePlayerState_Failed")[0]);
