@@ -54,22 +54,22 @@ public class ServerLogin
 			// on top of the existing state.
 			ServerCampaignState campaignState = ServerInterface.CampaignState;
 			int resultNumCampaign = net.resultNumCampaign;
-			int i2 = 0;
-			while (i2 < resultNumCampaign)
+			int campaignIndex = 0;
+			while (campaignIndex < resultNumCampaign)
 			{
-				ServerCampaignData campaignData = net.GetCampaignData(i2);
+				ServerCampaignData campaignData = net.GetCampaignData(campaignIndex);
 				campaignState.RegistCampaign(campaignData);
-				i2++;
+				campaignIndex++;
 			}
 			System.Collections.Generic.List<ServerPresentState> presentList = ServerInterface.PresentList;
 			presentList.Clear();
 			int resultNumPresent = net.resultNumPresent;
-			int i3 = 0;
-			while (i3 < resultNumPresent)
+			int presentIndex = 0;
+			while (presentIndex < resultNumPresent)
 			{
-				ServerPresentState presentData = net.GetPresentData(i3);
+				ServerPresentState presentData = net.GetPresentData(presentIndex);
 				presentList.Add(presentData);
-				i3++;
+				presentIndex++;
 			}
 			// The success event has no parameters; listeners read the new state from
 			// ServerInterface.
