@@ -194,13 +194,11 @@ public class CommunicationErrorWatcher : MonoBehaviour
 	/// </summary>
 	public void DisplayNoticeDialog(string message, bool enableOk, bool enableHome, bool enableReload, System.Action triggerEvent)
 	{
-		string Message = message;
-
 		m_dialogProperties.noticeObject.SetActive(true);
 		m_dialogProperties.waitingObject.SetActive(false);
 
 		// テキスト変更
-		m_dialogProperties.messageLabel.text = Message;
+		m_dialogProperties.messageLabel.text = message;
 
 		// ボタン管理
 		m_dialogProperties.okButton.SetActive(enableOk);
@@ -324,7 +322,7 @@ public class CommunicationErrorWatcher : MonoBehaviour
 			if (target is flErrorState)
 			{
 				// ErrorWatcher内で指定したエラーを処理
-				newState = (flErrorState)(newState | (flErrorState)target);
+				newState = (newState | (flErrorState)target);
 				m_removeWatchList.Add(target);
 			}
 			else if (target is Belletra.NetBase)
@@ -838,9 +836,9 @@ public class CommunicationErrorWatcher : MonoBehaviour
 				}
 				while (!IsIdling());
 
-				// Bit 0x0800 is FAILED_LOGIN_INNER, tested by its raw value. It decides whether to
-				// wait for the login flow to finish or only to wait while m_isLoginWait stays set.
-				bool isLoginInner = (((int)m_errorState & 0x0800) != 0x0000);
+				// Decides whether to wait for the login flow to finish or only to wait while
+				// m_isLoginWait stays set.
+				bool isLoginInner = ((m_errorState & flErrorState.FAILED_LOGIN_INNER) == flErrorState.FAILED_LOGIN_INNER);
 
 				MenuServerLogin.Mode loginMode = MenuServerLogin.Mode.RESUME;
 
@@ -855,7 +853,7 @@ public class CommunicationErrorWatcher : MonoBehaviour
 					m_isLoginWait = isLoginInner;
 				}
 
-				bool showing = MenuServerLogin.Show(loginMode);
+				MenuServerLogin.Show(loginMode);
 
 				// ログインフローエラー以外
 				if(!isLoginInner)

@@ -33,13 +33,11 @@ public class ServerGetGameItemList
 				gameItemList.Add(gameItemData);
 				i++;
 			}
-			object[] parameters = new object[1];
-			parameters[0] = gameItemList;
-			EventDispatch.GenerateEvent(ServerGetGameItemList.SuccessEvent, parameters);
+			EventDispatch.GenerateEvent(ServerGetGameItemList.SuccessEvent, gameItemList);
 		}
 		else
 		{
-			// On failure the request's status code is passed instead of a parameter array.
+			// On failure the request's status code is passed instead of the list.
 			EventDispatch.GenerateEvent(ServerGetGameItemList.FailEvent, net.resultStCd);
 		}
 	}
@@ -70,16 +68,13 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	public void OnGUI()
 	{
 		// Shows the time scale, which stays 0 while a login sent from this screen is pending.
-		UnityEngine.GUILayout.Label("timeScale = " + UnityEngine.Time.timeScale, new UnityEngine.GUILayoutOption[0]);
+		UnityEngine.GUILayout.Label("timeScale = " + UnityEngine.Time.timeScale);
 		// Buttons are 30 high and move down by 40, leaving a 10 gap: y is 20, 60, 100, 140, 180.
 		UnityEngine.Rect position = new UnityEngine.Rect(10f, 20f, 150f, 30f);
 		if (UnityEngine.GUI.Button(position, "Login"))
 		{
 			UnityEngine.MonoBehaviour.print("Logging in...");
-			object[] parameters = new object[2];
-			parameters[0] = "4000000012345678";
-			parameters[1] = "012345678";
-			EventDispatch.GenerateEvent("ServerLogin", parameters);
+			EventDispatch.GenerateEvent("ServerLogin", "4000000012345678", "012345678");
 			// Pauses the game. Only the login success and failure handlers set the scale back to
 			// 1, so it stays paused if neither event arrives.
 			UnityEngine.Time.timeScale = 0f;
@@ -94,20 +89,13 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 		if (UnityEngine.GUI.Button(position, "Get Leaderboard Entries"))
 		{
 			UnityEngine.MonoBehaviour.print("Getting Leaderboard Entries...");
-			object[] parameters2 = new object[3];
-			parameters2[0] = true;
-			parameters2[1] = false;
-			parameters2[2] = string.Empty;
-			EventDispatch.GenerateEvent("ServerGetLeaderboardEntries", parameters2);
+			EventDispatch.GenerateEvent("ServerGetLeaderboardEntries", true, false, string.Empty);
 		}
 		position.y += 40f;
 		if (UnityEngine.GUI.Button(position, "Unlock Character"))
 		{
 			UnityEngine.MonoBehaviour.print("Unlocking Character...");
-			object[] parameters3 = new object[2];
-			parameters3[0] = 0;
-			parameters3[1] = 1;
-			EventDispatch.GenerateEvent("ServerUnlockCharacter", parameters3);
+			EventDispatch.GenerateEvent("ServerUnlockCharacter", 0, 1);
 		}
 		position.y += 40f;
 		if (UnityEngine.GUI.Button(position, "Get Message List"))
@@ -120,7 +108,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	{
 		// Undoes the pause set by the Login button.
 		UnityEngine.Time.timeScale = 1f;
-		UnityEngine.Debug.Log(string.Format("Logged in successfully", new object[0]));
+		UnityEngine.Debug.Log(string.Format("Logged in successfully"));
 	}
 	private void Event_ServerLogin_Failed(ServerInterface.StatusCode statusCode)
 	{
@@ -130,7 +118,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	}
 	private void Event_ServerRetrievePlayerState_Succeeded(ServerPlayerState playerState)
 	{
-		UnityEngine.Debug.Log(string.Format("RetrievePlayerState in succeeded", new object[0]));
+		UnityEngine.Debug.Log(string.Format("RetrievePlayerState in succeeded"));
 		playerState.Dump();
 	}
 	private void Event_ServerRetrievePlayerState_Failed(ServerInterface.StatusCode statusCode)
@@ -146,7 +134,7 @@ public class GameServerTest : UnityEngine.MonoBehaviour
 	}
 	private void Event_ServerUnlockCharacter_Succeeded(ServerPlayerState playerState)
 	{
-		UnityEngine.Debug.Log(string.Format("Unlock Character succeeded", new object[0]));
+		UnityEngine.Debug.Log(string.Format("Unlock Character succeeded"));
 		playerState.Dump();
 	}
 	private void Event_ServerUnlockCharacter_Failed(ServerInterface.StatusCode statusCode)
