@@ -30,8 +30,8 @@ public class DataLookupTests : SceneTest
 	public void ThePackedFileIsReadIntoTablesThatAnswerTheLookups()
 	{
 		DbManager db = DbManager.Instance;
-		Assert.Equal(new[] { 0, 1, 0, 0, 1, 1, 0, 0, 0 }, db.GetRoadPattern(Constants.MakeId(51, 1)));
-		Assert.Null(db.GetRoadPattern(Constants.MakeId(51, 9)));
+		Assert.Equal(new[] { 0, 1, 0, 0, 1, 1, 0, 0, 0 }, db.GetRoadPattern(Constants.MakeId(Constants.ID_TYPE_MILEAGE_ROAD_CHIP, 1)));
+		Assert.Null(db.GetRoadPattern(Constants.MakeId(Constants.ID_TYPE_MILEAGE_ROAD_CHIP, 9)));
 		DbMission mission = db.GetDbCtrMission().GetDbMission(2);
 		Assert.Equal(5, mission.Star3);
 		Assert.Equal(2, mission.GetTerms(1).Type);
@@ -62,7 +62,7 @@ public class DataLookupTests : SceneTest
 	[Fact]
 	public void ModifiedDataAddsTheCharactersSkillsAndTheEquippedItems()
 	{
-		CharacterManager.SetCurrentCharacterId(Constants.MakeId(30, 0));
+		CharacterManager.SetCurrentCharacterId(Constants.MakeId(Constants.ID_TYPE_CHARACTER, 0));
 		Add<ServerInterface>();
 		ServerInterface.PlayerState.m_characterStates.Add(new ServerCharacterState());
 		List<ServerSkillData> skills = ServerInterface.PlayerState.CharacterState(CharacterManager.Type.Sonic).SkillList;
@@ -87,10 +87,10 @@ public class DataLookupTests : SceneTest
 
 		Assert.Equal("Rings +20%", DataMediator.GetNameById(110002));
 		Assert.Equal("Get 20% more rings.", DataMediator.GetExpById(110002));
-		Assert.Equal("Character 5", DataMediator.GetNameById(Constants.MakeId(30, 4)));
+		Assert.Equal("Character 5", DataMediator.GetNameById(Constants.MakeId(Constants.ID_TYPE_CHARACTER, 4)));
 		Assert.Equal("Longer magnet. +2 s", DataMediator.GetCharacterSkillMessage(1, 0, 2));
 		Assert.Equal("Longer magnet (not learned). ", DataMediator.GetCharacterSkillMessage(1, 0, 0));
 		Assert.Equal("Pulls in field items; crushes enemies in fever.", DataMediator.GetCharacterSkillMessage(5, 0, 1));
-		Assert.Equal("You got Rings x3.", DataMediator.MakeAcquiredMessage(Constants.MakeId(91, 0), 3));
+		Assert.Equal("You got Rings x3.", DataMediator.MakeAcquiredMessage(Constants.MakeId(Constants.ID_TYPE_RING, 0), 3));
 	}
 }

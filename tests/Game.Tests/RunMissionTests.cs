@@ -13,7 +13,7 @@ public class RunMissionTests : RunTests
 	public void AMissionsTermsAreCheckedEachFrameAndAClearPlaysItsSequence()
 	{
 		// Mission 3: run 60 seconds (a goal), at least 30 pearls, no spike hit; star 2 is Amy's.
-		CharacterManager.SetCurrentCharacterId(Constants.MakeId(30, 3));
+		CharacterManager.SetCurrentCharacterId(Constants.MakeId(Constants.ID_TYPE_CHARACTER, 3));
 		MissionManager manager = StartMission(3);
 		Assert.Equal(new[] { "OnInitOtherCountHUD 0 Orb", "OnInitOtherCountHUD 1 Spikes" }, m_heard);
 		Assert.Equal(MissionManager.emLimit.Over, manager.Contents[(int)Type.Pearl].Type);

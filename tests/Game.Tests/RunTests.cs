@@ -43,7 +43,7 @@ public abstract class RunTests : SceneTest
 		GameState.ResurrectCount = 0;
 		GameState.RetrySetting(-1);
 		GameState.IsRetry = false;
-		CharacterManager.SetCurrentCharacterId(Constants.MakeId(30, 0));
+		CharacterManager.SetCurrentCharacterId(Constants.MakeId(Constants.ID_TYPE_CHARACTER, 0));
 	}
 
 	/// <summary>
